@@ -1,0 +1,9 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	internal class DataFilter : IDataFilter
+	{
+		public DataFilter()
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace GenTool_CsAsrSystemDesc.DbExtension
+{
+    class UnknownElementPopulator : DataPopulator
+    {    
+        #region --- publics ---
+
+        public UnknownElementPopulator(){}
+                
+        #endregion
+    }
+}

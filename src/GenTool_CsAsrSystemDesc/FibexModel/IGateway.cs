@@ -1,0 +1,12 @@
+namespace GenTool_CsAsrSystemDesc.FibexModel
+{
+	public interface IGateway : INamedElement
+	{
+		IECU ECU
+		{
+			get;
+			set;
+		}
+
+	}
+}

@@ -1,0 +1,12 @@
+namespace GenTool_CsAsrSystemDesc.FibexModel
+{
+	public interface IIncludedSignal
+	{
+		ISignalInstance SignalInstance
+		{
+			get;
+			set;
+		}
+
+	}
+}

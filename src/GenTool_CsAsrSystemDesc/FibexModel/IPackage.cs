@@ -1,0 +1,11 @@
+namespace GenTool_CsAsrSystemDesc.FibexModel
+{
+	public interface IPackage : INamedElement
+	{
+		IPackage ParentPackage
+		{
+			get;
+			set;
+		}
+	}
+}

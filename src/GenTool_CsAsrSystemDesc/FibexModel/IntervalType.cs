@@ -1,0 +1,9 @@
+namespace GenTool_CsAsrSystemDesc.FibexModel
+{
+	public enum IntervalType
+	{
+		Open,
+		Closed,
+		Infinite,
+	}
+}

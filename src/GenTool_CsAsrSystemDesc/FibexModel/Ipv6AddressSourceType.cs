@@ -1,0 +1,10 @@
+namespace GenTool_CsAsrSystemDesc.FibexModel
+{
+	public enum Ipv6AddressSourceType
+	{
+		Dhcpv6,
+		LinkLocal,
+		Fixed,
+		RouterAdvertisement,
+	}
+}

@@ -1,0 +1,11 @@
+namespace GenTool_CsAsrSystemDesc.FibexModel
+{
+	public enum ProtocolType
+	{
+		CAN,
+		LIN,
+		MOST,
+		FlexRay,
+		Ethernet,
+	}
+}

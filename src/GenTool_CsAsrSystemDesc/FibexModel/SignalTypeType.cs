@@ -1,0 +1,11 @@
+namespace GenTool_CsAsrSystemDesc.FibexModel
+{
+	public enum SignalTypeType
+	{
+		ResponseError,
+		Request,
+		AliveCounter,
+		Checksum,
+		Other,
+	}
+}

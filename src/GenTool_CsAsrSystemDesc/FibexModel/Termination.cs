@@ -1,0 +1,10 @@
+namespace GenTool_CsAsrSystemDesc.FibexModel
+{
+	public enum Termination
+	{
+		None,
+		Zero,
+		HexFF,
+		Length,
+	}
+}

@@ -1,0 +1,9 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public enum DcmProtocolType
+	{
+		OBD,
+		UDS,
+		ROE,
+	}
+}

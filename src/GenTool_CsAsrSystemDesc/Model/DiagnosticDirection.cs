@@ -1,0 +1,8 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public enum DiagnosticDirection
+	{
+		Request,
+		Response,
+	}
+}

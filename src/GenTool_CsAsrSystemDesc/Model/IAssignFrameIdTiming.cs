@@ -1,0 +1,10 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IAssignFrameIdTiming : IAssignmentTimingType, IRelativelyScheduledTiming
+	{
+		ILinFrameTriggering AssignedFrameTriggering
+		{
+			get;
+		}
+    }
+}

@@ -1,0 +1,10 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IAssignNadTiming : IAssignmentTimingType, IRelativelyScheduledTiming
+	{
+		long NewNad
+		{
+			get;
+		}
+    }
+}

@@ -1,0 +1,10 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IAssignmentTimingType : IRelativelyScheduledTiming
+	{
+		ICommunicationController AssignedController
+		{
+			get;
+		}
+    }
+}

@@ -1,0 +1,10 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IBooleanType : IPrimitiveType, IIdentifiable, IExtractable
+	{
+		bool? InvalidValue
+		{
+			get;
+		}
+    }
+}

@@ -1,0 +1,7 @@
+namespace GenTool_CsAsrSystemDesc.Exporter
+{
+    public interface IExportCommand
+    {
+        void Execute(bool log);
+    }
+}

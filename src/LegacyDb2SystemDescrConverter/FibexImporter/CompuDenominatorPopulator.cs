@@ -1,0 +1,33 @@
+using GenTool_CsAsrSystemDesc.FibexModel;
+
+namespace GenTool_CsAsrSystemDesc.FibexImporter
+{
+    internal class CompuDenominatorPopulator : PropertyPopulator
+    {
+        private const string V = "V";
+
+        private readonly ICompuRationalCoeffs currentCompuRationalCoeffs;
+
+        #region CompuDenominatorPopulator
+
+        public CompuDenominatorPopulator(ICompuRationalCoeffs currentCompuRationalCoeffs)
+        {
+            this.currentCompuRationalCoeffs = currentCompuRationalCoeffs;
+        }
+
+        public override DataPopulator GetDataPopulator(string element)
+        {
+            if (currentCompuRationalCoeffs == null)
+            {
+                return null;
+            }
+            else if (element == V)
+            {
+                return new VPopulator(currentCompuRationalCoeffs, false);
+            }
+            return base.GetDataPopulator(element);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace GenTool_CsAsrSystemDesc.Model40
+{
+    /// <summary>
+    /// LIN unconditional frame.
+    /// See corresponding specs for more details.
+    /// Current limitations: None, fully compatible.
+    /// </summary>
+    internal class LinUnconditionalFrame : Frame, ILinUnconditionalFrame
+    {
+        public LinUnconditionalFrame(String package, String shortName, String suffix, String desc, Int64 frameLength)
+            : base(package, shortName, suffix, desc, frameLength)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface INmUserData
+	{
+		String Type { get; }
+		ISignalIPdu Data { get; }
+		bool Repeated { get; }
+	}
+}

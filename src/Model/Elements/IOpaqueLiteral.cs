@@ -1,0 +1,7 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IOpaqueLiteral : IValueSpecification, IIdentifiable, IExtractable
+	{
+		string Value { get; }
+	}
+}

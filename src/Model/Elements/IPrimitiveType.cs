@@ -1,0 +1,7 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IPrimitiveType : IIdentifiable, IExtractable
+	{
+		ICompuMethod CompuMethod { get; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IRealLiteral : IValueSpecification, IIdentifiable, IExtractable
+	{
+		double Value { get; }
+	}
+}

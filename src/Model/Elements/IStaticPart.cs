@@ -1,0 +1,7 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IStaticPart : IMultiplexedPart
+	{
+		ISignalIPdu IPdu { get; }
+	}
+}

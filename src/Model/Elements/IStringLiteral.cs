@@ -1,0 +1,7 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IStringLiteral : IValueSpecification, IIdentifiable, IExtractable
+	{
+		string Value { get; }
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IValueSpecification : IIdentifiable, IExtractable
+	{
+		IPrimitiveType Type { get; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public enum PncGatewayType
+	{
+		None,
+		Active,
+		Passive,
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public enum RealTypeEncoding
+	{
+		Single,
+		Double,
+	}
+}

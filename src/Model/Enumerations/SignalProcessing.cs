@@ -1,0 +1,8 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public enum SignalProcessing
+	{
+		Defered,
+		Immediate,
+	}
+}

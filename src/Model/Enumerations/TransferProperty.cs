@@ -1,0 +1,11 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public enum TransferProperty
+	{
+		Pending,
+		Triggered,
+		TriggeredOnChange,
+		TriggeredWithoutRepetition,
+		TriggeredOnChangeWithoutRepetition,
+	}
+}

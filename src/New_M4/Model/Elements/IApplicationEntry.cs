@@ -1,0 +1,7 @@
+namespace GenTool_CsAsrSystemDesc.Model40
+{
+	public interface IApplicationEntry : IScheduleTableEntry, IArObject
+	{
+		ILinFrameTriggering FrameTriggering { get; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace GenTool_CsAsrSystemDesc.Model40
+{
+	public enum CanAddressingMode
+	{
+		Standard,
+		Extended,
+	}
+
+}

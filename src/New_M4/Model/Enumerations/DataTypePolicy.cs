@@ -1,0 +1,7 @@
+namespace GenTool_CsAsrSystemDesc.Model40
+{
+	public enum DataTypePolicy
+	{
+		Legacy,
+	}
+}

@@ -1,0 +1,8 @@
+namespace GenTool_CsAsrSystemDesc.Model40
+{
+	public enum DiagPduType
+	{
+		DiagRequest,
+		DiagResponse,
+	}
+}

@@ -1,0 +1,8 @@
+namespace GenTool_CsAsrSystemDesc.DbExtension
+{
+	public enum CommunicationDirection
+	{
+		In,
+		Out
+	}
+}

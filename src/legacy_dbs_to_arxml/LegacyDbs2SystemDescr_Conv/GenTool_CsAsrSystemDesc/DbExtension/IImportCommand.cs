@@ -1,0 +1,7 @@
+namespace GenTool_CsAsrSystemDesc.DbExtension
+{
+	internal interface IImportCommand
+	{
+		bool Execute();
+	}
+}

@@ -1,0 +1,17 @@
+namespace GenTool_CsAsrSystemDesc.DbExtension
+{
+	public interface ILinClusterName
+	{
+		ILinCluster LinCluster
+		{
+			get;
+			set;
+		}
+
+		string ShortName
+		{
+			get;
+			set;
+		}
+	}
+}

@@ -1,0 +1,17 @@
+namespace GenTool_CsAsrSystemDesc.DbExtension
+{
+	public interface INPduMapping
+	{
+		INPdu SourceNPdu
+		{
+			get;
+			set;
+		}
+
+		INPdu TargetNPdu
+		{
+			get;
+			set;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace GenTool_CsAsrSystemDesc.DbExtension
+{
+	public interface ISkipSafetyPduCompletion
+	{
+		IEcuInstance EcuInstance
+		{
+			get;
+			set;
+		}
+	}
+}

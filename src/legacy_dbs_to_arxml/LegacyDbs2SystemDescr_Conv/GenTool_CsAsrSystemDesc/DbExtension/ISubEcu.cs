@@ -1,0 +1,17 @@
+namespace GenTool_CsAsrSystemDesc.DbExtension
+{
+	public interface ISubEcu
+	{
+		string ShortName
+		{
+			get;
+			set;
+		}
+
+		long? TpAddress
+		{
+			get;
+			set;
+		}
+	}
+}

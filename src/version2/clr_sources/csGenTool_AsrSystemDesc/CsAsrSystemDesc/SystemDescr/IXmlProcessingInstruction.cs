@@ -1,0 +1,15 @@
+namespace GenTool_CsAsrSystemDesc.SystemDescr
+{
+    using System;
+
+    public interface IXmlProcessingInstruction : IXmlItem
+    {
+        #region Properties
+
+        String Value
+        {
+            get;
+        }
+        #endregion
+    }
+}
