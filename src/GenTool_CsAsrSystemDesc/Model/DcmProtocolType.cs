@@ -5,5 +5,6 @@ namespace GenTool_CsAsrSystemDesc.Model
 		OBD,
 		UDS,
 		ROE,
+		J1939,
 	}
 }

@@ -10,5 +10,6 @@ namespace GenTool_CsAsrSystemDesc.Model
 		Selrodex,
 		Telbevo,
 		TorronixAb,
+		Evlelix,
 	}
 }

@@ -6,5 +6,6 @@ namespace GenTool_CsAsrSystemDesc.Model
 	{
 		Single,
 		Double,
+		ISO_60559,
 	}
 }

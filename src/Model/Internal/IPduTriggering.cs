@@ -69,14 +69,14 @@ namespace GenTool_CsAsrSystemDesc.Model {
                 return;
             }
             this.allIPduPorts.Add(key, iPduPort);
-            if ((iPduPort.Direction == CommunicationDirection.CD_IN)) {
+            if ((iPduPort.Direction == CommunicationDirection.In)) {
                 this.iPdu.AddRxCommunicationConnector(iPduPort.Parent);
             }
             else {
                 this.iPdu.AddTxCommunicationConnector(iPduPort.Parent);
             }
             if (this.iPdu is IIPdu) {
-                if ((iPduPort.Direction == CommunicationDirection.CD_IN)) {
+                if ((iPduPort.Direction == CommunicationDirection.In)) {
                     iPduPort.Parent.Parent.AddRxIPduTriggering(this);
                 } else {
                     iPduPort.Parent.Parent.AddTxIPduTriggering(this);

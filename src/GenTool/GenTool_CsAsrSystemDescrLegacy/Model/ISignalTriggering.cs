@@ -45,7 +45,7 @@ namespace GenTool_CsAsrSystemDesc.Model
 
 			allSignalPorts.Add( key, signalPort );
 
-			if ( signalPort.Direction == CommunicationDirection.IN )
+			if ( signalPort.Direction == CommunicationDirection.In )
 				signalPort.Parent.Parent.AddRxISignalTriggering( this );
 			else
 				signalPort.Parent.Parent.AddTxISignalTriggering( this );

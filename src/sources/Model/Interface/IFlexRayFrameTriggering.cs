@@ -9,6 +9,6 @@ namespace GenTool_CsAsrSystemDesc.Model
 		/// INTRODUCTION > AUTOSAR TEMPLATE > System Description > Communication Topology > FrameTriggering > FlexRayFrameTriggering > FlexrayCommunicationCycleCounter
 		/// </summary>
 		IAbsolutelyScheduledTiming CreateAbsolutelyScheduledTiming(long baseCycle, CycleRepetitionType cycleRepetition, long slotID);
-		System.Collections.Generic.List<IAbsolutelyScheduledTiming> AbsolutelyScheduledTimings { get; }
+		global::System.Collections.Generic.List<IAbsolutelyScheduledTiming> AbsolutelyScheduledTimings { get; }
 	}
 }

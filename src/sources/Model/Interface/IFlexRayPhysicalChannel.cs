@@ -20,7 +20,7 @@ namespace GenTool_CsAsrSystemDesc.Model
 		/// </summary>
 		IFlexRayIsoTpPduPool CreateFlexRayIsoTpPduPool(string shortName, string desc);
 		IFlexRayIsoTpPduPool GetFlexRayIsoTpPduPool(string shortName);
-		System.Collections.Generic.List<IFlexRayIsoTpPduPool> FlexRayIsoTpPduPools { get; }
+		global::System.Collections.Generic.List<IFlexRayIsoTpPduPool> FlexRayIsoTpPduPools { get; }
 		/// <summary>
 		/// INTRODUCTION > SYSTEM TEMPLATE > System Description > Communication > System Templates > FlexRay ISO/TP Connection > FlexRayIsoTpConnection > tpConnectionControl: REF
 		/// </summary>

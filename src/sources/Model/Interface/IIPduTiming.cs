@@ -26,7 +26,7 @@ namespace GenTool_CsAsrSystemDesc.Model
 		Nullable<AccessRights> AccessRights { get; set; }
 		ITransmissionModeCondition CreateTxModeCondition_MaskedNewDiffersMaskedOld(long mask, IISignalToIPduMapping signalInIPdu);
 		ITransmissionModeCondition CreateTxModeCondition_MaskedNewDiffersX(long mask, long x, IISignalToIPduMapping signalInIPdu);
-		System.Collections.Generic.List<ITransmissionModeCondition> TxModeConditions { get; }
+		global::System.Collections.Generic.List<ITransmissionModeCondition> TxModeConditions { get; }
 
 	}
 }

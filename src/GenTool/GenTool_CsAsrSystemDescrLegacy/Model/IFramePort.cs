@@ -1,0 +1,6 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IFramePort : ICommConnectorPort, IIdentifiable, IExtractable
+	{
+	}
+}

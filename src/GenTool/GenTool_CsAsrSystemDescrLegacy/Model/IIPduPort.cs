@@ -1,0 +1,6 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface IIPduPort : ICommConnectorPort, IIdentifiable, IExtractable
+	{
+	}
+}

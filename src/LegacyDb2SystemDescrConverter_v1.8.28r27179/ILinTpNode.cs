@@ -1,0 +1,6 @@
+namespace GenTool_CsAsrSystemDesc.Model
+{
+	public interface ILinTpNode : ITpNode, IIdentifiable, IExtractable
+	{
+	}
+}
