@@ -1,5 +1,3 @@
-using COMdbLib;
-
 namespace GenTool_CsAsrSystemDesc.DbExtension
 {
 	/// <summary>

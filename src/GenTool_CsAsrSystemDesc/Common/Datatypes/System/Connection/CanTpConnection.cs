@@ -1,4 +1,4 @@
-namespace GenTool_CsAsrSystemDesc
+namespace GenTool_CsAsrSystemDesc.DbExtension
 {
 	internal class CanTpConnection : Identifiable, ICanTpConnection
 	{

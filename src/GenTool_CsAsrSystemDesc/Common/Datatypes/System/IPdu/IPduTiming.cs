@@ -1,7 +1,7 @@
 using GenTool_CsAsrSystemDesc.DbExtension;
 using System.Collections.Generic;
 
-namespace GenTool_CsAsrSystemDesc
+namespace GenTool_CsAsrSystemDesc.DbExtension
 {
 	internal class IPduTiming : IIPduTiming
 	{

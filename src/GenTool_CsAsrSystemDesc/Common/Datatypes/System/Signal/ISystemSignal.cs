@@ -1,0 +1,6 @@
+namespace GenTool_CsAsrSystemDesc.DbExtension
+{
+	public interface ISystemSignal : IIdentifiable
+	{
+	}
+}

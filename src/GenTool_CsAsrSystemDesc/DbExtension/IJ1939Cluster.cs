@@ -1,0 +1,4 @@
+namespace GenTool_CsAsrSystemDesc.DbExtension {
+    public interface IJ1939Cluster : IIdentifiable {
+    }
+}
