@@ -1,4 +1,3 @@
-using COMdbLib12;
 using System;
 using System.Collections.Generic;
 

@@ -50,7 +50,7 @@ namespace GenTool_CsAsrSystemDesc.Model40
 
 			allISignalPorts.Add(key, iSignalPort);
 
-			if (iSignalPort.Direction == CommunicationDirection.IN)
+			if (iSignalPort.Direction == CommunicationDirection.In)
 			{
 				if (iSignal != null)
 					iSignal.AddRxCommunicationConnector(iSignalPort.Parent);
@@ -62,7 +62,7 @@ namespace GenTool_CsAsrSystemDesc.Model40
 			if (this.iSignal != null && this.iSignal.RoutingSignature != "")
 			{ // Rx CAN-based ISignalTriggering
 			  // used by DBC to figure out CAN-ID and Rx ECU
-				if (iSignalPort.Direction == CommunicationDirection.IN)
+				if (iSignalPort.Direction == CommunicationDirection.In)
 				{
 					iSignalPort.Parent.Parent.AddRxISignalTriggering(this);
 				}

@@ -1,8 +1,3 @@
-using GenTool_CsAsrSystemDesc.Behavior40;
-using GenTool_CsAsrSystemDesc.Infra40;
-using GenTool_CsAsrSystemDesc.Physical40;
-using GenTool_CsAsrSystemDesc.System40;
-using GenTool_CsAsrSystemDesc.SwComponent40;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,3 @@
-using GenTool_CsAsrSystemDesc.Infra40;
-using GenTool_CsAsrSystemDesc.Physical40;
-using GenTool_CsAsrSystemDesc.System40;
-using GenTool_CsAsrSystemDesc.SwComponent40;
 using System.Collections.Generic;
 
 namespace GenTool_CsAsrSystemDesc.Model40

@@ -1,5 +1,3 @@
-using GenTool_CsAsrSystemDesc.Physical40;
-using GenTool_CsAsrSystemDesc.SwComponent40;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {

@@ -1,4 +1,3 @@
-using GenTool_CsAsrSystemDesc.Physical40;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {

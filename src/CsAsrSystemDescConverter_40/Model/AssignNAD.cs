@@ -2,7 +2,6 @@ using System;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {
-	using Model;
 
 	/// <summary>
 	/// Class describes a AssignNAD configuration entry in a LIN schedule table.

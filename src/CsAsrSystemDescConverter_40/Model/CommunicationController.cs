@@ -2,7 +2,6 @@ using System;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {
-	using Model;
 
 	/// <summary>
 	/// Abstract superclass of all controller types: CanController, FlexrayController, ...

@@ -1,6 +1,5 @@
 namespace GenTool_CsAsrSystemDesc.Model40
 {
-	using Model;
 
 	/// <summary>
 	/// Describes an AUTOSAR field prototype.

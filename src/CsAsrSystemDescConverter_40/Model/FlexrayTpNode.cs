@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {
-	using Model;
 
 	/// <summary>
 	/// FlexrayNode - models a single Flexray node with a dedicate address used in Flexray Tp configuration.

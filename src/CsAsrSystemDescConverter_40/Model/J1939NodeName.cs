@@ -2,7 +2,6 @@ using System;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {
-	using Model;
 
 	/// <summary>
 	/// J1939NodeName specifies a J1939 specific parameter set, which define the unique name of a J1939 node.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {
-	using Model;
 
 	/// <summary>
 	/// Class describes the LinMaster that is used by AUTOSAR.

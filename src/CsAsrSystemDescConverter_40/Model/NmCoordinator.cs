@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {
-	using Model;
 
 	/// <summary>
 	/// NmCoordinator specifies the coordinator parameter for one cluster.
@@ -18,7 +17,7 @@ namespace GenTool_CsAsrSystemDesc.Model40
 		private long? index = null;
 
 		/// <summary>collects the individual Network Management Nodes for the cluster, key: ShortName</summary>
-		readonly System.Collections.Generic.SortedDictionary<string, INmNode> allNmNodes = new System.Collections.Generic.SortedDictionary<string, INmNode>();
+		readonly global::System.Collections.Generic.SortedDictionary<string, INmNode> allNmNodes = new global::System.Collections.Generic.SortedDictionary<string, INmNode>();
 
 
 		/// <summary>

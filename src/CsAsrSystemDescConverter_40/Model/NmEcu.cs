@@ -2,7 +2,6 @@ using System;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {
-	using Model;
 
 	/// <summary>
 	/// NmEcu spezifiziert die Netzwerk-Management (NM) spezifische Konfiguration eines Knotens.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {
-	using Model;
 
 	/// <summary>
 	/// A service describes common characteristics of services which

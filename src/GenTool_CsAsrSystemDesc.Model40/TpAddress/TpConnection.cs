@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using COMdbLib12;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {

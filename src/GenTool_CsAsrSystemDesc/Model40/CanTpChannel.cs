@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using COMdbLib12;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {

@@ -1,4 +1,3 @@
-using GenTool_CsAsrSystemDesc.Model;
 using System;
 using System.Collections.Generic;
 

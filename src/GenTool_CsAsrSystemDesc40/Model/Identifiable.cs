@@ -1,4 +1,3 @@
-using GenTool_CsAsrSystemDesc.Model;
 using System.Collections.Generic;
 
 namespace GenTool_CsAsrSystemDesc.Model40

@@ -1,4 +1,3 @@
-using GenTool_CsAsrSystemDesc.Model;
 
 namespace GenTool_CsAsrSystemDesc.Model40
 {

@@ -1,4 +1,3 @@
-using GenTool_CsAsrSystemDesc.Model;
 using System;
 
 namespace GenTool_CsAsrSystemDesc.Model40

@@ -1,5 +1,5 @@
 namespace GenTool_CsAsrSystemDesc.Model40 {
-    using System;
+    using global::System;
     
     internal class CompuScaleRationalFormula : CompuScale, ICompuScaleRationalFormula {
         
@@ -7,7 +7,7 @@ namespace GenTool_CsAsrSystemDesc.Model40 {
         
         private readonly Double[] denominator;
         
-        public CompuScaleRationalFormula(String shortLabel, String symbol, String desc, System.Nullable<System.Int64> mask, System.Nullable<System.Int64> lowerLimit, System.Nullable<System.Int64> upperLimit, Double[] numerator, Double[] denominator):
+        public CompuScaleRationalFormula(String shortLabel, String symbol, String desc, global::System.Nullable<global::System.Int64> mask, global::System.Nullable<global::System.Int64> lowerLimit, global::System.Nullable<global::System.Int64> upperLimit, Double[] numerator, Double[] denominator):
                 base(shortLabel, symbol, desc, mask, lowerLimit, upperLimit) {
             this.numerator = numerator;
             this.denominator = denominator;

@@ -1,7 +1,7 @@
 namespace GenTool_CsAsrSystemDesc.Model40
 {
-    using System;
-    using System.Collections.Generic;
+    using global::System;
+    using global::System.Collections.Generic;
     
     internal class DynamicPart : MultiplexedPart, IDynamicPart
     {

@@ -1,6 +1,6 @@
 namespace GenTool_CsAsrSystemDesc.Model40 {
-    using System;
-    using System.Collections.Generic;
+    using global::System;
+    using global::System.Collections.Generic;
     
     internal class Gateway : Identifiable, IGateway {
         private readonly Extractable extractable;

@@ -1,6 +1,6 @@
 namespace GenTool_CsAsrSystemDesc.Model40
 {
-    using System;
+    using global::System;
     
     internal class GeneralPurposeIPdu : IPdu_, IGeneralPurposeIPdu
     {

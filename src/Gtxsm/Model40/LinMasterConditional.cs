@@ -1,5 +1,5 @@
 namespace GenTool_CsAsrSystemDesc.Model40 {
-    using System;
+    using global::System;
     
     internal class LinMasterConditional : LinMasterContent, ILinMasterConditional {
         

@@ -1,5 +1,5 @@
 namespace GenTool_CsAsrSystemDesc.Model40 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
 
     /// <summary>

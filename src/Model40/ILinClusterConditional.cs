@@ -1,0 +1,6 @@
+namespace GenTool_CsAsrSystemDesc.Model40
+{
+    public interface ILinClusterConditional : ICommunicationClusterContent
+    {
+    }
+}
