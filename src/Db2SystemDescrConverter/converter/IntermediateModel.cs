@@ -1,24 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using COMdbLib;
 
 namespace GenTool_CsAsrSystemDesc.FibexModel {
-    internal interface IAbsolutelyScheduledTiming : IFibexElement {
-        // Maps language codes to descriptions. The active description is the one whose language code is closest to the prefered language event.
-        SortedDictionary<string, string> Desc { get; }
-        // e.g. 1499 (NOT in hex!)
-        long? SlotID { get; }
-        // e.g. 11 (NOT in hex!)
-        long? BaseCycle { get; }
-        // e.g. 8 (NOT in hex!)
-        long? CycleRepetition { get; }
-        // e.g. 05DB0B08 = hex(1499) + hex(11) + hex(8), also has 'x' digits if SlotID, BaseCycle or CycleRepetition are null
-        string FlexRayID {
-            get;
-        }
-    }
-
     internal class AbsolutelyScheduledTiming : IAbsolutelyScheduledTiming {
         private SortedDictionary<string, string> desc;
         private long? slotID = null;
@@ -73,185 +57,6 @@ namespace GenTool_CsAsrSystemDesc.FibexModel {
                 return flexrayid;
             }
         }
-    }
-
-    internal interface ICluster : INamedElement {
-        // e.g. 50000 for Baudrate
-        long? Speed { get; }
-        // only msbH for FlexRay, other protos have this set to true
-        bool? IsHighLowBitOrder { get; }
-        // only set for CAN clusters, other default to DOWNWARDS
-        BitCountingPolicy? BitCountingPolicy { get; }
-        // GenTool_CsAsrSystemDesc.IntermediateModel | BEGIN
-        // e.g. "AUTOSAR_FlexRay_2.0.0"
-        string Protocol { get; }
-        // protocol enum value
-        ProtocolType? ProtocolType { get; }
-        // e.g. "2.0.0"
-        string ProtocolVersion { get; }
-        // GenTool_CsAsrSystemDesc.IntermediateModel | END
-        long? NumberOfCycles { get; }
-        long? MaxFrameLength { get; }
-        List<IChannel> Channels { get; }
-        void AddChannel(IChannel channel);
-
-        // helpers to decide the type of cluster
-
-        bool CAN { get; }
-        bool LIN { get; }
-        bool MOST { get; }
-        bool FlexRay { get; }
-        bool Ethernet { get; }
-
-        // FlexRay specific detail values
-        // GenTool_CsAsrSystemDesc.IntermediateModel | BEGIN
-        long? ColdStartAttempts { get; }
-        // GenTool_CsAsrSystemDesc.IntermediateModel | END
-        // GenTool_CsAsrSystemDesc.IntermediateModel | FlexRayAdditions
-        // GenTool_CsAsrSystemDesc.IntermediateModel | FlexRayAdditions | v1.8.0
-        long? ActionPointOffset { get; }
-        long? DynamicSlotIdlePhase { get; }
-        long? Minislot { get; }
-        long? MinislotActionPointOffset { get; }
-        long? NIT { get; }
-        // GenTool_CsAsrSystemDesc.IntermediateModel | FlexRayAdditions | v1.8.3
-        double? SampleClockPeriod { get; }
-        // GenTool_CsAsrSystemDesc.IntermediateModel | FlexRayAdditions | v1.8.0
-        long? StaticSlot { get; }
-        long? SymbolWindow { get; }
-        long? TSSTransmitter { get; }
-        long? WakeUpSymbolRxIdle { get; }
-        long? WakeUpSymbolRxLow { get; }
-        long? WakeUpSymbolRxWindow { get; }
-        long? WakeUpSymbolTxIdle { get; }
-        long? WakeUpSymbolTxLow { get; }
-
-        #region listenNoise
-        /// <summary>
-        /// Number of minimum ListenNoise startup cycles. Valid values are in [2,16] (see FlexRay 3.0.1 p.510: pListenNoise).
-        /// </summary>
-        long? ListenNoise { get; }
-        #endregion listenNoise
-
-        #region macroPerCycle
-        /// <summary>
-        /// Number of Macroticks per communication cycle.(see FlexRay 3.0.1 p.510: gMacroPerCycke)
-        /// </summary>
-        long? MacroPerCycle { get; }
-        #endregion macroPerCycle
-
-        #region macrotick
-        /// <summary>
-        /// Duration of a macrotick.(see FlexRay 3.0.1 p.511: gdMacrotick)
-        /// </summary>
-        double? Macrotick { get; }
-        #endregion macrotick
-
-        #region maxInitializationError
-        /// <summary>
-        /// OPTIONAL! Maximum allowed deviation for forming a synchronous startup frame.(see FlexRay 3.0.1 p.511: pdMaxInitializationError)
-        /// </summary>
-        double? MaxInitializationError { get; }
-        #endregion maxInitializationError
-
-        #region maxWithoutClockCorrectionFatal
-        /// <summary>
-        /// Maximum loss of synchronization free consecutive cycles after valid startup (see FlexRay 3.0.1 p.512: pMaxWithoutClockCorrectionFatal)
-        /// </summary>
-        long? MaxWithoutClockCorrectionFatal { get; }
-        #endregion maxWithoutClockCorrectionFatal
-
-        #region maxWithoutClockCorrectionPassive
-        /// <summary>
-        /// Maximum loss of synchronization free consecutive cycles after valid startup (see FlexRay 3.0.1 p.512: pMaxWithoutClockCorrectionPassive)
-        /// </summary>
-        long? MaxWithoutClockCorrectionPassive { get; }
-        #endregion maxWithoutClockCorrectionPassive
-
-        #region networkManagementVectorLength
-        /// <summary>
-        /// Configured network management vector length. !OPTIONAL!  (see FlexRay 3.0.1 p.512: pNMVectorLength)
-        /// </summary>
-        long? NetworkManagementVectorLength { get; }
-        #endregion networkManagementVectorLength
-
-        #region numberOfMinislots
-        /// <summary>
-        /// Configured number of minislots.(see FlexRay 3.0.1 p.513: gNumberOfMinislots)
-        /// </summary>
-        long? NumberOfMinislots { get; }
-        #endregion numberOfMinislots
-
-        #region numberOfStaticSlots
-        /// <summary>
-        ///  Configured number of static slots.(see FlexRay 3.0.1 p.513: gNumberOfStaticSlots)
-        /// </summary>
-        long? NumberOfStaticSlots { get; }
-        #endregion numberOfStaticSlots
-
-
-        #region offsetCorrectionStart
-        /// <summary>
-        /// Start of the offset correction phase within the NIT, expressed as a number of macroticks from the beginning of the communication cycle on the Channel (see FlexRay 3.0.1 p.513: gOffsetCorrectionStart)
-        /// </summary>
-        long? OffsetCorrectionStart { get; }
-        #endregion offsetCorrectionStart
-
-        #region payloadLength_static
-        /// <summary>
-        /// Configured static payload length in [0,127] (see FlexRay 3.0.1 p.513: gPayloadLengthStatic)
-        /// </summary>
-        long? PayloadLengthStatic { get; }
-        #endregion payloadLength_static
-
-        #region syncNodeMax
-        /// <summary>
-        /// Maximum number of nodes transmitting sync frames. Valid values are in [2, 15].(see FlexRay 3.0.1 p.514: pSyncNodeMax)
-        /// </summary>
-        long? SyncNodeMax { get; }
-        #endregion syncNodeMax
-
-        #region casRxLowMax
-        /// <summary>
-        /// Integer in [67,99] to detect a CAS
-        /// </summary>
-        long? CasRxLowMax { get; }
-        #endregion casRxLowMax
-
-        #region casRxLowMin
-        /// <summary>
-        /// Integer in [33,66] to detect a CAS   (see Flexray 3.0.1 p.514: cSamplesPerMicrotick)
-        /// </summary>
-        long? CasRxLowMin { get; }
-        #endregion casRxLowMin
-
-        #region bit
-        /// <summary>
-        /// Duration of a bit in [sec] 
-        /// </summary>
-        double? Bit { get; }
-        #endregion bit
-
-        #region cycle
-        /// <summary>
-        /// Cycle time in [microsec]
-        /// </summary>
-        long? Cycle { get; }
-        #endregion cycle
-
-        #region clusterDriftDamping
-        /// <summary>
-        /// Drift rate adjustment in network idle time as number of macroticks.(see FlexRay 3.0.1 p.514: pClusterDriftDamping)
-        /// </summary>
-        long? ClusterDriftDamping { get; }
-        #endregion clusterDriftDamping
-
-        #region offsetCorrectionMax
-        /// <summary>
-        /// Maximum time interval between the midpoints of two macroticks which may be considered as error free (see FlexRay 3.0.1 p.514: pMacroTicksxMicroPerCycle)
-        /// </summary>
-        double? OffsetCorrectionMax { get; }
-        #endregion offsetCorrectionMax
     }
 
     internal class Cluster : NamedElement, ICluster {
@@ -858,42 +663,6 @@ namespace GenTool_CsAsrSystemDesc.FibexModel {
 
 
 
-    internal interface ICompuConst : IFibexElement {
-        string ShortLabel { get; }
-        // there is no FIBEX element for this, is missing in the fibex standard doc
-        /// <summary>
-        /// e.g. "CT.CompuConst.CompuScale.1"
-        /// </summary>
-        string DescCode { get; }
-        // Maps language codes to descriptions. The active description is the one whose language code is closest to the prefered language event.
-        SortedDictionary<string, string> Desc { get; }
-        long? Mask { get; }
-        /// <summary>
-        /// null denotes CEILART.MINUSINFINITY
-        /// </summary>
-        double? LowerLimit { get; }
-        /// <summary>
-        /// For restriction of ranges of values the attribute can be used. Possible values are OPEN, CLOSED, INFINITE. 
-        /// </summary>
-        IntervalType? LowerLimitIntervalType { get; }
-        /// <summary>
-        /// null denotes CEILART.PLUSINFINITY
-        /// </summary>
-        double? UpperLimit { get; }
-        /// <summary>
-        /// For restriction of ranges of values the attribute can be used. Possible values are OPEN, CLOSED, INFINITE. 
-        /// </summary>
-        IntervalType? UpperLimitIntervalType { get; }
-        /// <summary>
-        /// The physical value of the scale. e.g. V = "0" 
-        /// </summary>
-        double? V { get; }
-        /// <summary>
-        /// The physical value of the scale as String. e.g. VT = "Neubremse"
-        /// </summary>
-        string VT { get; }
-    }
-
     // value format: <f>*(<v>)   f = factor, v = variable
     // factor can be:
     //   <f> = <double> |
@@ -908,40 +677,6 @@ namespace GenTool_CsAsrSystemDesc.FibexModel {
     //   LIMIT = premultiply indicator
     //   INVERSE = premultiply indicator
     //   MAX = premultiply indicator
-    interface ICompuRationalCoeffs : IFibexElement {
-        /// <summary>
-        /// The coefficients defining a rational function  (a0 + a1 * X + ... + an * Xn) are the contents of the order or positional coefficients (COMPU-NUMERATOR) 
-        /// </summary>
-        List<double> CompuNumerator { get; }
-        /// <summary>
-        /// The coefficients defining a rational function  (b0 + b1 * X + ... + bn * Xn) are the contents of the order or positional coefficients (COMPU-DENOMINATOR) 
-        /// </summary>
-        List<double> CompuDenominator { get; }
-    }
-
-    interface ICompuScale : IFibexElement {
-        string ShortLabel { get; }
-        // there is no FIBEX element for this, is missing in the fibex standard doc
-        /// <summary>
-        /// e.g. "CT.CompuConst.CompuScale.1"
-        /// </summary>
-        string DescCode { get; }
-        SortedDictionary<string, string> Desc { get; }
-        long? Mask { get; }
-        /// <summary>
-        /// null denotes CEILART.MINUSINFINITY
-        /// </summary>
-        double? LowerLimit { get; }
-        IntervalType? LowerLimitIntervalType { get; }
-        /// <summary>
-        /// null denotes CEILART.PLUSINFINITY
-        /// </summary>
-        double? UpperLimit { get; }
-        IntervalType? UpperLimitIntervalType { get; }
-        ICompuConst CompuConst { get; }
-        ICompuRationalCoeffs CompuRationalCoeffs { get; }
-    }
-
     internal class CompuScale : ICompuConst, ICompuRationalCoeffs, ICompuScale {
         private string shortLabel = "";
         private string descCode = "";
@@ -1075,21 +810,6 @@ namespace GenTool_CsAsrSystemDesc.FibexModel {
         }
     }
 
-    interface IMacMulticastGroup : INamedElement {
-        ICluster Parent {
-            get;
-        }
-        /// <summary>
-        /// A unicast address. This attribute specifies the lower boundary address of a multicast address range.
-        /// e.g. 127.255.255.2
-        /// </summary>
-        string MacMulticastAddress {
-            get;
-        }
-    }
-
-    internal enum BitCountingPolicy { MSB, LSB }
-    internal enum ProtocolType { CAN, FlexRay, LIN, MOST, Ethernet }
 
     internal class MacMulticastGroup : NamedElement, IMacMulticastGroup {
         private readonly Cluster parent;
@@ -1113,47 +833,6 @@ namespace GenTool_CsAsrSystemDesc.FibexModel {
             set {
                 macMulticastAddress = value;
             }
-        }
-    }
-
-    internal interface IECU : INamedElement {
-        // The node declared as master for the ECU, null or "this" when this ECU is declared as Master.
-        IECU Master { get; }
-        // Used for CAN TP only. In CAN TP it is used as the CAN TP Address. 
-        long? ResponseAddress { get; }
-        /// <summary>
-        /// Used for CAN TP only. In contrast to ECU.responseAddress, this is a Dictionary from the potentially different addresses per connector / channel to the actual addressing type of the medium/connector/channel pair
-        /// </summary>
-        SortedDictionary<long, AddressingType> DiagnosticAddresses {
-            get;
-        }
-        // Used for DoIp only. In DoIp it is used as the DoIp logical address. 
-        long? PhysicalAddress { get; }
-        // Used for DoIp only. In DoIp it is used as the DoIp functional address. 
-        long? FunctionalAddress { get; }
-        // new
-        ITpAddress ResponseAddress30 { get; }
-        /// <summary>
-        /// new / 3.0.0: all potenitally differing diagnostic addresses in the context of medium
-        /// </summary>
-        Dictionary<ITpAddress, AddressingType> DiagnosticAddresses30 {
-            get;
-        }
-        // new
-        ITpAddress PhysicalAddress30 { get; }
-        // new
-        ITpAddress FunctionalAddress30 { get; }
-        IController GetController(string id);
-        List<IController> Controllers {
-            get;
-        }
-        IConnector GetConnector(string id);
-        List<IConnector> Connectors {
-            get;
-        }
-        void AddFunction(IFunction function);
-        List<IFunction> Functions {
-            get;
         }
     }
 
@@ -1355,130 +1034,6 @@ namespace GenTool_CsAsrSystemDesc.FibexModel {
             }
         }
         #endregion Connector
-    }
-
-    internal interface IController : INamedElement {
-        bool CAN { get; }
-        // Integer for Phase Segment 1 in [1,63]
-        long? TimeSeg0 { get; }
-        // Integer for Phase Segment 2 in [1,8]
-        long? TimeSeg1 { get; }
-        long? SyncJumpWidth { get; }
-
-        bool FlexRay { get; }
-        long? MaxDynamicPayloadLength { get; }
-        long? ClusterDriftDamping { get; }
-        long? DecodingCorrection { get; }
-        long? ListenTimeout { get; }
-        long? MaxDrift { get; }
-
-        #region KeySlotUsage--------------------------------------------------
-        // GenTool_CsAsrSystemDesc.IntermediateModel | BEGIN
-        long? KeySlotUsage_StartupSync { get; }
-        long? KeySlotUsage_Sync { get; }
-        bool KeySlotUsage_None { get; }
-        // GenTool_CsAsrSystemDesc.IntermediateModel | END
-        #endregion------------------------------------------------------------
-
-
-
-
-        long? ExternOffsetCorrection { get; }
-        long? ExternRateCorrection { get; }
-
-        #region latestTx
-        long? LatestTx { get; } // default is NULL or "gNumberOfMinislots - gdDynamicSlotIdlePhase - gMinislotActionPointOffset"
-        #endregion latestTx
-
-        #region microPerCycle
-        // gMicroPerCycle -- the salient microticks in one cycle
-        // Integer in [640,640000]
-        // An optimum communication cycle length in microticks may be calculated as follows:
-        // cMicroPerCycle = 40 * lfloor (5000 - cMaxAcousticPropagationDelay - cMaxPropagationDelay) / 40 rfloor - pdMicrotick
-        // The number of microticks in one communication cycle shall be an integer multiple of 40.
-        long? MicroPerCycle { get; }
-        #endregion  microPerCycle
-
-        long? OffsetCorrectionOut { get; }
-        long? RateCorrectionOut { get; }
-
-
-        #region SamplesPerMicrotick
-        long? SamplesPerMicrotick { get; }
-        #endregion SamplesPerMicrotick
-
-        #region delayCompensationA
-        /// <summary>
-        /// Compensation value for the latency between transmission start of a sync frame in static segment and occurrence on channel A and B. 
-        /// Number of microticks. For valid values see FlexRay 3.1.1 (Chapter 8.5.5.9 Delay measurement) 
-        /// </summary>
-        long? DelayCompensationA { get; }
-        #endregion delayCompensationA
-
-        #region delayCompensationB
-        /// <summary>
-        /// Compensation value for the latency between transmission start of a sync frame in static segment and occurrence on channel A and B. 
-        /// Number of microticks. For valid values see FlexRay 3.1.1 (Chapter 8.5.5.9 Delay measurement) 
-        /// </summary>
-        long? DelayCompensationB { get; }
-        #endregion delayCompensationB
-
-        #region WakeUpPattern
-        /// <summary>
-        /// Configured wakeup pattern to be sent. Valid values are in [0,63].
-        /// </summary>
-        long? WakeUpPattern { get; }
-        #endregion WakeUpPattern
-
-        #region AllowHaltDueToClock
-        /// <summary>
-        /// Only in 3.x: Defines if a communication controller is allowed to Halt due to a clock correction fault.
-        /// </summary>
-        bool? AllowHaltDueToClock { get; }
-        #endregion AllowHaltDueToClock
-
-        #region AllowPassiveToActive
-        /// <summary>
-        /// Number of consecutive cycle pairs with even and odd cycle number as the valid criterion for becoming active within the startup process.
-        /// </summary>
-        long? AllowPassiveToActive { get; }
-        #endregion AllowPassiveToActive
-
-
-        #region AcceptedStartupRange
-        /// <summary>
-        /// Measured value corresponds to the range of deviation within the Cluster of the arrival time of startup frames. Valid values are in [0, 1875].
-        /// </summary>
-        long? AcceptedStartupRange { get; }
-        #endregion AcceptedStartupRange
-
-        #region controller_macroInitialOffset_A
-        /// <summary>
-        /// Only in 3.x: Initial offset of the node in [Macroticks].
-        /// </summary>
-        long? MacroInitialOffsetA { get; }
-        #endregion controller_macroInitialOffset_A
-
-        #region controller_macroInitialOffset_B
-        /// <summary>
-        /// Only in 3.x: Initial offset of the node in [Macroticks].
-        /// </summary>
-        long? MacroInitialOffsetB { get; }
-        #endregion controller_macroInitialOffset_B
-
-        #region controller_microInitialOffset_A
-        /// <summary>
-        /// Only in 3.x: InitialOffset of the node in [Microticks].
-        /// </summary>
-        long? MicroInitialOffsetA { get; }
-        #endregion controller_microInitialOffset_A
-
-        #region controller_microInitialOffset_B
-        /// <summary>
-        /// Only in 3.x: Initial offset of the node in [Microticks].
-        /// </summary>
-        long? MicroInitialOffsetB { get; }
-        #endregion controller_microInitialOffset_B
     }
 
     internal class Controller : NamedElement, IController {
@@ -1814,17 +1369,6 @@ namespace GenTool_CsAsrSystemDesc.FibexModel {
         #endregion ------------------------------------------------------------
     }
 
-    internal interface IField : INamedElement {
-        IServiceInterface Parent { get; }
-        IDatatype Datatype { get; }
-        bool? IsHighLowByteOrder { get; }
-        // GenTool_CsAsrSystemDesc.IntermediateModel | BEGIN
-        long? GetterMethodIdentifier { get; }
-        long? SetterMethodIdentifier { get; }
-        long? NotifierNotificationIdentifier { get; }
-        // GenTool_CsAsrSystemDesc.IntermediateModel | END
-    }
-
     internal class Field : NamedElement, IField {
         private readonly ServiceInterface parent;
         private IDatatype datatype;
@@ -1892,10 +1436,6 @@ namespace GenTool_CsAsrSystemDesc.FibexModel {
             }
         }
         // GenTool_CsAsrSystemDesc.IntermediateModel | END
-    }
-
-    internal interface IDatatype : INamedElement {
-        long? BitLength { get; }
     }
 
     internal class TpEcu : NamedElement, ITpEcu {

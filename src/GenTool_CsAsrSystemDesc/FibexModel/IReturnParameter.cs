@@ -1,0 +1,6 @@
+namespace GenTool_CsAsrSystemDesc.FibexModel
+{
+	public interface IReturnParameter : IParameterType
+	{
+	}
+}
