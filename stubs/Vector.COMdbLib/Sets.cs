@@ -19,6 +19,11 @@ namespace Vector.COMdbLib
             items.Add(item);
         }
 
+        internal void Clear()
+        {
+            items.Clear();
+        }
+
         // adds the item unless the set holds it already
         internal void AddOnce(T item)
         {
