@@ -11,6 +11,11 @@ using System.Globalization;
 using ISystemSignal = GenTool_CsAsrSystemDesc.Model.ISystemSignal;
 using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model.ISystemSignalGroup;
 using ISignalIPdu = GenTool_CsAsrSystemDesc.Model.ISignalIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;
+using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model.IMultiplexedIPdu;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model.CommunicationDirection;
+using ByteOrder = GenTool_CsAsrSystemDesc.Model.ByteOrder;
+using IIPduMapping = GenTool_CsAsrSystemDesc.DbExtension.IIPduMapping;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {

@@ -13,7 +13,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
     class DbHelper
     {
         // known manufacturers
-        public enum Manufacturer { DBAG = 0, TELBEVO, PAG, BMWAG, BMWAGorig, Pelrenia, SYRIRO, Ralretor, Ford, GM, Lorvitra, SELRODEX, Jalberex, Toyota, TORRONIX_AB, Vector, Other };
+        public enum Manufacturer { PelbeDex = 0, TELBEVO, PAG, BMWAG, BMWAGorig, Pelrenia, SYRIRO, Ralretor, Ford, GM, Lorvitra, SELRODEX, Jalberex, Toyota, TORRONIX_AB, Vector, Other };
 
         // flag to check if fatal error occurred during initialization
         private bool fatalError = false;
@@ -670,7 +670,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
         {
             switch (manufacturerName)
             {
-                case "DBAG": return Manufacturer.DBAG;
+                case "DBAG": return Manufacturer.PelbeDex;
                 case "TELBEVO": return Manufacturer.TELBEVO;
                 case "PAG": return Manufacturer.PAG;
                 case "BMWAG": return Manufacturer.BMWAG;

@@ -9,42 +9,42 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
         {
         }
 
-        protected override Model.MsgSendType getMsgSendType(IAttributeDefinition definition)
+        protected override MsgSendType getMsgSendType(IAttributeDefinition definition)
         {
             switch (this.getDefaultEnum(definition))
             {
             case "":
-                return Model.MsgSendType.NoMsgSendType;
+                return MsgSendType.NoMsgSendType;
             case "FixedPeriodic":
-                return Model.MsgSendType.Cyclic;
+                return MsgSendType.Cyclic;
             case "Event":
-                return Model.MsgSendType.NoMsgSendType;
+                return MsgSendType.NoMsgSendType;
             case "EventPeriodic":
-                return Model.MsgSendType.Cyclic;
+                return MsgSendType.Cyclic;
             case "NoMsgSendType":
-                return Model.MsgSendType.NoMsgSendType;
+                return MsgSendType.NoMsgSendType;
             case "NotUsed":
-                return Model.MsgSendType.NoMsgSendType;
+                return MsgSendType.NoMsgSendType;
             default:
                 writeErrorUnknownDefaultValue(definition.Name, getDefaultEnum(definition));
-                return Model.MsgSendType.NoMsgSendType;
+                return MsgSendType.NoMsgSendType;
             }
         }
 
-        protected override Model.MsgSendType getMsgSendType(long msgSendTypeIndex)
+        protected override MsgSendType getMsgSendType(long msgSendTypeIndex)
         {
             switch (msgSendTypeIndex)
             {
             case 0:
-                return Model.MsgSendType.Cyclic;
+                return MsgSendType.Cyclic;
             case 1:
-                return Model.MsgSendType.NoMsgSendType;
+                return MsgSendType.NoMsgSendType;
             case 5:
-                return Model.MsgSendType.Cyclic;
+                return MsgSendType.Cyclic;
             case 8:
-                return Model.MsgSendType.NoMsgSendType;
+                return MsgSendType.NoMsgSendType;
             default:
-                return Model.MsgSendType.NoMsgSendType;
+                return MsgSendType.NoMsgSendType;
             }
         }
     }

@@ -37,7 +37,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 		J1939Tp,
 		Int,
 		Obs,
-		Err
+		Err,
+		Undefined
 	}
 
 	internal enum MsgSendType
