@@ -20,10 +20,10 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             writeLongName(linSporadicFrame.LongName);
             writeDesc(linSporadicFrame.Desc);
             // To make sure the frame length is always there, regardless the value is 0 or not.
-            base.writeElementValue(LinSporadicFrame.FRAME_LENGTH, linSporadicFrame.Length);
+            base.writeElementValue(FRAME_LENGTH, linSporadicFrame.Length);
             if (linSporadicFrame.SubstitutedFrames.Count > 0)
             {
-                writeStartElementCR(LinSporadicFrame.SUBSTITUTED_FRAME_REFS);
+                writeStartElementCR(SUBSTITUTED_FRAME_REFS);
                 foreach (ILinUnconditionalFrame unconditionalFrame in linSporadicFrame.SubstitutedFrames)
                 {
                     setFilter(linSporadicFrame, unconditionalFrame);
@@ -47,7 +47,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             writeLongName(linEventTriggeredFrame.LongName);
             writeDesc(linEventTriggeredFrame.Desc);
             // To make sure the frame length is always there, regardless the value is 0 or not.
-            base.writeElementValue(LinEventTriggeredFrame.FRAME_LENGTH, linEventTriggeredFrame.Length);
+            base.writeElementValue(FRAME_LENGTH, linEventTriggeredFrame.Length);
             if (linEventTriggeredFrame.CollisionResolvingSchedule != null)
             {
                 setFilter(linEventTriggeredFrame, linEventTriggeredFrame.CollisionResolvingSchedule.Parent.Parent.Parent);
@@ -56,7 +56,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
             if (linEventTriggeredFrame.LinUnconditionalFrames.Count > 0)
             {
-                writeStartElementCR(LinEventTriggeredFrame.LIN_UNCONDITIONAL_FRAME_REFS);
+                writeStartElementCR(LIN_UNCONDITIONAL_FRAME_REFS);
                 foreach (ILinUnconditionalFrame unconditionalFrame in linEventTriggeredFrame.LinUnconditionalFrames)
                 {
                     setFilter(linEventTriggeredFrame, unconditionalFrame);
@@ -80,22 +80,22 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             writeLongName(flexrayFrame.LongName);
             writeDesc(flexrayFrame.Desc);
             // To make sure the frame length is always there, regardless the value is 0 or not.
-            base.writeElementValue(FlexrayFrame.FRAME_LENGTH, flexrayFrame.Length);
+            base.writeElementValue(FRAME_LENGTH, flexrayFrame.Length);
             if (flexrayFrame.PduToFrameMappings.Count > 0)
             {
-                writeStartElementCR(FlexrayFrame.PDU_TO_FRAME_MAPPINGS);
+                writeStartElementCR(PDU_TO_FRAME_MAPPINGS);
                 foreach (IPduToFrameMapping pduToFrameMapping in flexrayFrame.PduToFrameMappings)
                 {
                     setFilter(flexrayFrame, pduToFrameMapping.Pdu);
 
-                    writeStartElementCR(PduToFrameMapping.PDU_TO_FRAME_MAPPING);
+                    writeStartElementCR(PDU_TO_FRAME_MAPPING);
                     writeShortName(pduToFrameMapping.ShortName);
                     writeLongName(pduToFrameMapping.LongName);
                     writeDesc(pduToFrameMapping.Desc);
-                    writeElementValue(PduToFrameMapping.PACKING_BYTE_ORDER, pduToFrameMapping.PackingByteOrder);
+                    writeElementValue(PACKING_BYTE_ORDER, pduToFrameMapping.PackingByteOrder);
                     writePduRef(pduToFrameMapping.Pdu);
-                    base.writeElementValue(PduToFrameMapping.START_POSITION, pduToFrameMapping.StartPosition);
-                    base.writeElementValue(PduToFrameMapping.UPDATE_INDICATION_BIT_POSITION, pduToFrameMapping.UpdateIndicationBitPosition);
+                    base.writeElementValue(START_POSITION, pduToFrameMapping.StartPosition);
+                    base.writeElementValue(UPDATE_INDICATION_BIT_POSITION, pduToFrameMapping.UpdateIndicationBitPosition);
 
                     writeEndElementCR();
                 }
@@ -112,7 +112,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         /// <param name="iSignalIPdu"></param>
         private void writeISignalIPdu(IISignalIPdu iSignalIPdu)
         {
-            writeStartElementCR(ISignalIPdu.I_SIGNAL_I_PDU);
+            writeStartElementCR(I_SIGNAL_I_PDU);
             writeShortName(iSignalIPdu.ShortNameSuffix);
             writeLongName(iSignalIPdu.LongName);
             writeDesc(iSignalIPdu.Desc);
@@ -151,14 +151,14 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                 writeEndElementCR();
             }
             // To make sure the frame length is always there, regardless the value is 0 or not.
-            base.writeElementValue(IPdu.LENGTH, iSignalIPdu.Length);
+            base.writeElementValue(LENGTH, iSignalIPdu.Length);
             if (ar41 || ar42 || ar00042 || ar00043)
             {
-                base.writeElementValue(IPdu.META_DATA_LENGTH, iSignalIPdu.MetaDataLength);
+                base.writeElementValue(META_DATA_LENGTH, iSignalIPdu.MetaDataLength);
             }
             if (iSignalIPdu.IPduTimingSpecifications.Count > 0)
             {
-                writeStartElementCR(ISignalIPdu.I_PDU_TIMING_SPECIFICATIONS);
+                writeStartElementCR(I_PDU_TIMING_SPECIFICATIONS);
                 foreach (IIPduTiming iPduTiming in iSignalIPdu.IPduTimingSpecifications)
                 {
                     writeIPduTiming(iSignalIPdu, iPduTiming);
@@ -167,7 +167,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
             if (iSignalIPdu.ISignalToIPduMappings.Count > 0)
             {
-                writeStartElementCR(ISignalIPdu.I_SIGNAL_TO_PDU_MAPPINGS);
+                writeStartElementCR(I_SIGNAL_TO_PDU_MAPPINGS);
                 foreach (IISignalToIPduMapping iSignalToIPduMapping in iSignalIPdu.ISignalToIPduMappings)
                 {
                     if (iSignalToIPduMapping.ISignal != null)
@@ -179,7 +179,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                         setFilter(iSignalIPdu, iSignalToIPduMapping.ISignalGroup);
                     }
 
-                    writeStartElementCR(ISignalToPduMapping.I_SIGNAL_TO_I_PDU_MAPPING);
+                    writeStartElementCR(I_SIGNAL_TO_I_PDU_MAPPING);
                     writeShortName(iSignalToIPduMapping.ShortName);
                     writeLongName(iSignalToIPduMapping.LongName);
                     writeDesc(iSignalToIPduMapping.Desc);
@@ -200,16 +200,16 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                     }
                     writeISignalGroupRef(iSignalToIPduMapping.ISignalGroup);
                     writeISignalRef(iSignalToIPduMapping.ISignal);
-                    writeElementValue(ISignalToPduMapping.PACKING_BYTE_ORDER, iSignalToIPduMapping.PackingByteOrder);
-                    base.writeElementValue(ISignalToPduMapping.START_POSITION, iSignalToIPduMapping.StartPosition);
+                    writeElementValue(PACKING_BYTE_ORDER, iSignalToIPduMapping.PackingByteOrder);
+                    base.writeElementValue(START_POSITION, iSignalToIPduMapping.StartPosition);
                     writeTransferProperty(iSignalToIPduMapping.TransferProperty);
-                    base.writeElementValue(ISignalToPduMapping.UPDATE_INDICATION_BIT_POSITION, iSignalToIPduMapping.UpdateIndicationBitPosition);
+                    base.writeElementValue(UPDATE_INDICATION_BIT_POSITION, iSignalToIPduMapping.UpdateIndicationBitPosition);
                     writeEndElementCR();
                 }
                 setFilter(iSignalIPdu);
                 writeEndElementCR();
             }
-            base.writeElementValue(IPdu.UNUSED_BIT_PATTERN, iSignalIPdu.UnusedBitPattern);
+            base.writeElementValue(UNUSED_BIT_PATTERN, iSignalIPdu.UnusedBitPattern);
             writeEndElementCR();
         }
 
@@ -221,8 +221,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         /// <param name="iPduTiming"></param>
         private void writeIPduTiming(IISignalIPdu iSignalIPdu, IIPduTiming iPduTiming)
         {
-            writeStartElementCR(ISignalIPdu.I_PDU_TIMING);
-            base.writeElementValue(IPduTiming.MINIMUM_DELAY, iPduTiming.MinimumDelay);
+            writeStartElementCR(I_PDU_TIMING);
+            base.writeElementValue(MINIMUM_DELAY, iPduTiming.MinimumDelay);
             if (iPduTiming.TransmissionModeConditions.Count > 0 ||
                 iPduTiming.TransmissionModeFalseTiming.CyclicTiming.TimeOffset.Value != null ||
                 iPduTiming.TransmissionModeFalseTiming.CyclicTiming.TimePeriod.Value != null ||
@@ -234,18 +234,18 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                 iPduTiming.TransmissionModeTrueTiming.EventControlledTiming.RepetitionPeriod.Value != null)
             {
 
-                writeStartElementCR(IPduTiming.TRANSMISSION_MODE_DECLARATION);
+                writeStartElementCR(TRANSMISSION_MODE_DECLARATION);
                 if (iPduTiming.TransmissionModeConditions.Count > 0)
                 {
-                    writeStartElementCR(IPduTiming.TRANSMISSION_MODE_CONDITIONS);
+                    writeStartElementCR(TRANSMISSION_MODE_CONDITIONS);
                     foreach (ITransmissionModeCondition transmissionModeCondition
                         in iPduTiming.TransmissionModeConditions)
                     {
                         setFilter(iSignalIPdu, transmissionModeCondition.ISignalInIPdu.ISignal);
-                        writeStartElementCR(TransmissionModeConditions.TRANSMISSION_MODE_CONDITION);
-                        writeStartElementCR(TransmissionModeCondition.DATA_FILTER);
+                        writeStartElementCR(TRANSMISSION_MODE_CONDITION);
+                        writeStartElementCR(DATA_FILTER);
                         writeDataFilterType(transmissionModeCondition.DataFilterType);
-                        base.writeElementValue(TransmissionModeCondition.MASK, transmissionModeCondition.Mask);
+                        base.writeElementValue(MASK, transmissionModeCondition.Mask);
                         base.writeElementValue("X", transmissionModeCondition.X);
                         writeEndElementCR();
                         writeISignalInIPduRef(transmissionModeCondition.ISignalInIPdu);
@@ -259,7 +259,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                 iPduTiming.TransmissionModeFalseTiming.EventControlledTiming.NumberOfRepetitions != null ||
                 iPduTiming.TransmissionModeFalseTiming.EventControlledTiming.RepetitionPeriod.Value != null)
                 {
-                    writeStartElementCR(IPduTiming.TRANSMISSION_MODE_FALSE_TIMING);
+                    writeStartElementCR(TRANSMISSION_MODE_FALSE_TIMING);
                     writeCyclicTiming(iPduTiming.TransmissionModeFalseTiming.CyclicTiming);
                     writeEventControlledTiming(iPduTiming.TransmissionModeFalseTiming.EventControlledTiming);
                     writeEndElementCR();
@@ -269,7 +269,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                     iPduTiming.TransmissionModeTrueTiming.EventControlledTiming.NumberOfRepetitions != null ||
                     iPduTiming.TransmissionModeTrueTiming.EventControlledTiming.RepetitionPeriod.Value != null)
                 {
-                    writeStartElementCR(IPduTiming.TRANSMISSION_MODE_TRUE_TIMING);
+                    writeStartElementCR(TRANSMISSION_MODE_TRUE_TIMING);
                     writeCyclicTiming(iPduTiming.TransmissionModeTrueTiming.CyclicTiming);
                     writeEventControlledTiming(iPduTiming.TransmissionModeTrueTiming.EventControlledTiming);
                     writeEndElementCR();
@@ -286,7 +286,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         /// <param name="multiplexedIPdu"></param>
         private void writeMultiplexedIPdu(IMultiplexedIPdu multiplexedIPdu)
         {
-            writeStartElementCR(MultiplexedIPdu.MULTIPLEXED_I_PDU);
+            writeStartElementCR(MULTIPLEXED_I_PDU);
             writeShortName(multiplexedIPdu.ShortNameSuffix);
             writeLongName(multiplexedIPdu.LongName);
             writeDesc(multiplexedIPdu.Desc);
@@ -296,47 +296,47 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                 multiplexedIPdu.J1939Requestable != null            ||
                 multiplexedIPdu.ChecksumEnable != null)
             {
-                writeStartElementCR(IPdu.ADMIN_DATA);
-                writeStartElementCR(IPduAdminData.SDGS);
+                writeStartElementCR(ADMIN_DATA);
+                writeStartElementCR(SDGS);
                 writeSDG_EcuC(multiplexedIPdu);
                 writeSDG_CanIf(multiplexedIPdu);
                 writeEndElementCR();
                 writeEndElementCR();
             }
             // To make sure the frame length is always there, regardless the value is 0 or not.
-            base.writeElementValue(IPdu.LENGTH, multiplexedIPdu.Length);
+            base.writeElementValue(LENGTH, multiplexedIPdu.Length);
             if (ar41 || ar42 || ar00042 || ar00043)
             {
-                base.writeElementValue(IPdu.META_DATA_LENGTH, multiplexedIPdu.MetaDataLength);
+                base.writeElementValue(META_DATA_LENGTH, multiplexedIPdu.MetaDataLength);
             }
             IDynamicPart dynamicPart = multiplexedIPdu.DynamicPart;
             if (dynamicPart != null)
             {
-                writeStartElementCR(MultiplexedIPdu.DYNAMIC_PARTS);
-                writeStartElementCR(MultiplexedIPdu.DYNAMIC_PART);
-                writeStartElementCR(DynamicPart.SEGMENT_POSITIONS);
+                writeStartElementCR(DYNAMIC_PARTS);
+                writeStartElementCR(DYNAMIC_PART);
+                writeStartElementCR(SEGMENT_POSITIONS);
                 foreach (ISegmentPosition segmentPosition in dynamicPart.SegmentPositions)
                 {
-                    writeStartElementCR(DynamicPart.SEGMENT_POSITION);
-                    writeElementValue(SegmentPosition.SEGMENT_BYTE_ORDER,
+                    writeStartElementCR(SEGMENT_POSITION);
+                    writeElementValue(SEGMENT_BYTE_ORDER,
                                       segmentPosition.SegmentByteOrder);
-                    base.writeElementValue(SegmentPosition.SEGMENT_LENGTH,
+                    base.writeElementValue(SEGMENT_LENGTH,
                                       segmentPosition.SegmentLength);
-                    base.writeElementValue(SegmentPosition.SEGMENT_POSITION,
+                    base.writeElementValue(SEGMENT_POSITION,
                                       segmentPosition.SegmentPosition_);
                     writeEndElementCR();
                 }
                 writeEndElementCR();
 
-                writeStartElementCR(DynamicPart.DYNAMIC_PART_ALTERNATIVES);
+                writeStartElementCR(DYNAMIC_PART_ALTERNATIVES);
                 foreach (IDynamicPartAlternative dynamicPartAlternative in dynamicPart.DynamicPartAlternatives)
                 {
                     setFilter(dynamicPartAlternative.IPdu);
-                    writeStartElementCR(DynamicPartAlternative.DYNAMIC_PART_ALTERNATIVE);
+                    writeStartElementCR(DYNAMIC_PART_ALTERNATIVE);
                     writeIPduRef(dynamicPartAlternative.IPdu);
-                    base.writeElementValue(DynamicPartAlternative.INITIAL_DYNAMIC_PART,
+                    base.writeElementValue(INITIAL_DYNAMIC_PART,
                                       dynamicPartAlternative.InitialDynamicPart);
-                    base.writeElementValue(DynamicPartAlternative.SELECTOR_FIELD_CODE,
+                    base.writeElementValue(SELECTOR_FIELD_CODE,
                                       dynamicPartAlternative.SelectorFieldCode);
                     writeEndElementCR();
                 }
@@ -346,27 +346,27 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                 writeEndElementCR();
             }
 
-            writeElementValue(MultiplexedIPdu.SELECTOR_FIELD_BYTE_ORDER,
+            writeElementValue(SELECTOR_FIELD_BYTE_ORDER,
                               multiplexedIPdu.SelectorFieldByteOrder);
-            base.writeElementValue(MultiplexedIPdu.SELECTOR_FIELD_LENGTH,
+            base.writeElementValue(SELECTOR_FIELD_LENGTH,
                               multiplexedIPdu.SelectorFieldLength);
-            base.writeElementValue(MultiplexedIPdu.SELECTOR_FIELD_START_POSITION,
+            base.writeElementValue(SELECTOR_FIELD_START_POSITION,
                               multiplexedIPdu.SelectorFieldStartPosition);
             IStaticPart staticPart = multiplexedIPdu.StaticPart;
             if (staticPart != null)
             {
-                writeStartElementCR(MultiplexedIPdu.STATIC_PARTS);
+                writeStartElementCR(STATIC_PARTS);
                 setFilter(staticPart.IPdu);
-                writeStartElementCR(MultiplexedIPdu.STATIC_PART);
-                writeStartElementCR(StaticPart.SEGMENT_POSITIONS);
+                writeStartElementCR(STATIC_PART);
+                writeStartElementCR(SEGMENT_POSITIONS);
                 foreach (ISegmentPosition segmentPosition in staticPart.SegmentPositions)
                 {
-                    writeStartElementCR(StaticPart.SEGMENT_POSITION);
-                    writeElementValue(SegmentPosition.SEGMENT_BYTE_ORDER,
+                    writeStartElementCR(SEGMENT_POSITION);
+                    writeElementValue(SEGMENT_BYTE_ORDER,
                                       segmentPosition.SegmentByteOrder);
-                    base.writeElementValue(SegmentPosition.SEGMENT_LENGTH,
+                    base.writeElementValue(SEGMENT_LENGTH,
                                       segmentPosition.SegmentLength);
-                    base.writeElementValue(SegmentPosition.SEGMENT_POSITION,
+                    base.writeElementValue(SEGMENT_POSITION,
                                       segmentPosition.SegmentPosition_);
                     writeEndElementCR();
                 }
@@ -378,7 +378,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeTriggerMode(multiplexedIPdu.TriggerMode);
-            base.writeElementValue(MultiplexedIPdu.UNUSED_BIT_PATTERN, multiplexedIPdu.UnusedBitPattern);
+            base.writeElementValue(UNUSED_BIT_PATTERN, multiplexedIPdu.UnusedBitPattern);
             writeEndElementCR();
         }
 
@@ -389,7 +389,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         /// <param name="userDefinedIPdu"></param>
         private void writeUserDefinedIPdu(IUserDefinedIPdu userDefinedIPdu)
         {
-            writeStartElementCR(UserDefinedIPdu.USER_DEFINED_I_PDU);
+            writeStartElementCR(USER_DEFINED_I_PDU);
             writeShortName(userDefinedIPdu.ShortNameSuffix);
             writeLongName(userDefinedIPdu.LongName);
             writeDesc(userDefinedIPdu.Desc);
@@ -398,8 +398,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                  userDefinedIPdu.J1939Requestable != null        ||
                 (ar40 && userDefinedIPdu.J1939TpPg != null))
             {
-                writeStartElementCR(IPdu.ADMIN_DATA);
-                writeStartElementCR(UserDefinedIPdu.SDGS);
+                writeStartElementCR(ADMIN_DATA);
+                writeStartElementCR(SDGS);
                 writeSDG_EcuC(userDefinedIPdu);
                 if (ar40)
                 {
@@ -409,10 +409,10 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                 writeEndElementCR();
             }
             // To make sure the frame length is always there, regardless the value is 0 or not.
-            base.writeElementValue(IPdu.LENGTH, userDefinedIPdu.Length);
+            base.writeElementValue(LENGTH, userDefinedIPdu.Length);
             if (ar41 || ar42 || ar00042 || ar00043)
             {
-                base.writeElementValue(IPdu.META_DATA_LENGTH, userDefinedIPdu.MetaDataLength);
+                base.writeElementValue(META_DATA_LENGTH, userDefinedIPdu.MetaDataLength);
             }
             writeEndElementCR();
         }
@@ -425,7 +425,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                 return;
             }
 
-            writeStartElementCR(UserDefinedIPdu.USER_DEFINED_I_PDU);
+            writeStartElementCR(USER_DEFINED_I_PDU);
             writeShortName(ovTpIPdu.ShortNameSuffix);
             writeLongName(ovTpIPdu.LongName);
             writeDesc(ovTpIPdu.Desc);
@@ -435,8 +435,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                 (ar40 && ovTpIPdu.J1939TpPg != null) ||
                  ovTpIPdu.OvtpApplicationId != null)
             {
-                writeStartElementCR(IPdu.ADMIN_DATA);
-                writeStartElementCR(UserDefinedIPdu.SDGS);
+                writeStartElementCR(ADMIN_DATA);
+                writeStartElementCR(SDGS);
                 writeSDG_EcuC(ovTpIPdu);
                 if (ar40)
                 {
@@ -446,12 +446,12 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                 writeEndElementCR();
             }
             // To make sure the frame length is always there, regardless the value is 0 or not.
-            base.writeElementValue(IPdu.LENGTH, ovTpIPdu.Length);
+            base.writeElementValue(LENGTH, ovTpIPdu.Length);
             if (ar41 || ar42 || ar00042 || ar00043)
             {
-                base.writeElementValue(IPdu.META_DATA_LENGTH, ovTpIPdu.MetaDataLength);
+                base.writeElementValue(META_DATA_LENGTH, ovTpIPdu.MetaDataLength);
             }
-            base.writeElementValue(UserDefinedIPdu.CDD_TYPE, ovTpIPdu.CddType);
+            base.writeElementValue(CDD_TYPE, ovTpIPdu.CddType);
             writeEndElementCR();
         }
 
@@ -462,7 +462,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         /// <param name="userDefinedPdu"></param>
         private void writeUserDefinedPdu(IUserDefinedPdu userDefinedPdu)
         {
-            writeStartElementCR(UserDefinedPdu.USER_DEFINED_PDU);
+            writeStartElementCR(USER_DEFINED_PDU);
             writeShortName(userDefinedPdu.ShortNameSuffix);
             writeLongName(userDefinedPdu.LongName);
             writeDesc(userDefinedPdu.Desc);
@@ -470,20 +470,20 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             if ((ar40 && userDefinedPdu.MetaDataLength != null) ||
                  userDefinedPdu.NmRxNodeIDs.Count > 0)
             {
-                writeStartElementCR(UserDefinedPdu.ADMIN_DATA);
-                writeStartElementCR(UserDefinedPdu.SDGS);
+                writeStartElementCR(ADMIN_DATA);
+                writeStartElementCR(SDGS);
                 writeSDG_EcuC(userDefinedPdu);
                 writeSDG_Nm(userDefinedPdu);
                 writeEndElementCR();
                 writeEndElementCR();
             }
             // To make sure the PDU length is always there, regardless the value is 0 or not.
-            base.writeElementValue(Pdu.LENGTH, userDefinedPdu.Length);
+            base.writeElementValue(LENGTH, userDefinedPdu.Length);
             if (ar41 || ar42 || ar00042 || ar00043)
             {
-                base.writeElementValue(Pdu.META_DATA_LENGTH, userDefinedPdu.MetaDataLength);
+                base.writeElementValue(META_DATA_LENGTH, userDefinedPdu.MetaDataLength);
             }
-            base.writeElementValue(UserDefinedIPdu.CDD_TYPE, userDefinedPdu.CddType);
+            base.writeElementValue(CDD_TYPE, userDefinedPdu.CddType);
             writeEndElementCR();
         }
 
@@ -494,25 +494,25 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         /// <param name="j1939DcmIPdu"></param>
         private void writeJ1939DcmIPdu(IJ1939DcmIPdu j1939DcmIPdu)
         {
-            writeStartElementCR(J1939DcmIPdu.J_1939_DCM_I_PDU);
+            writeStartElementCR(J_1939_DCM_I_PDU);
             writeShortName(j1939DcmIPdu.ShortNameSuffix);
             writeLongName(j1939DcmIPdu.LongName);
             writeDesc(j1939DcmIPdu.Desc);
             if (ar40 || ar41)
             {
-                writeStartElementCR(IPdu.ADMIN_DATA);
-                writeStartElementCR(J1939DcmIPdu.SDGS);
+                writeStartElementCR(ADMIN_DATA);
+                writeStartElementCR(SDGS);
                 writeSDG_J1939Dcm(j1939DcmIPdu);
                 writeEndElementCR();
                 writeEndElementCR();
             }
             // To make sure the metaData is always there, regardless the value is 0 or not.
             // Same change was also done for Length
-            base.writeElementValue(IPdu.LENGTH, j1939DcmIPdu.Length);
-            base.writeElementValue(IPdu.META_DATA_LENGTH, j1939DcmIPdu.MetaDataLength);
+            base.writeElementValue(LENGTH, j1939DcmIPdu.Length);
+            base.writeElementValue(META_DATA_LENGTH, j1939DcmIPdu.MetaDataLength);
             if (ar42 || ar00042 || ar00043)
             {
-                base.writeElementValue(J1939DcmIPdu.DIAGNOSTIC_MESSAGE_TYPE, j1939DcmIPdu.DiagnosticMessageType);
+                base.writeElementValue(DIAGNOSTIC_MESSAGE_TYPE, j1939DcmIPdu.DiagnosticMessageType);
             }
             writeEndElementCR();
         }
@@ -524,12 +524,12 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         /// <param name="dcmIPdu"></param>
         private void writeDcmIPdu(IDcmIPdu dcmIPdu)
         {
-            writeStartElementCR(DcmIPdu.DCM_I_PDU);
+            writeStartElementCR(DCM_I_PDU);
             writeShortName(dcmIPdu.ShortNameSuffix);
             writeLongName(dcmIPdu.LongName);
             writeDesc(dcmIPdu.Desc);
-            writeStartElementCR(IPdu.ADMIN_DATA);
-            writeStartElementCR(DcmIPdu.SDGS);
+            writeStartElementCR(ADMIN_DATA);
+            writeStartElementCR(SDGS);
             writeSDG_EcuC(dcmIPdu);
             writeSDG_Dcm(dcmIPdu);
             writeEndElementCR();
@@ -537,10 +537,10 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
 
             // To make sure the metaData is always there, regardless the value is 0 or not.
             // Same change was also done for Length.
-            base.writeElementValue(IPdu.LENGTH, dcmIPdu.Length);
+            base.writeElementValue(LENGTH, dcmIPdu.Length);
             if (ar41 || ar42 || ar00042 || ar00043)
             {
-                base.writeElementValue(IPdu.META_DATA_LENGTH, dcmIPdu.MetaDataLength);
+                base.writeElementValue(META_DATA_LENGTH, dcmIPdu.MetaDataLength);
             }
             writeDiagPduType(dcmIPdu.PduType);
 
@@ -555,25 +555,25 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             writeDesc(securedIPdu.Desc);
             if (securedIPdu.FreshnessAlgorithm != "")
             {
-                writeStartElementCR(IPdu.ADMIN_DATA);
-                writeStartElementCR(SecuredIPdu.SDGS);
+                writeStartElementCR(ADMIN_DATA);
+                writeStartElementCR(SDGS);
                 writeSDG_SecOC(securedIPdu);
                 writeEndElementCR();
                 writeEndElementCR();
             }
-            base.writeElementValue(IPdu.LENGTH, securedIPdu.Length);
-            base.writeElementValue(IPdu.META_DATA_LENGTH, securedIPdu.MetaDataLength);
+            base.writeElementValue(LENGTH, securedIPdu.Length);
+            base.writeElementValue(META_DATA_LENGTH, securedIPdu.MetaDataLength);
 
             writePayloadRef(securedIPdu.Payload);
             
-            writeStartElementCR(SecuredIPdu.SECURE_COMMUNICATION_PROPS);
+            writeStartElementCR(SECURE_COMMUNICATION_PROPS);
 
-            base.writeElementValue(SecuredIPdu.AUTH_INFO_TX_LENGTH, securedIPdu.AuthInfoTxLength);
-            base.writeElementValue(SecuredIPdu.DATA_ID, securedIPdu.DataId);
-            base.writeElementValue(SecuredIPdu.FRESHNESS_COUNTER_SYNC_ATTEMPTS, securedIPdu.FreshnessCounterSyncAttempts);
-            base.writeElementValue(SecuredIPdu.FRESHNESS_VALUE_ID, securedIPdu.FreshnessValueId);
-            base.writeElementValue(SecuredIPdu.FRESHNESS_VALUE_LENGTH, securedIPdu.FreshnessValueLength);
-            base.writeElementValue(SecuredIPdu.FRESHNESS_VALUE_TX_LENGTH, securedIPdu.FreshnessValueTxLength);
+            base.writeElementValue(AUTH_INFO_TX_LENGTH, securedIPdu.AuthInfoTxLength);
+            base.writeElementValue(DATA_ID, securedIPdu.DataId);
+            base.writeElementValue(FRESHNESS_COUNTER_SYNC_ATTEMPTS, securedIPdu.FreshnessCounterSyncAttempts);
+            base.writeElementValue(FRESHNESS_VALUE_ID, securedIPdu.FreshnessValueId);
+            base.writeElementValue(FRESHNESS_VALUE_LENGTH, securedIPdu.FreshnessValueLength);
+            base.writeElementValue(FRESHNESS_VALUE_TX_LENGTH, securedIPdu.FreshnessValueTxLength);
             
             writeEndElementCR();
 
@@ -587,7 +587,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         /// <param name="xcpPdu"></param>
         private void writeXcpPdu(IXcpPdu xcpPdu)
         {
-            writeStartElementCR(XcpPdu.XCP_PDU);
+            writeStartElementCR(XCP_PDU);
             writeShortName(xcpPdu.ShortNameSuffix);
             writeLongName(xcpPdu.LongName);
             writeDesc(xcpPdu.Desc);
@@ -595,17 +595,17 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             // Meta data length is used for both AR40 and others AR-versions
             if (ar40 && xcpPdu.MetaDataLength != null)
             {
-                writeStartElementCR(XcpPdu.ADMIN_DATA);
-                writeStartElementCR(XcpPdu.SDGS);
+                writeStartElementCR(ADMIN_DATA);
+                writeStartElementCR(SDGS);
                 writeSDG_EcuC(xcpPdu);
                 writeEndElementCR();
                 writeEndElementCR();
             }
             // To make sure the PDU length is always there, regardless the value is 0 or not.
-            base.writeElementValue(Pdu.LENGTH, xcpPdu.Length);
+            base.writeElementValue(LENGTH, xcpPdu.Length);
             if (ar41 || ar42 || ar00042 || ar00043)
             {
-                base.writeElementValue(Pdu.META_DATA_LENGTH, xcpPdu.MetaDataLength);
+                base.writeElementValue(META_DATA_LENGTH, xcpPdu.MetaDataLength);
             }
             writeEndElementCR();
         }
@@ -617,7 +617,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         /// <param name="nmPdu"></param>
         private void writeNmPdu(INmPdu nmPdu)
         {
-            writeStartElementCR(NmPdu.NM_PDU);
+            writeStartElementCR(NM_PDU);
             writeShortName(nmPdu.ShortNameSuffix);
             writeLongName(nmPdu.LongName);
             writeDesc(nmPdu.Desc);
@@ -626,22 +626,22 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             if ((ar40 && nmPdu.MetaDataLength != null) ||
                 nmPdu.NmUserDatas.Count > 0)
             {
-                writeStartElementCR(NmPdu.ADMIN_DATA);
-                writeStartElementCR(NmPdu.SDGS);
+                writeStartElementCR(ADMIN_DATA);
+                writeStartElementCR(SDGS);
                 writeSDG_EcuC(nmPdu);
                 writeSDG_NmUserData(nmPdu);
                 writeEndElementCR();
                 writeEndElementCR();
             }
             // To make sure the PDU length is always there, regardless the value is 0 or not.
-            base.writeElementValue(Pdu.LENGTH, nmPdu.Length);
+            base.writeElementValue(LENGTH, nmPdu.Length);
             if (ar41 || ar42 || ar00042 || ar00043)
             {
-                base.writeElementValue(Pdu.META_DATA_LENGTH, nmPdu.MetaDataLength);
+                base.writeElementValue(META_DATA_LENGTH, nmPdu.MetaDataLength);
             }
             if (nmPdu.ISignalToIPduMappings.Count > 0)
             {
-                writeStartElementCR(NmPdu.I_SIGNAL_TO_I_PDU_MAPPINGS);
+                writeStartElementCR(I_SIGNAL_TO_I_PDU_MAPPINGS);
                 foreach (IISignalToIPduMapping iSignalToIPduMapping in nmPdu.ISignalToIPduMappings)
                 {
                     if (iSignalToIPduMapping.ISignal != null)
@@ -653,24 +653,24 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                         setFilter(nmPdu, iSignalToIPduMapping.ISignalGroup);
                     }
 
-                    writeStartElementCR(ISignalToPduMapping.I_SIGNAL_TO_I_PDU_MAPPING);
+                    writeStartElementCR(I_SIGNAL_TO_I_PDU_MAPPING);
                     writeShortName(iSignalToIPduMapping.ShortName);
                     writeLongName(iSignalToIPduMapping.LongName);
                     writeDesc(iSignalToIPduMapping.Desc);
                     writeISignalGroupRef(iSignalToIPduMapping.ISignalGroup);
                     writeISignalRef(iSignalToIPduMapping.ISignal);
-                    writeElementValue(ISignalToPduMapping.PACKING_BYTE_ORDER, iSignalToIPduMapping.PackingByteOrder);
-                    base.writeElementValue(ISignalToPduMapping.START_POSITION, iSignalToIPduMapping.StartPosition);
+                    writeElementValue(PACKING_BYTE_ORDER, iSignalToIPduMapping.PackingByteOrder);
+                    base.writeElementValue(START_POSITION, iSignalToIPduMapping.StartPosition);
                     writeTransferProperty(iSignalToIPduMapping.TransferProperty);
-                    base.writeElementValue(ISignalToPduMapping.UPDATE_INDICATION_BIT_POSITION, iSignalToIPduMapping.UpdateIndicationBitPosition);
+                    base.writeElementValue(UPDATE_INDICATION_BIT_POSITION, iSignalToIPduMapping.UpdateIndicationBitPosition);
                    writeEndElementCR();
                 }
                 setFilter(nmPdu);
                 writeEndElementCR();
             }
-            base.writeElementValue(NmPdu.NM_DATA_INFORMATION, nmPdu.NmDataInformation);
-            base.writeElementValue(NmPdu.NM_VOTE_INFORMATION, nmPdu.NmVoteInformation);
-            base.writeElementValue(Pdu.UNUSED_BIT_PATTERN, nmPdu.UnusedBitPattern);
+            base.writeElementValue(NM_DATA_INFORMATION, nmPdu.NmDataInformation);
+            base.writeElementValue(NM_VOTE_INFORMATION, nmPdu.NmVoteInformation);
+            base.writeElementValue(UNUSED_BIT_PATTERN, nmPdu.UnusedBitPattern);
             writeEndElementCR();
         }
 
@@ -681,7 +681,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         /// <param name="nPdu"></param>
         private void writeNPdu(INPdu nPdu)
         {
-            writeStartElementCR(NPdu.N_PDU);
+            writeStartElementCR(N_PDU);
             writeShortName(nPdu.ShortNameSuffix);
             writeLongName(nPdu.LongName);
             writeDesc(nPdu.Desc);
@@ -691,18 +691,18 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             {
                 if (nPdu.MetaDataLength != null)
                 {
-                    writeStartElementCR(IPdu.ADMIN_DATA);
-                    writeStartElementCR(NPdu.SDGS);
+                    writeStartElementCR(ADMIN_DATA);
+                    writeStartElementCR(SDGS);
                     writeSDG_EcuC(nPdu);
                     writeEndElementCR();
                     writeEndElementCR();
                 }
             }
             // To make sure the PDU length is always there, regardless the value is 0 or not.
-            base.writeElementValue(Pdu.LENGTH, nPdu.Length);
+            base.writeElementValue(LENGTH, nPdu.Length);
             if (ar41 || ar42 || ar00042 || ar00043)
             {
-                base.writeElementValue(Pdu.META_DATA_LENGTH, nPdu.MetaDataLength);
+                base.writeElementValue(META_DATA_LENGTH, nPdu.MetaDataLength);
             }
             writeEndElementCR();
         }

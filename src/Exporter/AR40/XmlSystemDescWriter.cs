@@ -7,7 +7,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
     /// <summary>
     /// Writer component for XML system description source
     /// </summary>
-    internal class XmlSystemDescWriter : XmlArWriter
+    internal partial class XmlSystemDescWriter : XmlArWriter
     {
         #region Constructors
 
@@ -25,111 +25,6 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string DIAGNOSTIC_CONNECTION_REF_CONDITIONAL = "DIAGNOSTIC-CONNECTION-REF-CONDITIONAL";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string DIAGNOSTIC_CONNECTIONS = "DIAGNOSTIC-CONNECTIONS";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string DIAGNOSTIC_CONTRIBUTION_SET = "DIAGNOSTIC-CONTRIBUTION-SET";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string DIAGNOSTIC_SERVICE_TABLE_REF_CONDITIONAL = "DIAGNOSTIC-SERVICE-TABLE-REF-CONDITIONAL";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string ECU_INSTANCE_REFS = "ECU-INSTANCE-REFS";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string ELEMENTS = "ELEMENTS";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string FIBEX_ELEMENTS = "FIBEX-ELEMENTS";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string FUNCTIONAL_REQUEST_REFS = "FUNCTIONAL-REQUEST-REFS";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string MAPPINGS = "MAPPINGS";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string PERIODIC_RESPONSE_UUDT_REFS = "PERIODIC-RESPONSE-UUDT-REFS";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string PNC_MAPPINGS = "PNC-MAPPINGS";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string PNC_VECTOR_LENGTH = "PNC-VECTOR-LENGTH";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string PNC_VECTOR_OFFSET = "PNC-VECTOR-OFFSET";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string PROTOCOL_KIND = "PROTOCOL-KIND";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string SERVICE_TABLES = "SERVICE-TABLES";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string SYSTEM = "SYSTEM";
-
-        /// <summary>
-        /// XML tag name
-        /// </summary>
-        private const string SYSTEM_MAPPING = "SYSTEM-MAPPING";
-
-        /// <summary>
-        /// Generate 4.1 output
-        /// </summary>
-        private bool ar41 = false;
-
-        /// <summary>
-        /// Generate 4.2 output
-        /// </summary>
-        private bool ar42 = false;
-
-        /// <summary>
-        /// Generate 4.2.2 output
-        /// </summary>
-        private bool ar00042 = false;
-
-        /// <summary>
-        /// Generate 4.3.0 output
-        /// </summary>
-        private bool ar00043 = false;
 
         /// <summary>
         /// Generate 4.0 output

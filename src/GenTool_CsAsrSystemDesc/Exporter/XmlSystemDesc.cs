@@ -1,5 +1,4 @@
 using GenTool_CsAsrSystemDesc.Model;
-using GenTool_CsAsrSystemDesc.Common;
 
 namespace GenTool_CsAsrSystemDesc.Exporter
 {

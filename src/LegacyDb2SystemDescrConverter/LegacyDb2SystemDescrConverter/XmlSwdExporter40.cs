@@ -1,5 +1,4 @@
 using System;
-using GenTool_CsAsrSystemDesc.Default40;
 using GenTool_CsAsrSystemDesc.Model40;
 
 

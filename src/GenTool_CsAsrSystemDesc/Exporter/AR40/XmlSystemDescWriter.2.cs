@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using GenTool_CsAsrSystemDesc.Model;
 using GenTool_CsAsrSystemDesc.Model40;
-using GenTool_CsAsrSystemDesc.Utils;
 
 namespace GenTool_CsAsrSystemDesc.Exporter.AR40
 {

@@ -1,9 +1,6 @@
 using System;
 
-using GenTool_CsAsrSystemDesc.CsAsrWrapper;
-using GenTool_CsAsrSystemDesc.CsAsrWrapper.Iterator;
 using GenTool_CsAsrSystemDesc.Model40;
-using static GenTool_CsAsrSystemDesc.Model40.Constants;
 
 namespace GenTool_CsAsrSystemDesc.Exporter.AR40
 {
@@ -32,17 +29,17 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_J1939NmConfiguration);
-            writeSD(Constants.GID__DV_J1939NmAcceptsCommandedName, acceptsCommandedName);
-            writeSD(Constants.GID__DV_J1939NmNodeNameArbitraryAddressCapable, nmNode.J1939NmArbitraryAddressCapable);
-            writeSD(Constants.GID__DV_J1939NmNodeNameECUInstance, nmNode.J1939NmECUInstance);
-            writeSD(Constants.GID__DV_J1939NmNodeNameFunction, nmNode.J1939NmFunction);
-            writeSD(Constants.GID__DV_J1939NmNodeNameFunctionInstance, nmNode.J1939NmFunctionInstance);
-            writeSD(Constants.GID__DV_J1939NmNodeNameIdentityNumber, nmNode.J1939NmIdentityNumber);
-            writeSD(Constants.GID__DV_J1939NmNodeNameIndustryGroup, nmNode.J1939NmIndustryGroup);
-            writeSD(Constants.GID__DV_J1939NmNodeNameManufacturerCode, nmNode.J1939NmManufacturerCode);
-            writeSD(Constants.GID__DV_J1939NmNodeNameVehicleSystem, nmNode.J1939NmVehicleSystem);
-            writeSD(Constants.GID__DV_J1939NmNodeNameVehicleSystemInstance, nmNode.J1939NmVehicleSystemInstance);
+            writeAttributeValue("GID", GID__DV_J1939NmConfiguration);
+            writeSD(GID__DV_J1939NmAcceptsCommandedName, acceptsCommandedName);
+            writeSD(GID__DV_J1939NmNodeNameArbitraryAddressCapable, nmNode.J1939NmArbitraryAddressCapable);
+            writeSD(GID__DV_J1939NmNodeNameECUInstance, nmNode.J1939NmECUInstance);
+            writeSD(GID__DV_J1939NmNodeNameFunction, nmNode.J1939NmFunction);
+            writeSD(GID__DV_J1939NmNodeNameFunctionInstance, nmNode.J1939NmFunctionInstance);
+            writeSD(GID__DV_J1939NmNodeNameIdentityNumber, nmNode.J1939NmIdentityNumber);
+            writeSD(GID__DV_J1939NmNodeNameIndustryGroup, nmNode.J1939NmIndustryGroup);
+            writeSD(GID__DV_J1939NmNodeNameManufacturerCode, nmNode.J1939NmManufacturerCode);
+            writeSD(GID__DV_J1939NmNodeNameVehicleSystem, nmNode.J1939NmVehicleSystem);
+            writeSD(GID__DV_J1939NmNodeNameVehicleSystemInstance, nmNode.J1939NmVehicleSystemInstance);
             writeEndElementCR();
         }
 
@@ -54,8 +51,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_FrArTpConfiguration);
-            writeSD(Constants.GID__DV_FrArTpMainFuncCycle, tpNode.CycleTimeMainFunction);
+            writeAttributeValue("GID", GID__DV_FrArTpConfiguration);
+            writeSD(GID__DV_FrArTpMainFuncCycle, tpNode.CycleTimeMainFunction);
             writeEndElementCR();
         }
 
@@ -67,9 +64,9 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_ToolData);
-            writeSD(Constants.GID__DV_ToolName, communicationCluster.ToolName);
-            writeSD(Constants.GID__DV_ToolVersion, communicationCluster.ToolVersion);
+            writeAttributeValue("GID", GID__DV_ToolData);
+            writeSD(GID__DV_ToolName, communicationCluster.ToolName);
+            writeSD(GID__DV_ToolVersion, communicationCluster.ToolVersion);
             writeEndElementCR();
         }
 
@@ -86,23 +83,23 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_CompanyData);
+            writeAttributeValue("GID", GID__DV_CompanyData);
             writeSD(
-                Constants.GID__DV_CompanyName,
+                GID__DV_CompanyName,
                 (!communicationCluster.Oem.HasValue)                        ? "" :
-                (communicationCluster.Oem == Oem.Ixvivan)                       ? Constants.GID__DV_CompanyName__Ixvivan :
-                (communicationCluster.Oem == Oem.Pelrenia)                     ? Constants.GID__DV_CompanyName__Pelrenia :
-                (communicationCluster.Oem == Oem.Daimler)                   ? Constants.GID__DV_CompanyName__Daimler :
-                (communicationCluster.Oem == Oem.SYRIRO)                       ? Constants.GID__DV_CompanyName__SYRIRO :
-                (communicationCluster.Oem == Oem.Ralretor)                      ? Constants.GID__DV_CompanyName__Ralretor :
-                (communicationCluster.Oem == Oem.Ford)                      ? Constants.GID__DV_CompanyName__Ford :
-                (communicationCluster.Oem == Oem.GM)                        ? Constants.GID__DV_CompanyName__GM :
-                (communicationCluster.Oem == Oem.Lorvitra)                     ? Constants.GID__DV_CompanyName__Lorvitra :
-                (communicationCluster.Oem == Oem.Selrodex)                     ? Constants.GID__DV_CompanyName__Jalberex :
-                (communicationCluster.Oem == Oem.Jalberex)                   ? Constants.GID__DV_CompanyName__Daimler :
-                (communicationCluster.Oem == Oem.Calrera)                       ? Constants.GID__DV_CompanyName__Calrera :
-                (communicationCluster.Oem == Oem.Telbevo)                       ? Constants.GID__DV_CompanyName__Telbevo :
-                (communicationCluster.Oem == Oem.TorronixAb)                   ? Constants.GID__DV_CompanyName__TorronixAb :
+                (communicationCluster.Oem == Oem.Ixvivan)                       ? GID__DV_CompanyName__Ixvivan :
+                (communicationCluster.Oem == Oem.Pelrenia)                     ? GID__DV_CompanyName__Pelrenia :
+                (communicationCluster.Oem == Oem.Daimler)                   ? GID__DV_CompanyName__Daimler :
+                (communicationCluster.Oem == Oem.SYRIRO)                       ? GID__DV_CompanyName__SYRIRO :
+                (communicationCluster.Oem == Oem.Ralretor)                      ? GID__DV_CompanyName__Ralretor :
+                (communicationCluster.Oem == Oem.Ford)                      ? GID__DV_CompanyName__Ford :
+                (communicationCluster.Oem == Oem.GM)                        ? GID__DV_CompanyName__GM :
+                (communicationCluster.Oem == Oem.Lorvitra)                     ? GID__DV_CompanyName__Lorvitra :
+                (communicationCluster.Oem == Oem.Selrodex)                     ? GID__DV_CompanyName__Jalberex :
+                (communicationCluster.Oem == Oem.Jalberex)                   ? GID__DV_CompanyName__Daimler :
+                (communicationCluster.Oem == Oem.Calrera)                       ? GID__DV_CompanyName__Calrera :
+                (communicationCluster.Oem == Oem.Telbevo)                       ? GID__DV_CompanyName__Telbevo :
+                (communicationCluster.Oem == Oem.TorronixAb)                   ? GID__DV_CompanyName__TorronixAb :
                 ""
             );
             writeEndElementCR();
@@ -116,8 +113,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_LinConfiguration);
-            writeSD(Constants.GID__DV_LinChannelBaudRate, linCluster.BaudRate);
+            writeAttributeValue("GID", GID__DV_LinConfiguration);
+            writeSD(GID__DV_LinChannelBaudRate, linCluster.BaudRate);
             writeEndElementCR();
         }
 
@@ -130,9 +127,9 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_LinIfConfiguration);
-            writeSD(Constants.GID__DV_LinIfJ2602HeaderTolerance, linCluster.J2602HeaderTolerance);
-            writeSD(Constants.GID__DV_LinIfJ2602ResponseToleranceTx, linCluster.J2602ResponseTolerance);
+            writeAttributeValue("GID", GID__DV_LinIfConfiguration);
+            writeSD(GID__DV_LinIfJ2602HeaderTolerance, linCluster.J2602HeaderTolerance);
+            writeSD(GID__DV_LinIfJ2602ResponseToleranceTx, linCluster.J2602ResponseTolerance);
             writeEndElementCR();
         }
 
@@ -146,13 +143,13 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             foreach (var slaveData in linScheduleTable.SlaveData)
             {
                 writeStartElementCR(SDG);
-                writeAttributeValue("GID", Constants.GID__DV_SlaveConfiguration);
-                writeSD(Constants.GID__DV_SlavePositionInTable, slaveData.Key);
-                writeSD(Constants.GID__DV_SlaveConfiguredNAD, slaveData.Value.ConfiguredNAD);
-                writeSD(Constants.GID__DV_SlaveSupplierID, slaveData.Value.SupplierID);
-                writeSD(Constants.GID__DV_SlaveFunctionID, slaveData.Value.FunctionID);
-                writeSD(Constants.GID__DV_SlaveVariantID, slaveData.Value.VariantID);
-                writeSD(Constants.GID__DV_SlaveMessageID, slaveData.Value.MessageID);
+                writeAttributeValue("GID", GID__DV_SlaveConfiguration);
+                writeSD(GID__DV_SlavePositionInTable, slaveData.Key);
+                writeSD(GID__DV_SlaveConfiguredNAD, slaveData.Value.ConfiguredNAD);
+                writeSD(GID__DV_SlaveSupplierID, slaveData.Value.SupplierID);
+                writeSD(GID__DV_SlaveFunctionID, slaveData.Value.FunctionID);
+                writeSD(GID__DV_SlaveVariantID, slaveData.Value.VariantID);
+                writeSD(GID__DV_SlaveMessageID, slaveData.Value.MessageID);
                 writeEndElementCR();
             }
         }
@@ -166,9 +163,9 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_CanIfConfiguration);
-            writeSD(Constants.GID__DV_CanIfRxPduCanIdMask, canFrameTriggering.RxMask);
-            writeSD(Constants.GID__DV_CanIfTxPduCanIdMask, canFrameTriggering.TxMask);
+            writeAttributeValue("GID", GID__DV_CanIfConfiguration);
+            writeSD(GID__DV_CanIfRxPduCanIdMask, canFrameTriggering.RxMask);
+            writeSD(GID__DV_CanIfTxPduCanIdMask, canFrameTriggering.TxMask);
             writeEndElementCR();
         }
 
@@ -181,23 +178,23 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_BusNmType);
+            writeAttributeValue("GID", GID__DV_BusNmType);
             if (communicationConnector.NmNodeType.HasValue)
             {
-                writeSD(Constants.GID__CanNm, (communicationConnector.NmNodeType ==  NmNodeType.None ||
+                writeSD(GID__CanNm, (communicationConnector.NmNodeType ==  NmNodeType.CanNm ||
                                                communicationConnector.NmNodeType == NmNodeType.CanOsekNm));
-                writeSD(Constants.GID__OsekNm, (communicationConnector.NmNodeType ==  NmNodeType.OsekNm ||
+                writeSD(GID__OsekNm, (communicationConnector.NmNodeType ==  NmNodeType.OsekNm ||
                                                 communicationConnector.NmNodeType == NmNodeType.CanOsekNm));
-                writeSD(Constants.GID__DV_NmStMgr, (communicationConnector.NmNodeType == NmNodeType.NmStMgrMaster)  ? "Master" :
+                writeSD(GID__DV_NmStMgr, (communicationConnector.NmNodeType == NmNodeType.NmStMgrMaster)  ? "Master" :
                                                    (communicationConnector.NmNodeType == NmNodeType.NmStMgrSlave)   ? "Slave" :
                                                    (communicationConnector.NmNodeType == NmNodeType.NmStMgrNoSleep) ? "NoSleep" : "");
-                writeSD(Constants.GID__DV_NmRalretorB, (communicationConnector.NmNodeType == NmNodeType.NmRalretorBMaster)  ? "kMaster" :
-                                                   (communicationConnector.NmNodeType == NmNodeType.NmRalretorBSlave15) ? Constants.GID__DV_NmRalretorB__kSlave15 :
-                                                   (communicationConnector.NmNodeType == NmNodeType.NmRalretorBSlave30) ? Constants.GID__DV_NmRalretorB__kSlave30 : "");
-                writeSD(Constants.GID__DV_NmRalretorC, (communicationConnector.NmNodeType == NmNodeType.NmRalretorCMaster) ? "kMaster" :
-                                                   (communicationConnector.NmNodeType == NmNodeType.NmRalretorCSlave)  ? Constants.GID__DV_NmRalretorC__kSlave : "");
+                writeSD(GID__DV_NmRalretorB, (communicationConnector.NmNodeType == NmNodeType.NmRalretorBMaster)  ? "kMaster" :
+                                                   (communicationConnector.NmNodeType == NmNodeType.NmRalretorBSlave15) ? GID__DV_NmRalretorB__kSlave15 :
+                                                   (communicationConnector.NmNodeType == NmNodeType.NmRalretorBSlave30) ? GID__DV_NmRalretorB__kSlave30 : "");
+                writeSD(GID__DV_NmRalretorC, (communicationConnector.NmNodeType == NmNodeType.NmRalretorCMaster) ? "kMaster" :
+                                                   (communicationConnector.NmNodeType == NmNodeType.NmRalretorCSlave)  ? GID__DV_NmRalretorC__kSlave : "");
             }
-            writeSD(Constants.GID__DV_NmEcuType, (!communicationConnector.NmEcuType.HasValue)              ? "" :
+            writeSD(GID__DV_NmEcuType, (!communicationConnector.NmEcuType.HasValue)              ? "" :
                                                  (communicationConnector.NmEcuType == NmEcuType.Master)    ? "Master" :
                                                  (communicationConnector.NmEcuType == NmEcuType.Slave)     ? "Slave" : "NoSleep");
             writeEndElementCR();
@@ -214,13 +211,13 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_ComConfiguration);
-            writeSD(Constants.GID__DV_ComFirstTimeout, iSignalPort.FirstTimeout);
-            writeSD(Constants.GID__DV_ComDataTimeoutAction, (!iSignalPort.TimeoutAction.HasValue         ) ? "" :
+            writeAttributeValue("GID", GID__DV_ComConfiguration);
+            writeSD(GID__DV_ComFirstTimeout, iSignalPort.FirstTimeout);
+            writeSD(GID__DV_ComDataTimeoutAction, (!iSignalPort.TimeoutAction.HasValue         ) ? "" :
                                                             (iSignalPort.TimeoutAction == TimeoutAction.None   ) ? "NONE" : "REPLACE"
             );
-            writeSD(Constants.GID__DV_ComDataTimeoutSubstitutionValue, iSignalPort.TimeoutSubstitutionValue);
-            writeSD(Constants.GID__DV_ComSignalInitValue, iSignalPort.InitValue);
+            writeSD(GID__DV_ComDataTimeoutSubstitutionValue, iSignalPort.TimeoutSubstitutionValue);
+            writeSD(GID__DV_ComSignalInitValue, iSignalPort.InitValue);
             writeEndElementCR();
         }
 
@@ -234,11 +231,11 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_OvtpConfiguration);
-            writeSD(Constants.GID__DV_OvtpPushApplication, iOvTpIPdu.OvtpPushApplication);
-            writeSD(Constants.GID__DV_OvtpApplicationId, iOvTpIPdu.OvtpApplicationId);
-            writeSD(Constants.GID__DV_OvtpSourceAddress, iOvTpIPdu.OvtpSourceAddressShort);
-            writeSD(Constants.GID__DV_OvtpTargetAddress, iOvTpIPdu.OvtpTargetAddressShort);
+            writeAttributeValue("GID", GID__DV_OvtpConfiguration);
+            writeSD(GID__DV_OvtpPushApplication, iOvTpIPdu.OvtpPushApplication);
+            writeSD(GID__DV_OvtpApplicationId, iOvTpIPdu.OvtpApplicationId);
+            writeSD(GID__DV_OvtpSourceAddress, iOvTpIPdu.OvtpSourceAddressShort);
+            writeSD(GID__DV_OvtpTargetAddress, iOvTpIPdu.OvtpTargetAddressShort);
             writeEndElementCR();
         }
 
@@ -251,12 +248,12 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_EcuCConfiguration);
+            writeAttributeValue("GID", GID__DV_EcuCConfiguration);
             if (ar40)
             {
-                writeSD(Constants.GID__DV_EcuCPduMetaDataLength, iPdu.MetaDataLength);
+                writeSD(GID__DV_EcuCPduMetaDataLength, iPdu.MetaDataLength);
             }
-            writeSD(Constants.GID__DV_EcuCPduJ1939Requestable, iPdu.J1939Requestable);
+            writeSD(GID__DV_EcuCPduJ1939Requestable, iPdu.J1939Requestable);
             writeEndElementCR();
         }
 
@@ -268,10 +265,10 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_EcuCConfiguration);
+            writeAttributeValue("GID", GID__DV_EcuCConfiguration);
             if (ar40)
             {
-                writeSD(Constants.GID__DV_EcuCPduMetaDataLength, pdu.MetaDataLength);
+                writeSD(GID__DV_EcuCPduMetaDataLength, pdu.MetaDataLength);
             }
             writeEndElementCR();
         }
@@ -284,8 +281,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_CanIfConfiguration);
-            writeSD(Constants.GID__DV_CanIfPduIdDataChecksumEnable, iSignalIPdu.ChecksumEnable);
+            writeAttributeValue("GID", GID__DV_CanIfConfiguration);
+            writeSD(GID__DV_CanIfPduIdDataChecksumEnable, iSignalIPdu.ChecksumEnable);
             writeEndElementCR();
         }
 
@@ -297,8 +294,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_LinIfConfiguration);
-            writeSD(Constants.GID__DV_LinIfJ2602ResponseToleranceRx, iSignalIPdu.J2602ResponseTolerance);
+            writeAttributeValue("GID", GID__DV_LinIfConfiguration);
+            writeSD(GID__DV_LinIfJ2602ResponseToleranceRx, iSignalIPdu.J2602ResponseTolerance);
             writeEndElementCR();
         }
 
@@ -310,8 +307,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_ComConfiguration);
-            writeSD(Constants.GID__DV_ComGwRoutingTimeout, iSignalIPdu.GwRoutingTimeout);
+            writeAttributeValue("GID", GID__DV_ComConfiguration);
+            writeSD(GID__DV_ComGwRoutingTimeout, iSignalIPdu.GwRoutingTimeout);
             writeEndElementCR();
         }
 
@@ -323,8 +320,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_PduRConfiguration);
-            writeSD(Constants.GID__DV_PduRRoutingPathIgnore, iSignalIPdu.PduRRoutingPathIgnore);
+            writeAttributeValue("GID", GID__DV_PduRConfiguration);
+            writeSD(GID__DV_PduRRoutingPathIgnore, iSignalIPdu.PduRRoutingPathIgnore);
             writeEndElementCR();
         }
 
@@ -337,11 +334,11 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_NmConfiguration);
-            writeSD(Constants.GID__DV_NmMonitoredPdu, iSignalIPdu.NmMonitoredPdu);
+            writeAttributeValue("GID", GID__DV_NmConfiguration);
+            writeSD(GID__DV_NmMonitoredPdu, iSignalIPdu.NmMonitoredPdu);
             foreach (var nmRxNodeID in iSignalIPdu.NmRxNodeIDs)
             {
-                writeSD(Constants.GID__DV_NmRxNodeID, nmRxNodeID);
+                writeSD(GID__DV_NmRxNodeID, nmRxNodeID);
             }
             writeEndElementCR();
         }
@@ -354,8 +351,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_CddConfiguration);
-            writeSD(Constants.GID__DV_CddMultiplexedIPdu, iSignalIPdu.MultiplexedIPdu != null ? makePduPath(iSignalIPdu.MultiplexedIPdu) : "");
+            writeAttributeValue("GID", GID__DV_CddConfiguration);
+            writeSD(GID__DV_CddMultiplexedIPdu, iSignalIPdu.MultiplexedIPdu != null ? makePduPath(iSignalIPdu.MultiplexedIPdu) : "");
             writeEndElementCR();
         }
 
@@ -371,12 +368,12 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_SecOCConfiguration);
-            writeSD(Constants.GID__DV_SecOCChallenge, iSignalIPdu.Challenge);
-            writeSD(Constants.GID__DV_SecOCCounter, iSignalIPdu.Counter);
-            writeSD(Constants.GID__DV_SecOCResetCounter, iSignalIPdu.ResetCounter);
-            writeSD(Constants.GID__DV_SecOCResponse, iSignalIPdu.Response);
-            writeSD(Constants.GID__DV_SecOCTripCounter, iSignalIPdu.TripCounter);
+            writeAttributeValue("GID", GID__DV_SecOCConfiguration);
+            writeSD(GID__DV_SecOCChallenge, iSignalIPdu.Challenge);
+            writeSD(GID__DV_SecOCCounter, iSignalIPdu.Counter);
+            writeSD(GID__DV_SecOCResetCounter, iSignalIPdu.ResetCounter);
+            writeSD(GID__DV_SecOCResponse, iSignalIPdu.Response);
+            writeSD(GID__DV_SecOCTripCounter, iSignalIPdu.TripCounter);
             writeEndElementCR();
         }
 
@@ -389,11 +386,11 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_NmConfiguration);
-            writeSD(Constants.GID__DV_NmFunction, iSignalToIPduMapping.NmFunction);
+            writeAttributeValue("GID", GID__DV_NmConfiguration);
+            writeSD(GID__DV_NmFunction, iSignalToIPduMapping.NmFunction);
             foreach (var nmRxNodeID in iSignalToIPduMapping.NmRxNodeIDs)
             {
-                writeSD(Constants.GID__DV_NmRxNodeID, nmRxNodeID);
+                writeSD(GID__DV_NmRxNodeID, nmRxNodeID);
             }
             writeEndElementCR();
         }
@@ -406,8 +403,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_IssmConfiguration);
-            writeSD(Constants.GID__DV_IssmSignal, iSignalToIPduMapping.AnmSignal);
+            writeAttributeValue("GID", GID__DV_IssmConfiguration);
+            writeSD(GID__DV_IssmSignal, iSignalToIPduMapping.AnmSignal);
             writeEndElementCR();
         }
 
@@ -420,9 +417,9 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_CddConfiguration);
-            writeSD(Constants.GID__DV_CddSelectorFieldLevel, iSignalToIPduMapping.SelectorFieldLevel);
-            writeSD(Constants.GID__DV_CddSelectorFieldCode, iSignalToIPduMapping.SelectorFieldCode);
+            writeAttributeValue("GID", GID__DV_CddConfiguration);
+            writeSD(GID__DV_CddSelectorFieldLevel, iSignalToIPduMapping.SelectorFieldLevel);
+            writeSD(GID__DV_CddSelectorFieldCode, iSignalToIPduMapping.SelectorFieldCode);
             writeEndElementCR();
         }
 
@@ -441,16 +438,16 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_J1939TpConfiguration);
+            writeAttributeValue("GID", GID__DV_J1939TpConfiguration);
 
-            writeSD(Constants.GID__DV_J1939TpPg, iPdu.J1939TpPg);
-            writeSD(Constants.GID__DV_J1939TpPgPGN, iPdu.J1939TpPgPGN);
-            writeSD(Constants.GID__DV_J1939TpPgDynLength, iPdu.J1939TpPgDynLength);
-            writeSD(Constants.GID__DV_J1939TpBroadcast, iPdu.J1939TpBroadcast);
-            writeSD(Constants.GID__DV_J1939TpFpTp, iPdu.J1939TpFpTp);
-            writeSD(Constants.GID__DV_J1939TpSa, iPdu.J1939TpSa);
-            writeSD(Constants.GID__DV_J1939TpDa, iPdu.J1939TpDa);
-            writeSD(Constants.GID__DV_J1939TpDirectPdu, iPdu.J1939TpDirectPdu != null ? makePduPath(iPdu.J1939TpDirectPdu) : "");
+            writeSD(GID__DV_J1939TpPg, iPdu.J1939TpPg);
+            writeSD(GID__DV_J1939TpPgPGN, iPdu.J1939TpPgPGN);
+            writeSD(GID__DV_J1939TpPgDynLength, iPdu.J1939TpPgDynLength);
+            writeSD(GID__DV_J1939TpBroadcast, iPdu.J1939TpBroadcast);
+            writeSD(GID__DV_J1939TpFpTp, iPdu.J1939TpFpTp);
+            writeSD(GID__DV_J1939TpSa, iPdu.J1939TpSa);
+            writeSD(GID__DV_J1939TpDa, iPdu.J1939TpDa);
+            writeSD(GID__DV_J1939TpDirectPdu, iPdu.J1939TpDirectPdu != null ? makePduPath(iPdu.J1939TpDirectPdu) : "");
             writeEndElementCR();
         }
 
@@ -462,8 +459,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_CanIfConfiguration);
-            writeSD(Constants.GID__DV_CanIfPduIdDataChecksumEnable, multiplexedIPdu.ChecksumEnable);
+            writeAttributeValue("GID", GID__DV_CanIfConfiguration);
+            writeSD(GID__DV_CanIfPduIdDataChecksumEnable, multiplexedIPdu.ChecksumEnable);
             writeEndElementCR();
         }
 
@@ -475,8 +472,8 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_SecOCConfiguration);
-            writeSD(Constants.GID__DV_SecOCFreshnessAlgorithm, securedIPdu.FreshnessAlgorithm);
+            writeAttributeValue("GID", GID__DV_SecOCConfiguration);
+            writeSD(GID__DV_SecOCFreshnessAlgorithm, securedIPdu.FreshnessAlgorithm);
             writeEndElementCR();
         }
 
@@ -488,10 +485,10 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
             }
 
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_NmConfiguration);
+            writeAttributeValue("GID", GID__DV_NmConfiguration);
             foreach (var nmRxNodeID in userDefinedPdu.NmRxNodeIDs)
             {
-                writeSD(Constants.GID__DV_NmRxNodeID, nmRxNodeID);
+                writeSD(GID__DV_NmRxNodeID, nmRxNodeID);
             }
             writeEndElementCR();
         }
@@ -499,21 +496,21 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         private void writeSDG_J1939Dcm(IJ1939DcmIPdu j1939DcmIPdu)
         {
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_J1939DcmConfiguration);
-            writeSD(Constants.GID__DV_J1939DcmDmxSupport, j1939DcmIPdu.DiagnosticMessageType);
+            writeAttributeValue("GID", GID__DV_J1939DcmConfiguration);
+            writeSD(GID__DV_J1939DcmDmxSupport, j1939DcmIPdu.DiagnosticMessageType);
             writeEndElementCR();
         }
 
         private void writeSDG_Dcm(IDcmIPdu dcmIPdu)
         {
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_DcmConfiguration);
-            writeSD(Constants.GID__DV_DcmConnectionCommunicationType, (dcmIPdu.CommunicationType == TpCommunicationType.Functional) ? "FUNCTIONAL" :
-                                                                      (dcmIPdu.CommunicationType == TpCommunicationType.Physical)   ? "PHYSICAL" : Constants.GID__DV_DcmConnectionCommunicationType__PhysicalUudt);
-            writeSD(Constants.GID__DV_DcmConnectionProtocolType, (!dcmIPdu.ProtocolType.HasValue)         ? "" :
-                                                                 (dcmIPdu.ProtocolType == DcmProtocolType.OBD) ? Constants.GID__DV_DcmConnectionProtocolType__OBD :
-                                                                 (dcmIPdu.ProtocolType == DcmProtocolType.UDS) ? Constants.GID__DV_DcmConnectionProtocolType__UDS : Constants.GID__DV_DcmConnectionProtocolType__ROE);
-            writeSD(Constants.GID__DV_DcmConnectionID, (dcmIPdu.ConnectionUnique)   ? "o" :
+            writeAttributeValue("GID", GID__DV_DcmConfiguration);
+            writeSD(GID__DV_DcmConnectionCommunicationType, (dcmIPdu.CommunicationType == TpCommunicationType.Functional) ? "FUNCTIONAL" :
+                                                                      (dcmIPdu.CommunicationType == TpCommunicationType.Physical)   ? "PHYSICAL" : GID__DV_DcmConnectionCommunicationType__PhysicalUudt);
+            writeSD(GID__DV_DcmConnectionProtocolType, (!dcmIPdu.ProtocolType.HasValue)         ? "" :
+                                                                 (dcmIPdu.ProtocolType == DcmProtocolType.OBD) ? GID__DV_DcmConnectionProtocolType__OBD :
+                                                                 (dcmIPdu.ProtocolType == DcmProtocolType.UDS) ? GID__DV_DcmConnectionProtocolType__UDS : GID__DV_DcmConnectionProtocolType__ROE);
+            writeSD(GID__DV_DcmConnectionID, (dcmIPdu.ConnectionUnique)   ? "o" :
                                                        (dcmIPdu.ConnectionID.HasValue) ? $"{dcmIPdu.ConnectionID.Value:X4}" : dcmIPdu.ConnectionName);
             writeEndElementCR();
         }
@@ -521,7 +518,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         private void writeSDG_NmUserData(INmPdu nmPdu)
         {
             writeStartElementCR(SDG);
-            writeAttributeValue("GID", Constants.GID__DV_SIGNAL_I_PDU_REF);
+            writeAttributeValue("GID", GID__DV_SIGNAL_I_PDU_REF);
             foreach (var nmUserData in nmPdu.NmUserDatas)
             {
                 if (nmUserData.Data != null)

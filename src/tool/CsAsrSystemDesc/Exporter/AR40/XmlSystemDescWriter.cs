@@ -2,13 +2,11 @@
 // Packages used
 // -----------------------------------------------------------------------------------------------
 using System.Collections.Generic;
-using GenTool_CsAsrSystemDesc.AR40;
 using GenTool_CsAsrSystemDesc.Model40;
-using GenTool_CsAsrSystemDesc.Util;
 
 namespace GenTool_CsAsrSystemDesc.Exporter.AR40
 {
-    internal class XmlSystemDescWriter : XmlArWriter
+    internal partial class XmlSystemDescWriter : XmlArWriter
     {
         // -----------------------------------------------------------------------------------------------
         // Class-private functions
@@ -192,7 +190,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
                 return;
             }
 
-            writeElementValue(CHANNEL_MODE, channelMode == CanTpChannelMode.FullDuplex ? CAN_TP_CHANNEL_MODE_TYPE__FULL_DUPLEX_MODE : CAN_TP_CHANNEL_MODE_TYPE__HALF_DUPLEX_MODE);
+            writeElementValue(CHANNEL_MODE, channelMode == CanTpChannelMode.FullDuplexMode ? CAN_TP_CHANNEL_MODE_TYPE__FULL_DUPLEX_MODE : CAN_TP_CHANNEL_MODE_TYPE__HALF_DUPLEX_MODE);
         }
         private void writeAddressingFormat(CanTpAddressingFormat? addressingFormat)
         {
@@ -240,11 +238,11 @@ namespace GenTool_CsAsrSystemDesc.Exporter.AR40
         }
         private void writeRunMode(RunMode runMode)
         {
-            writeElementValue(RUN_MODE, (runMode == RunMode.Continuous) ? RUN_MODE__RUN_CONTINUOUS : RUN_MODE__RUN_ONCE);
+            writeElementValue(RUN_MODE, (runMode == RunMode.RunContinuous) ? RUN_MODE__RUN_CONTINUOUS : RUN_MODE__RUN_ONCE);
         }
         private void writeChannelName(FlexrayChannelName channelName)
         {
-            writeElementValue(CHANNEL_NAME, (channelName == FlexrayChannelName.A) ? FLEXRAY_CHANNEL_NAME__CHANNEL_A : FLEXRAY_CHANNEL_NAME__CHANNEL_B);
+            writeElementValue(CHANNEL_NAME, (channelName == FlexrayChannelName.ChannelA) ? FLEXRAY_CHANNEL_NAME__CHANNEL_A : FLEXRAY_CHANNEL_NAME__CHANNEL_B);
         }
         private void writeTriggerMode(TriggerMode? triggerMode)
         {
