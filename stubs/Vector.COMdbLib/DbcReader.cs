@@ -207,7 +207,7 @@ namespace Vector.COMdbLib
         {
             CANFrame frame = findFrame(tok.NextText());
             tok.Expect(":");
-            while (!tok.AtEnd && !tok.Accept(";"))
+            while (!tok.Accept(";"))
             {
                 string name = tok.NextText();
                 if (frame != null && name != ",")
@@ -274,7 +274,7 @@ namespace Vector.COMdbLib
                 case "ENUM":
                     definition.DataType = COMdbLibDataType.COMdbLibDataTypeEnumeration;
                     long index = 0;
-                    while (!tok.AtEnd && !tok.Peek().Is(";"))
+                    while (!tok.Peek().Is(";"))
                     {
                         Token token = tok.Next();
                         if (!token.Is(","))
@@ -369,7 +369,7 @@ namespace Vector.COMdbLib
             {
                 mapped = findSignal(tok.NextText(), tok.NextText());
             }
-            while (mapped != null && !tok.AtEnd && !tok.Peek().Is(";"))
+            while (mapped != null && !tok.Peek().Is(";"))
             {
                 long value = (long)Tokenizer.ParseNumber(tok.NextText());
                 ((Signal)mapped.Signal).Encodings.Add(value, tok.NextText());
@@ -398,7 +398,7 @@ namespace Vector.COMdbLib
             MappedSignalGroup mappedGroup = new MappedSignalGroup { SignalGroup = group, Startbit = uint.MaxValue };
             tok.Next();
             tok.Expect(":");
-            while (!tok.AtEnd && !tok.Peek().Is(";"))
+            while (!tok.Peek().Is(";"))
             {
                 string name = tok.NextText();
                 MappedSignal mapped;
@@ -433,7 +433,7 @@ namespace Vector.COMdbLib
             {
                 mapped.Multiplexor = multiplexor;
                 mapped.Ranges.Clear();
-                while (!tok.AtEnd && !tok.Peek().Is(";"))
+                while (!tok.Peek().Is(";"))
                 {
                     string range = tok.NextText();
                     int dash = range.IndexOf('-', 1);

@@ -113,8 +113,13 @@ namespace Vector.COMdbLib
             return pos + ahead < tokens.Count ? tokens[pos + ahead] : new Token { Line = int.MaxValue };
         }
 
+        // the next token; the text must not end before it
         internal Token Next()
         {
+            if (AtEnd)
+            {
+                throw new System.FormatException("unexpected end of file");
+            }
             Token token = Peek();
             pos++;
             return token;
