@@ -11,6 +11,10 @@ using GenTool_CsAsrSystemDesc.Logging;
 
 using ISystemSignal = GenTool_CsAsrSystemDesc.Model40.ISystemSignal;
 using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model40.ISystemSignalGroup;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model40.CommunicationDirection;
+using ByteOrder = GenTool_CsAsrSystemDesc.Model40.ByteOrder;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
@@ -399,19 +403,19 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 									{
 										baseTypeName = signal.IsSigned ? "sint8" : "uint8";
 										bitSize = 8;
-										baseTypeEncoding = signal.IsSigned ? BaseTypeEncoding.TwosComplement : BaseTypeEncoding.None;
+										baseTypeEncoding = signal.IsSigned ? BaseTypeEncoding.TwoC : BaseTypeEncoding.None;
 									}
 									else if ( signal.Bitcount <= 16 )
 									{
 										baseTypeName = signal.IsSigned ? "sint16" : "uint16";
 										bitSize = 16;
-										baseTypeEncoding = signal.IsSigned ? BaseTypeEncoding.TwosComplement : BaseTypeEncoding.None;
+										baseTypeEncoding = signal.IsSigned ? BaseTypeEncoding.TwoC : BaseTypeEncoding.None;
 									}
 									else if ( signal.Bitcount <= 32 )
 									{
 										baseTypeName = signal.IsSigned ? "sint32" : "uint32";
 										bitSize = 32;
-										baseTypeEncoding = signal.IsSigned ? BaseTypeEncoding.TwosComplement : BaseTypeEncoding.None;
+										baseTypeEncoding = signal.IsSigned ? BaseTypeEncoding.TwoC : BaseTypeEncoding.None;
 									}
 									else
 									{
