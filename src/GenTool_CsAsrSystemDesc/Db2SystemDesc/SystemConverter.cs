@@ -8,6 +8,8 @@ using GenTool_CsAsrSystemDesc.DbExtension;
 
 using ISignalIPdu = GenTool_CsAsrSystemDesc.Model.ISignalIPdu;
 using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model.IMultiplexedIPdu;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+using INPdu = GenTool_CsAsrSystemDesc.Model.INPdu;
 using ICanCluster = GenTool_CsAsrSystemDesc.Model.ICanCluster;
 using ILinCluster = GenTool_CsAsrSystemDesc.Model.ILinCluster;
 using IEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;

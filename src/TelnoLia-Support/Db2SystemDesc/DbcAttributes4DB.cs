@@ -609,22 +609,22 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
         pathCfg = args[0];
         args[0] = "";
       }
-      else if (args.Length >= 1 && System.IO.Directory.Exists(args[0]) && System.IO.File.Exists(args[0] + @"\LegacyDb2SystemDescrConverter.config"))
+      else if (args.Length >= 1 && System.IO.Directory.Exists(args[0]) && System.IO.File.Exists(System.IO.Path.Combine(args[0], "LegacyDb2SystemDescrConverter.config")))
       {
         // - possibility 2: first command line argument is the path to a directory, that contains a configuration file
-        pathCfg = args[0] + @"\" + "LegacyDb2SystemDescrConverter.config";
+        pathCfg = System.IO.Path.Combine(args[0], "LegacyDb2SystemDescrConverter.config");
         args[0] = "";
       }
-      else if (System.IO.File.Exists(path + @"\" + "LegacyDb2SystemDescrConverter.config"))
+      else if (System.IO.File.Exists(System.IO.Path.Combine(path, "LegacyDb2SystemDescrConverter.config")))
       {
         // - possibility 3: the local directory
-        pathCfg = path + @"\" + "LegacyDb2SystemDescrConverter.config";
+        pathCfg = System.IO.Path.Combine(path, "LegacyDb2SystemDescrConverter.config");
 
       }
-      else if (System.IO.File.Exists(path + @"\..\..\..\bin\" + "LegacyDb2SystemDescrConverter.config"))
+      else if (System.IO.File.Exists(System.IO.Path.Combine(path, "..", "..", "..", "bin", "LegacyDb2SystemDescrConverter.config")))
       {
         // - possibility 4: 'bin' directory three levels above (development only)
-        pathCfg = path + @"\..\..\..\bin\" + "LegacyDb2SystemDescrConverter.config";
+        pathCfg = System.IO.Path.Combine(path, "..", "..", "..", "bin", "LegacyDb2SystemDescrConverter.config");
       }
 
       setOptions(args);

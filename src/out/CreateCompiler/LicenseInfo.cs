@@ -31,7 +31,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 			}
 
 			ILicenseModel licenseModel = LicenseFactory.Instance;
-			Uri licenseUri = new Uri("file:" + licenseFileName);
+			Uri licenseUri = new Uri(licenseFileName);
 			try
 			{
 				licenseModel.InitLicense(licenseUri);
@@ -103,8 +103,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 			string[] searchPaths = new string[]
 			{
 				converterPath,
-				converterPath + "\\..\\..\\",
-				converterPath + "\\..\\..\\..\\SIP\\"
+				Path.Combine(converterPath, "..", ".."),
+				Path.Combine(converterPath, "..", "..", "..", "SIP")
 			};
 
 			foreach (string searchPath in searchPaths)

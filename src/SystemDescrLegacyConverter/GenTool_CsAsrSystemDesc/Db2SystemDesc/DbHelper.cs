@@ -126,7 +126,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 else
                 {
                     // take all elements before last '\' in target path as directory
-                    int last = targetPath.LastIndexOf("\\");
+                    int last = targetPath.LastIndexOf(Path.DirectorySeparatorChar);
                     if (last >= 0)
                     {
                         string first = targetPath.Substring(0, last);
@@ -134,9 +134,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         {
                             targetDir = first;
                         }
-                        else if (Directory.Exists(targetDir + "\\" + first))
+                        else if (Directory.Exists(Path.Combine(targetDir, first)))
                         {
-                            targetDir = targetDir + "\\" + first;
+                            targetDir = Path.Combine(targetDir, first);
                         }
                     }
                     FileInfo fileInfo = new FileInfo(targetPath);
@@ -433,10 +433,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
             Assembly thisProcess = Assembly.GetEntryAssembly();
             FileInfo fileInfo = new FileInfo(thisProcess.Location);
             string baseDir = fileInfo.DirectoryName;
-            string fibexconverter = baseDir + "\\VecConv.exe";
+            string fibexconverter = Path.Combine(baseDir, "VecConv.exe");
             if (!File.Exists(fibexconverter))
             {
-                fibexconverter = baseDir + @"\..\..\..\bin\VecConv.exe";
+                fibexconverter = Path.Combine(baseDir, "..", "..", "..", "bin", "VecConv.exe");
                 if (!File.Exists(fibexconverter))
                 {
                     VConsole.WriteError("Directory {0} contains no Fibex+ converter", baseDir);
@@ -545,10 +545,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
             Assembly thisProcess = Assembly.GetEntryAssembly();
             FileInfo fileInfo = new FileInfo(thisProcess.Location);
             string baseDir = fileInfo.DirectoryName;
-            string dbcconverter = baseDir + @"\DBC2DBC_Converter.exe";
+            string dbcconverter = Path.Combine(baseDir, "DBC2DBC_Converter.exe");
             if (!File.Exists(dbcconverter))
             {
-                dbcconverter = baseDir + @"\..\..\..\bin\DBC2DBC_Converter.exe";
+                dbcconverter = Path.Combine(baseDir, "..", "..", "..", "bin", "DBC2DBC_Converter.exe");
                 if (!File.Exists(dbcconverter))
                 {
                     VConsole.WriteError("Directory {0} contains no {1} converter", baseDir, oem);
@@ -598,7 +598,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
         // path of the generated system description file
         public string GetSystemDescFile()
         {
-            return targetDir + "\\" + targetFile + targetExt;
+            return Path.Combine(targetDir, targetFile + targetExt);
         }
 
         public long GetEcuExtractFilesCount(List<Model.IEcuInstance> ecuInstances)
@@ -622,7 +622,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 // extract only ECUs flagged for extraction
                 if (ecuInstance.Extract)
                 {
-                    extractFiles[ecuInstance.Index] = targetDir + "\\" + targetFile + "_" + ecuInstance.ShortName + targetExt;
+                    extractFiles[ecuInstance.Index] = Path.Combine(targetDir, targetFile + "_" + ecuInstance.ShortName + targetExt);
                 }
             }
             return extractFiles;
@@ -649,7 +649,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 // extract only ECUs flagged for extraction
                 if (ecuInstance.Extract)
                 {
-                    extractFiles[ecuInstance.Index] = targetDir + "\\" + targetFile + "_" + ecuInstance.ShortName + targetExt;
+                    extractFiles[ecuInstance.Index] = Path.Combine(targetDir, targetFile + "_" + ecuInstance.ShortName + targetExt);
                 }
             }
             return extractFiles;
@@ -657,7 +657,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
         public string GetSwComponentFile(string suffix)
         {
-            return targetDir + "\\" + targetFile + suffix + targetExt;
+            return Path.Combine(targetDir, targetFile + suffix + targetExt);
         }
 
         // search for input files by extension
