@@ -2,6 +2,10 @@ using System;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Logging;
 using GenTool_CsAsrSystemDesc.Model;
+using ICanCluster = GenTool_CsAsrSystemDesc.Model.ICanCluster;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;
+using INPdu = GenTool_CsAsrSystemDesc.Model.INPdu;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
@@ -265,7 +269,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
                                 ITpAddress targetAddress = !dataPdu.TargetTpAddress.HasValue
                                     ? null : getTpAddress(channel, dataPdu.TargetTpAddress.Value);
-                                if (getFunctionalAddressingFormat() == NetworkAddressingFormat.Standard)
+                                if (getFunctionalAddressingFormat() == CanTpAddressingFormat.Standard)
                                 {
                                     ICanTpConnectionChannel canTpConnectionChannel = channel.CreateCanTpConnectionChannel(
                                         connection.ShortName, getFunctionalAddressingFormat(), transmitPdu.TpBs,

@@ -4,6 +4,12 @@ using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Logging;
 using GenTool_CsAsrSystemDesc.Model;
 using Vector.COMdbLib;
+using ICanCluster = GenTool_CsAsrSystemDesc.Model.ICanCluster;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;
+using ISignalIPdu = GenTool_CsAsrSystemDesc.Model.ISignalIPdu;
+using ISystemSignal = GenTool_CsAsrSystemDesc.Model.ISystemSignal;
+using IIPduTiming = GenTool_CsAsrSystemDesc.DbExtension.IIPduTiming;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
@@ -65,7 +71,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                     IDcmIPdu arDcmIPdu = arSystemManager.GetDcmIPdu(dbFrame.Name, channelName);
                     if (arDcmIPdu != null && arDcmIPdu.CommunicationType == TpCommunicationType.Physical)
                     {
-                        if (arDcmIPdu.Direction == TpDirection.Reception)
+                        if (arDcmIPdu.Direction == DiagnosticDirection.Request)
                         {
                             if (dbFrame.Name.EndsWith("_Req") == true)
                                 arDcmIPdu.ConnectionName = dbFrame.Name.Substring(0, dbFrame.Name.Length - 4);

@@ -6,6 +6,10 @@ using GenTool_CsAsrSystemDesc.Logging;
 using GenTool_CsAsrSystemDesc.Model;
 using Vector.COMdbLib;
 using AccessRights = GenTool_CsAsrSystemDesc.Model.AccessRights;
+using ICanCluster = GenTool_CsAsrSystemDesc.Model.ICanCluster;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;
+using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model.IMultiplexedIPdu;
+using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model.ISystemSignalGroup;
 
 #endregion
 

@@ -4,12 +4,16 @@ using GenTool_CsAsrSystemDesc.Model;
 using System;
 using System.Collections.Generic;
 using GenTool_CsAsrSystemDesc.DbExtension;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;
+using INPdu = GenTool_CsAsrSystemDesc.Model.INPdu;
+using ISignalIPdu = GenTool_CsAsrSystemDesc.Model.ISignalIPdu;
+using ISystemSignal = GenTool_CsAsrSystemDesc.Model.ISystemSignal;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
-    class DbcConverter : Converter
+    partial class DbcConverter : Converter
     {
-        protected readonly DbcAttributes attributes;
 
         protected enum NmType : int
         {

@@ -8,7 +8,6 @@ using GenTool_CsAsrSystemDesc.Logging;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
-  using COMDBLib;
 
   partial class DbcConverter : Converter
   {
@@ -207,7 +206,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         lSrcNode.RegisterEcu(lTxComCon.Parent);
                       }
                       ITpAddress lTgtAdr = lDiagnosticReqIPdu.TargetTpAddress == null ? null : getTpAddress(lPhysicalChannel, lDiagnosticReqIPdu.TargetTpAddress.Value);
-                      if (getFunctionalAddressingFormat() == AddressingFormat.NORMAL)
+                      if (getFunctionalAddressingFormat() == CanTpAddressingFormat.Standard)
                       {
                         ICanTpConnectionChannel lReqCanTpConnCh = lPhysicalChannel.CreateCanTpConnectionChannel(
                           "",

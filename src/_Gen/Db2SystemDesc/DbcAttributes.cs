@@ -1358,7 +1358,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
       return values;
     }
 
-    public virtual DbcAttrCanFrame GetValues(ICANFrame dbCanFrame, GenTool_CsAsrSystemDesc.DbExtension.ISystemManager xtSystemManager)
+    public virtual DbcAttrCanFrame GetValues(ICANFrame dbCanFrame, GenTool_CsAsrSystemDesc.DbExtension.ISystemManager xtSystemManager = null)
     {
       DbcAttrCanFrame values = new DbcAttrCanFrame();
 

@@ -4,7 +4,6 @@ using Vector.COMdbLib;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Logging;
 using GenTool_CsAsrSystemDesc.Model;
-using GenTool_CsAsrSystemDesc.Util;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
@@ -15,7 +14,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
     private void createPduToFrameMapping(GenTool_CsAsrSystemDesc.Model.IFrame arFrame, GenTool_CsAsrSystemDesc.Model.IPdu arPdu)
     {
       if (arFrame == null) return;
-      arFrame.CreatePduToFrameMapping(arPdu.ShortName, "", GenTool_CsAsrSystemDesc.Model.ByteOrder.MostSignificantByteLast, arPdu, 0);
+      arFrame.CreatePduToFrameMapping(arPdu.ShortName, "", GenTool_CsAsrSystemDesc.Model.ByteOrder.MostSignificantByteLast, arPdu, 0, null);
     }
 
     private void addIPduTriggering(GenTool_CsAsrSystemDesc.Model.ICanFrameTriggering arCanFrameTriggering, GenTool_CsAsrSystemDesc.Model.IIPduTriggering arIPduTriggering)
@@ -24,7 +23,6 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
       arCanFrameTriggering.AddIPduTriggering(arIPduTriggering);
     }
 
-    protected readonly DbcAttributes attributes;
     private bool needsFrame(MessageType messageType, ICANFrame dbCanFrame)
     {
       return true;
@@ -124,7 +122,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
           var groupName = signalGroupData.SignalGroup.ShortName;
           GenTool_CsAsrSystemDesc.Model.IISignal i = arSystemManager.CreateISignal(PACKAGE_ISIGNAL, groupName, frSuffix, "", signalGroupData.SignalGroup);
           if (i == null) continue;
-          arSignalIPdu.CreateISignalToIPduMapping(groupName, "", signalGroupData.ByteOrder, i, signalGroupData.StartPosition);
+          arSignalIPdu.CreateISignalToIPduMapping(groupName, "", signalGroupData.ByteOrder, i, signalGroupData.StartPosition, null);
           var signalEnumerator = signalGroupData.Signals.GetEnumerator();
           try
           {
@@ -170,7 +168,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
         var groupName = t.SignalGroup.ShortName;
         GenTool_CsAsrSystemDesc.Model.IISignal i = arSystemManager.CreateISignal(PACKAGE_ISIGNAL, groupName, frSuffix, "", t.SignalGroup);
         if (i == null) continue;
-        multiplexedPartIPdu.CreateISignalToIPduMapping(groupName, "", t.ByteOrder, i, t.StartPosition);
+        multiplexedPartIPdu.CreateISignalToIPduMapping(groupName, "", t.ByteOrder, i, t.StartPosition, null);
       }
     }
     #endregion
@@ -441,7 +439,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
         GenTool_CsAsrSystemDesc.Model.IISignal isignal = arSystemManager.CreateISignal(PACKAGE_ISIGNAL, signalName, frSuffix, "", proxySignal.Value);
         if (isignal == null) continue;
         isignal.IsProxySignal = true;
-        arSignalIPdu.CreateISignalToIPduMapping(signalName, "", GenTool_CsAsrSystemDesc.Model.ByteOrder.MostSignificantByteLast, isignal, proxySignal.Key);
+        arSignalIPdu.CreateISignalToIPduMapping(signalName, "", GenTool_CsAsrSystemDesc.Model.ByteOrder.MostSignificantByteLast, isignal, proxySignal.Key, null);
         var isignalTriggeringName = "ST_" + signalName + "__" + ((IStructDef) dbCanFrame).Name;
         GenTool_CsAsrSystemDesc.Model.IISignalTriggering isignalT = arPhysicalChannel.CreateISignalTriggering(isignalTriggeringName, "", isignal);
         if (isignalT != null)

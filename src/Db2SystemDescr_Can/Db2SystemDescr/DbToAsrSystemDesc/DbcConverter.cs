@@ -15,7 +15,6 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
  internal partial class DbcConverter : Converter
  {
-  protected readonly DbcAttributes attributes;
 
 
   public virtual void SetCanNmAttributes
@@ -259,7 +258,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
     if 
     ( 
-       ( nmType == NmType.OsekNM ) ||
+       ( nmType == NmType.NmAsr ) ||
         ( nmType == NmType.OSEK ) ||
        ( nmType == NmType.NmStMgr ) ||
        ( nmType == NmType.GMLAN ) ||
@@ -267,9 +266,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
        ( nmType == NmType.Unknown ) 
     )
     {
-     ccAr.NmNodeType = nmType == NmType.NmStMgr ? ArDb.NmNodeType.NmNmStMgr :
-                       (nmType == NmType.OSEK) ? ArDb.NmNodeType.NmOsekNm : 
-                       ArDb.NmNodeType.NmAsr;
+     ccAr.NmNodeType = nmType == NmType.NmStMgr ? ArDb.NmNodeType.NmStMgrNoSleep :
+                       (nmType == NmType.OSEK) ? ArDb.NmNodeType.OsekNm : 
+                       ArDb.NmNodeType.CanNm;
 
      if ((msgTxCount != 0) && (msgTxCount > 1))
      {

@@ -5,6 +5,11 @@ using Vector.COMdbLib;
 
 using GenTool_CsAsrSystemDesc.Model;
 using GenTool_CsAsrSystemDesc.DbExtension;
+using ICanCluster = GenTool_CsAsrSystemDesc.Model.ICanCluster;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;
+using INPdu = GenTool_CsAsrSystemDesc.Model.INPdu;
+using ISystemSignal = GenTool_CsAsrSystemDesc.Model.ISystemSignal;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 { /// <summary>

@@ -3,11 +3,16 @@ using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Model;
 using Vector.COMdbLib;
 using ICanCluster = GenTool_CsAsrSystemDesc.Model.ICanCluster;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model.IMultiplexedIPdu;
+using ISignalIPdu = GenTool_CsAsrSystemDesc.Model.ISignalIPdu;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
     internal class DbcConverter4Ralretor : DbcConverter
     {
+        private const string SEPARATOR = "__";
+
         public DbcConverter4Ralretor(DbcAttributes4Ralretor attributes)
             : base(Oem.Ralretor, attributes)
         {
@@ -23,7 +28,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 MessageType msgType = attrCanFrame.MessageType;
                 string frSuffix = SEPARATOR + dbCanFrame.Name + clSuffix;
 
-                if (msgType == MessageType.Normal)
+                if (msgType == MessageType.Sig)
                 {
                     ISignalIPdu ip = arSystemManager.GetSignalIPdu(dbCanFrame.Name, clSuffix);
                     if (ip != null)

@@ -5,6 +5,12 @@ using Vector.COMdbLib;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model.CommunicationDirection;
+using ICanCluster = GenTool_CsAsrSystemDesc.Model.ICanCluster;
+using ISignalIPdu = GenTool_CsAsrSystemDesc.Model.ISignalIPdu;
+using ISystemSignal = GenTool_CsAsrSystemDesc.Model.ISystemSignal;
+using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model.ISystemSignalGroup;
+using ByteOrder = GenTool_CsAsrSystemDesc.Model.ByteOrder;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
@@ -281,10 +287,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 else if (messageType == MessageType.Mx)
                 {
                     var muxSig = dbCanFrame.MultiplexorSignals[0];
-                    var dbSignal = muxSig.Signal;
-                    if (dbSignal == null) continue;
+                    var dbMuxSignal = muxSig.Signal;
+                    if (dbMuxSignal == null) continue;
 
-                    var muxSignalSysName = getSignalName(dbCanFrame, dbSignal);
+                    var muxSignalSysName = getSignalName(dbCanFrame, dbMuxSignal);
 
                     var mxIPdu = arSystemManager.CreateMultiplexedIPdu(PACKAGE_PDU,
                                                               dbCanFrame.Name,
@@ -292,7 +298,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                                               "",
                                                               8*getLength(dbCanFrame),
                                                               getByteOrder(muxSig),
-                                                              dbSignal.Bitcount,
+                                                              dbMuxSignal.Bitcount,
                                                               muxSig.Startbit);
                     if (mxIPdu == null) continue;
 
@@ -324,7 +330,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
                         foreach (var selectorValue in getMultiplexorValues(dbMappedSignal))
                         {
-                            var selectorSuffix = getMultiplexorSuffix(dbSignal, selectorValue);
+                            var selectorSuffix = getMultiplexorSuffix(dbMuxSignal, selectorValue);
 
                             ISignalIPdu mxBranchIPdu = null;
                             IIPduTriggering mxBranchIpduTrig = null;

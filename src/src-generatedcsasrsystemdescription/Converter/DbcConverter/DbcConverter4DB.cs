@@ -5,6 +5,15 @@ using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Logging;
 using GenTool_CsAsrSystemDesc.Model;
 using Vector.COMdbLib;
+using ICanCluster = GenTool_CsAsrSystemDesc.Model.ICanCluster;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;
+using IIPduTiming = GenTool_CsAsrSystemDesc.Model.IIPduTiming;
+using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model.IMultiplexedIPdu;
+using ISignalIPdu = GenTool_CsAsrSystemDesc.Model.ISignalIPdu;
+using ISystemSignal = GenTool_CsAsrSystemDesc.Model.ISystemSignal;
+using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model.ISystemSignalGroup;
+using ByteOrder = GenTool_CsAsrSystemDesc.Model.ByteOrder;
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
   class DbcConverter4DB : DbcConverter
@@ -39,7 +48,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                   if (arSystemSignal.DataType == null)
                     continue;
                   SubType signalSubType = getSubType(signal);
-                  Converter.SubType systemSignalSubType = (object) arSystemSignal.DataType is IBooleanType ? Converter.SubType.Boolean : ((object) arSystemSignal.DataType is IIntegerType ? Converter.SubType.Integer : ((object) arSystemSignal.DataType is IRealType && (arSystemSignal.DataType as IRealType).Encoding == RealTypeEncoding.Single ? Converter.SubType.RealSingle : ((object) arSystemSignal.DataType is IRealType && (arSystemSignal.DataType as IRealType).Encoding == RealTypeEncoding.Double ? Converter.SubType.RealDouble : Converter.SubType.StringType)));
+                  Converter.SubType systemSignalSubType = (object) arSystemSignal.DataType is IBooleanType ? Converter.SubType.Boolean : ((object) arSystemSignal.DataType is IIntegerType ? Converter.SubType.Integer : ((object) arSystemSignal.DataType is IRealType && (arSystemSignal.DataType as IRealType).Encoding == RealTypeEncoding.Single ? Converter.SubType.RealSingle : ((object) arSystemSignal.DataType is IRealType && (arSystemSignal.DataType as IRealType).Encoding == RealTypeEncoding.Double ? Converter.SubType.RealDouble : Converter.SubType.String)));
                   if (signalSubType != systemSignalSubType)
                     VConsole.WriteError("{0} signal {1} has different type than existing {2} system signal", (object) getSubTypeName(signalSubType), (object) signalName, (object) getSubTypeName(systemSignalSubType));
                 }
@@ -205,7 +214,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
               {
                 IISignal element = arSystemManager.CreateISignal(PACKAGE_ISIGNAL, name, frSuffix, "", systemSignalGroup);
                 if (element != null)
-                  arSignalIPdu.CreateISignalToIPduMapping(name, "", valuesDb.FlexKomIsMotorola ? ByteOrder.MostSignificantByteLast : ByteOrder.MostSignificantByteFirst, element, valuesDb.FlexKomSigStartPos.Value);
+                  arSignalIPdu.CreateISignalToIPduMapping(name, "", valuesDb.FlexKomIsMotorola ? ByteOrder.MostSignificantByteLast : ByteOrder.MostSignificantByteFirst, element, valuesDb.FlexKomSigStartPos.Value, null);
               }
             }
           }
@@ -247,7 +256,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                   }
                   else if (multiplexedPartIpdu.GetISignalToIPduMapping(name) != null)
                     continue;
-                  multiplexedPartIpdu.CreateISignalToIPduMapping(name, "", valuesDb.FlexKomIsMotorola ? ByteOrder.MostSignificantByteLast : ByteOrder.MostSignificantByteFirst, element, valuesDb.FlexKomSigStartPos.Value);
+                  multiplexedPartIpdu.CreateISignalToIPduMapping(name, "", valuesDb.FlexKomIsMotorola ? ByteOrder.MostSignificantByteLast : ByteOrder.MostSignificantByteFirst, element, valuesDb.FlexKomSigStartPos.Value, null);
                 }
               }
             }

@@ -1,14 +1,12 @@
 using System;
 using System.Xml.Schema;
 using GenTool_CsAsrSystemDesc.Model;
-using GenTool_CsAsrSystemDesc.XML_Schema;
 using Vector.COMdbLib;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
     partial class DbcConverter : Converter
     {
-        protected readonly DbcAttributes attributes;
 
         public void SetBusTimingAttributes(ICANBus dbCanBus, ICanCluster arCanCluster, SystemManager arSystemManager)
         {
