@@ -9,6 +9,11 @@ using IIPduTiming = GenTool_CsAsrSystemDesc.Model40.IIPduTiming;
 using ISystemSignal = GenTool_CsAsrSystemDesc.Model40.ISystemSignal;
 using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model40.ISystemSignalGroup;
 using ILinTpConnection = GenTool_CsAsrSystemDesc.Model40.ILinTpConnection;
+using ILinCluster = GenTool_CsAsrSystemDesc.Model40.ILinCluster;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
+using INPdu = GenTool_CsAsrSystemDesc.Model40.INPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model40.CommunicationDirection;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
@@ -98,7 +103,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
       // Create LIN data
       String clSuffix = "_o" + clName;
-      ByteOrder siByteOrder = dbLinBus.GetByteOrder() == Vector.COMdbLib.ByteOrder.Intel ? ByteOrder.Intel : ByteOrder.Motorola;
+      ByteOrder siByteOrder = dbLinBus.GetByteOrder() == Vector.COMdbLib.ByteOrder.Intel ? ByteOrder.MostSignificantByteLast : ByteOrder.MostSignificantByteFirst;
       long siStartPosition = dbLinBus.GetByteOrder() == Vector.COMdbLib.ByteOrder.Intel ? 7 : 0;
 
       SortedDictionary<String, DbExtension.IIPduTiming> nameToIPduTiming = new SortedDictionary<String, DbExtension.IIPduTiming>();
@@ -173,7 +178,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                   "",
                   siByteOrder,
                   arISignalIPdu,
-                  siStartPosition);
+                  siStartPosition, null);
 
                 if (arPduToFrameMapping != null)
                 {
@@ -219,7 +224,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                             "",
                             arISignal,
                             getByteOrder(dbMappedSignal),
-                            getStartPosition(dbMappedSignal));
+                            getStartPosition(dbMappedSignal), null);
 
                           // Create signal triggering
                           String stName = "ST_" + isName+"_o"+frName;
@@ -387,7 +392,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                   "",
                   siByteOrder,
                   arNPdu,
-                  siStartPosition);
+                  siStartPosition, null);
 
                 if (arPduToFrameMapping != null)
                 {
@@ -2115,7 +2120,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                     "",
                     arISignal,
                     siInfo.Value.Value,
-                    siInfo.Value.Key);
+                    siInfo.Value.Key, null);
 
                   // Create signal triggering
                   String resSTName = "ST_" + siName + "_o" + frName;

@@ -13,6 +13,12 @@ using AccessRights = GenTool_CsAsrSystemDesc.Model.AccessRights;
 using ByteOrder = GenTool_CsAsrSystemDesc.Model.ByteOrder;
 using ISystemSignal = GenTool_CsAsrSystemDesc.Model.ISystemSignal;
 using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model.ISystemSignalGroup;
+using ILinCluster = GenTool_CsAsrSystemDesc.Model.ILinCluster;
+using ISignalIPdu = GenTool_CsAsrSystemDesc.Model.ISignalIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model.CommunicationDirection;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+using INPdu = GenTool_CsAsrSystemDesc.Model.INPdu;
 
 #endregion
 
@@ -997,9 +1003,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                   {
                     // create data timing
                     byte[] databytes = dbConditionalChangeNADSlot.GetDataBytes();
-                    arLinFrameTriggering.CreateDataTiming(dbConditionalChangeNADSlot.SlotDelay / 1000.0, i, arLinSchedTable,
+                    arLinFrameTriggering.CreateDataTiming(dbConditionalChangeNADSlot.SlotDelay / 1000.0, i, arLinSchedTable, new long[] {
                                                           (long)databytes[0], (long)databytes[1], (long)databytes[2], (long)databytes[3],
-                                                          (long)databytes[4], (long)databytes[5], (long)databytes[6], (long)databytes[7]);
+                                                          (long)databytes[4], (long)databytes[5], (long)databytes[6], (long)databytes[7]});
                   } // if (arLinFrameTriggering != null)
                 } // if (dbConditionalChangeNADSlot.LINFrame != null)
               } // if (dbSchedTableSlot as IConditionalChangeNADSlot != null)
@@ -1014,9 +1020,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                   if (arLinFrameTriggering != null)
                   {
                     // create data timming
-                    arLinFrameTriggering.CreateDataTiming(dbFreeFormatSlot.SlotDelay / 1000.0, i, arLinSchedTable,
+                    arLinFrameTriggering.CreateDataTiming(dbFreeFormatSlot.SlotDelay / 1000.0, i, arLinSchedTable, new long[] {
                                                           (long)(dbFreeFormatSlot.Data0), (long)(dbFreeFormatSlot.Data1), (long)(dbFreeFormatSlot.Data2), (long)(dbFreeFormatSlot.Data3),
-                                                          (long)(dbFreeFormatSlot.Data4), (long)(dbFreeFormatSlot.Data5), (long)(dbFreeFormatSlot.Data6), (long)(dbFreeFormatSlot.Data7));
+                                                          (long)(dbFreeFormatSlot.Data4), (long)(dbFreeFormatSlot.Data5), (long)(dbFreeFormatSlot.Data6), (long)(dbFreeFormatSlot.Data7)});
                   } // if (arLinFrameTriggering != null)
                 } // if (dbFreeFormatSlot.LINFrame != null)
               } // if (dbSchedTableSlot as IFreeFormatSlot != null)
@@ -1062,9 +1068,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                   {
                     // create data timing
                     byte[] databytes = dbDataDumpSlot.GetDataBytes();
-                    arLinFrameTriggering.CreateDataTiming(dbDataDumpSlot.SlotDelay / 1000.0, i, arLinSchedTable,
+                    arLinFrameTriggering.CreateDataTiming(dbDataDumpSlot.SlotDelay / 1000.0, i, arLinSchedTable, new long[] {
                                                           (long)databytes[0], (long)databytes[1], (long)databytes[2], (long)databytes[3],
-                                                          (long)databytes[4], (long)databytes[5], (long)databytes[6], (long)databytes[7]);
+                                                          (long)databytes[4], (long)databytes[5], (long)databytes[6], (long)databytes[7]});
                   } // if (arLinFrameTriggering != null)
                 } // if (dbDataDumpSlot.LINFrame != null)
               } // if (dbSchedTableSlot as IDataDumpSlot != null)
@@ -1080,9 +1086,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                   {
                     // create data timing
                     byte[] databytes = dbAssignFrameIdRangeSlot.GetDataBytes();
-                    arLinFrameTriggering.CreateDataTiming(dbAssignFrameIdRangeSlot.SlotDelay / 1000.0, i, arLinSchedTable,
+                    arLinFrameTriggering.CreateDataTiming(dbAssignFrameIdRangeSlot.SlotDelay / 1000.0, i, arLinSchedTable, new long[] {
                                                           (long)databytes[0], (long)databytes[1], (long)databytes[2], (long)databytes[3],
-                                                          (long)databytes[4], (long)databytes[5], (long)databytes[6], (long)databytes[7]);
+                                                          (long)databytes[4], (long)databytes[5], (long)databytes[6], (long)databytes[7]});
                   } // if (arLinFrameTriggering != null)
                 } // if (dbAssignFrameIdRangeSlot.LINFrame != null)
               } // if (dbSchedTableSlot as IAssignFrameIdRangeSlot != null)
@@ -1098,9 +1104,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                   {
                     // create data timing
                     byte[] databytes = dbSaveConfigurationSlot.GetDataBytes();
-                    arLinFrameTriggering.CreateDataTiming(dbSaveConfigurationSlot.SlotDelay / 1000.0, i, arLinSchedTable,
+                    arLinFrameTriggering.CreateDataTiming(dbSaveConfigurationSlot.SlotDelay / 1000.0, i, arLinSchedTable, new long[] {
                                                           (long)databytes[0], (long)databytes[1], (long)databytes[2], (long)databytes[3],
-                                                          (long)databytes[4], (long)databytes[5], (long)databytes[6], (long)databytes[7]);
+                                                          (long)databytes[4], (long)databytes[5], (long)databytes[6], (long)databytes[7]});
                   } // if (arLinFrameTriggering != null)
                 } // if (dbSaveConfigurationSlot.LINFrame != null)
               } // if (dbSchedTableSlot as ISaveConfigurationSlot != null)

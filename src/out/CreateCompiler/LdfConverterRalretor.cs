@@ -32,7 +32,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 				string iSignalIPduName = "__" + frameName + systemSignalName;
 
 				// only normal messages
-				if (mt == MessageType.NORMAL)
+				if (mt == MessageType.Sig)
 				{
 					GenTool_CsAsrSystemDesc.Model.ISignalIPdu arSignalIPdu = arSystemManager.GetSignalIPdu(frameName, systemSignalName);
 

@@ -22,7 +22,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 string frameName = getFrameName(dbLinFrame);
                 string arPduName = "_o" + frameName + arClusterName;
 
-                if (msgType == MessageType.Appl)
+                if (msgType == MessageType.Sig)
                 {
                     IISignalIPdu arISignalIPdu = arSystemManager.GetISignalIPdu(frameName, arClusterName);
 

@@ -31,7 +31,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
 				switch (messageType)
 				{
-					case MessageType.SigStand:
+					case MessageType.Sig:
 						IISignalIPdu arISignalIPdu = arSystemManager.GetISignalIPdu(frameName, clSuffix);
 						if (arISignalIPdu != null)
 						{
