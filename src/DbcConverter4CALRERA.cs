@@ -1,8 +1,11 @@
 using Vector.COMdbLib;
-using GenTool_CsAsrSystemDesc.Db2SystemDesc.Com;
 using GenTool_CsAsrSystemDesc.DbExtension;
-using GenTool_CsAsrSystemDesc.Helper;
 using GenTool_CsAsrSystemDesc.Model40;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model40.CommunicationDirection;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
+using IIPduTiming = GenTool_CsAsrSystemDesc.Model40.IIPduTiming;
+using ByteOrder = GenTool_CsAsrSystemDesc.Model40.ByteOrder;
+using ISystemSignal = GenTool_CsAsrSystemDesc.Model40.ISystemSignal;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
     internal class DbcConverter4CALRERA : DbcConverter {
@@ -28,8 +31,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
         protected override void setRxTxBehavior(ICanFrameTriggering arCanFrameTriggering, MessageType messageType,
             bool canFD) {
             if (is19PF) {
-                arCanFrameTriggering.CanFrameRxBehavior = canFD ? CanFrameRxBehavior.CanFd : CanFrameRxBehavior.CanNoFd;
-                arCanFrameTriggering.CanFrameTxBehavior = canFD ? CanFrameTxBehavior.CanFd : CanFrameTxBehavior.CanNoFd;
+                arCanFrameTriggering.CanFrameRxBehavior = canFD ? CanFrameRxBehavior.CanFD : CanFrameRxBehavior.Can20;
+                arCanFrameTriggering.CanFrameTxBehavior = canFD ? CanFrameTxBehavior.CanFD : CanFrameTxBehavior.Can20;
             }
             else {
                 base.setRxTxBehavior(arCanFrameTriggering, messageType, canFD);
@@ -80,7 +83,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
             CommunicationDirection direction, string txCondition, IISignalIPdu arISignalIPdu,
             SystemManager arSystemManager) {
             var isignalIPduGroupShortname =
-                arEcuInstance.ShortName + "_o" + clName + (direction == CommunicationDirection.RX ? "_Rx" : "_Tx") +
+                arEcuInstance.ShortName + "_o" + clName + (direction == CommunicationDirection.In ? "_Rx" : "_Tx") +
                 txCondition;
             var arIScIPduGroup = getISignalIPduGroup(arEcuInstance, isignalIPduGroupShortname, direction, arSystemManager);
             if (arIScIPduGroup == null)
@@ -93,7 +96,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
             if (!is19PF)
                 return;
             var isignalIPduGroupShortname = arEcuInstance.ShortName + "_o" + clName +
-                                            (direction == CommunicationDirection.RX ? "_Rx_NM" : "_Tx_NM");
+                                            (direction == CommunicationDirection.In ? "_Rx_NM" : "_Tx_NM");
             var arIScIPduGroup = getISignalIPduGroup(arEcuInstance, isignalIPduGroupShortname, direction, arSystemManager);
             if (arIScIPduGroup == null)
                 return;

@@ -3,6 +3,8 @@ using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Logging;
 using GenTool_CsAsrSystemDesc.Model40;
 using Vector.COMdbLib;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
+using IIPduTiming = GenTool_CsAsrSystemDesc.DbExtension.IIPduTiming;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
@@ -34,7 +36,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                     IDcmIPdu arDcmIPdu = arSystemManager.GetDcmIPdu(dbCanFrame.Name, channelSuffix);
                     if (arDcmIPdu != null && TpCommunicationType.Physical == arDcmIPdu.CommunicationType)
                     {
-                        if (IpduType.Req == arDcmIPdu.PduType)
+                        if (DiagPduType.DiagRequest == arDcmIPdu.PduType)
                         {
                             if (dbCanFrame.Name.EndsWith("_Req"))
                             {

@@ -4,6 +4,8 @@ using GenTool_CsAsrSystemDesc.Db2SystemDesc;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Model40;
 using Vector.COMdbLib;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.DbExtension.CommunicationDirection;
+using PncGatewayType = GenTool_CsAsrSystemDesc.DbExtension.PncGatewayType;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {

@@ -460,7 +460,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                   }
 
                   if (isCanNmCluster(dbCanBus, osek, arCanCluster.J1939) &&
-                      (nmType == NmType._Yield ||
+                      (nmType == NmType.NmAsr ||
                        nmType == NmType.OSEK ||
                        nmType == NmType.GMLAN ||
                        nmType == NmType.TELBEVONmHigh ||
@@ -848,7 +848,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
                         if (arCanCommunicationConnector.NmEcuType == null)
                         {
-                          if (nmType == NmType._Yield ||
+                          if (nmType == NmType.NmAsr ||
                               nmType == NmType.OSEK ||
                               nmType == NmType.NmStMgr ||
                               nmType == NmType.GMLAN ||

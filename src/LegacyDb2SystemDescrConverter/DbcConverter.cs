@@ -1,24 +1,21 @@
 using Vector.COMdbLib;
 using GenTool_CsAsrSystemDesc.Model40;
 using GenTool_CsAsrSystemDesc.DbExtension;
-using GenTool_CsAsrSystemDesc.GeneratorConfig;
 using GenTool_CsAsrSystemDesc.Logging;
-using GenTool_CsAsrSystemDesc.Utl;
-using E2eD = GenTool_CsAsrSystemDesc.ExtensionToDatabase.E2e;
-using GenToolStart_CSharp;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ICanTpConnection = GenTool_CsAsrSystemDesc.Model40.ICanTpConnection;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
+using IIPduTiming = GenTool_CsAsrSystemDesc.Model40.IIPduTiming;
+using INPdu = GenTool_CsAsrSystemDesc.Model40.INPdu;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
     partial class DbcConverter : Converter
     {
         #region S U P P O R T   M E T H O D S
-
-        private const string ATTR_PROTOCOL_TYPE__J1939 = "J1939";
-
-        public readonly DbcAttributes attributes; // tolerate external access if needed, access rights to make life easier
 
         #region D I A G    R E L A T E D   S U P P O R T    M E T H O D S
 
@@ -251,7 +248,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
         {
             switch (signalSendType)
             {
-                case SignalSendType.Unknown:
+                case SignalSendType.None:
                     {
                         return SigSendType.NoSigSendType;
                     }
@@ -295,7 +292,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
         {
             switch (pduSendType)
             {
-                case PduSendType.Unknown:
+                case PduSendType.None:
                     {
                         return MsgSendType.NoMsgSendType;
                     }

@@ -7,10 +7,18 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
     using GenTool_CsAsrSystemDesc.DbExtension;
     using GenTool_CsAsrSystemDesc.Model40;
+    using ByteOrder = GenTool_CsAsrSystemDesc.Model40.ByteOrder;
+    using CommunicationDirection = GenTool_CsAsrSystemDesc.Model40.CommunicationDirection;
+    using ICanCluster = GenTool_CsAsrSystemDesc.Model40.ICanCluster;
+    using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
+    using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
+    using IJ1939Cluster = GenTool_CsAsrSystemDesc.Model40.IJ1939Cluster;
+    using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model40.IMultiplexedIPdu;
+    using INPdu = GenTool_CsAsrSystemDesc.Model40.INPdu;
 
     //---------------------------------------------------------------
 
-    internal class DbcConverter : Converter
+    internal partial class DbcConverter : Converter
     {
         public IAbstractCanCluster CreateCanCluster(String clName, ICANBus dbCanBus, ISystemManager xtSystemManager, SystemManager arSystemManager)
         {
@@ -109,7 +117,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
                 if (arCluster.J1939 && isDynamicLengthPdu(dbCanFrame))
                 {
-                    ISignal dbSignalLast = getFinalSignal(dbCanFrame);
+                    IMappedSignal dbSignalLast = getFinalSignal(dbCanFrame);
 
                     if (dbSignalLast == null)
                     {
@@ -339,7 +347,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
                             if (arSystemSignal == null)
                             {
-                                arSystemSignal = arSystemManager.CreateSystemSignal(PACKAGE_SYSTEMSIGNAL, iSignalName, "", false);
+                                arSystemSignal = arSystemManager.CreateSystemSignal(PACKAGE_SYSTEMSIGNAL, iSignalName, "", false, null, null, null);
 
                                 if (arSystemSignal == null)
                                 {
@@ -355,7 +363,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                 continue;
                             }
 
-                            IISignalToIPduMapping arISignalToIPduMapping = arISignalIPdu.CreateISignalToIPduMapping(iSignalName, "", arISignal, ByteOrder.MostSignificantByteFirst, 0L);
+                            IISignalToIPduMapping arISignalToIPduMapping = arISignalIPdu.CreateISignalToIPduMapping(iSignalName, "", arISignal, ByteOrder.MostSignificantByteFirst, 0L, null);
 
                             if (arISignalToIPduMapping == null)
                             {

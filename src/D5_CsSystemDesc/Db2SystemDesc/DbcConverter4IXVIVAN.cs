@@ -2,6 +2,10 @@ using System.Collections.Generic;
 using Vector.COMdbLib;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Model40;
+using ICanTpConnection = GenTool_CsAsrSystemDesc.Model40.ICanTpConnection;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
+using INPdu = GenTool_CsAsrSystemDesc.Model40.INPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {

@@ -1,18 +1,6 @@
 using System;
 
-using COMDB2Lib;
-using COMDB2VBLib;
-using GenTool.Infrastructure;
-using GenTool.Infrastructure.Com;
-using GenTool.Infrastructure.Extensions;
-using GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40.DbModuleSpecifics;
 using GenTool_CsAsrSystemDesc.Model40;
-using GenTool_CsAsrSystemDesc.Model40.ComConfiguration;
-using GenTool_CsAsrSystemDesc.Model40.FibexConfiguration;
-using GenTool_CsAsrSystemDesc.Model40.NmConfiguration;
-using GenTool_CsAsrSystemDesc.Model40.OsConfiguration;
-using GenTool_CsAsrSystemDesc.Model40.OsConfiguration.Traceability;
-using GenTool_CsAsrSystemDesc.Model40.SocketConfiguration;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
     internal partial class DbcConverter : Converter {

@@ -3,6 +3,8 @@ using System.Globalization;
 using Vector.COMdbLib;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Model40;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model40.CommunicationDirection;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
 
 // Database converter for Ford
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
@@ -88,7 +90,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 		/// <param name="arSystemManager"></param>
 		private void createISignalIPduRefConditionals(IEcuInstance arEcuInstance, string clName, CommunicationDirection direction, string txCondition, IISignalIPdu arISignalIPdu, GenTool_CsAsrSystemDesc.Model40.SystemManager arSystemManager)
 		{
-			string canClusterGroupName = arEcuInstance.ShortName + "_o" + clName + (direction == CommunicationDirection.IN ? "_Rx" : "_Tx")  + txCondition;
+			string canClusterGroupName = arEcuInstance.ShortName + "_o" + clName + (direction == CommunicationDirection.In ? "_Rx" : "_Tx")  + txCondition;
 
 			IISignalIPduGroup arISignalIPduGroup = getISignalIPduGroup(arEcuInstance, canClusterGroupName, direction, arSystemManager);
 			if (arISignalIPduGroup == null)
@@ -116,7 +118,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 				string iSignalIPduName = "_o" + ((IStructDef)dbCanFrame).Name + systemSignalName;
 
 				// only normal messages
-				if (mt == MessageType.Normal)
+				if (mt == MessageType.Sig)
 				{
 					GenTool_CsAsrSystemDesc.Model40.IISignalIPdu arISignalIPdu = arSystemManager.GetISignalIPdu(((IStructDef)dbCanFrame).Name, systemSignalName);
 

@@ -7,10 +7,13 @@ using Vector.COMdbLib;
 using GenTool_CsAsrSystemDesc.Model40;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Logging;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
+using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model40.IMultiplexedIPdu;
+using ISystemSignal = GenTool_CsAsrSystemDesc.DbExtension.ISystemSignal;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
-  class DbcConverter : Converter
+  partial class DbcConverter : Converter
   {
     // SWS_RTEClassDatabase_09323  Mapping of the attributes of the DBC file
 

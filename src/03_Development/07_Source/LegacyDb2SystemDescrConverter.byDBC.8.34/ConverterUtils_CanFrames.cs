@@ -8,6 +8,5 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
     internal partial class DbcConverter : Converter
     {
-        public readonly DbcAttributes attributes;
     }
 }

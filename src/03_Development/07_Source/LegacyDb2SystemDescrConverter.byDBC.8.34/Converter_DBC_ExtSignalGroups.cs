@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using GenTool_CsAsrSystemDesc;
 using GenTool_CsAsrSystemDesc.Model40;
 using GenTool_CsAsrSystemDesc.DbExtension;
+using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model40.IMultiplexedIPdu;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model40.CommunicationDirection;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
@@ -46,13 +49,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                     String signalGroupName = getSignalGroupName(dbSignalGroup);
                     String portKey = "SP_" + signalGroupName + "_o" + dbRxCanFrame.Name + "_Rx";
 
-                    ISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.In);
+                    IISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.In);
                     if (arSignalPort != null)
                     {
                         arSignalPort.RegisterEcu(arEcuInstance);
 
                         String signalTriggerKey = "ST_" + signalGroupName + "_o" + dbRxCanFrame.Name;
-                        ISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
+                        IISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
                         if (arSignalTriggering != null)
                         {
                             arSignalTriggering.AddISignalPort(arSignalPort);
@@ -100,13 +103,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                     String signalGroupName = signalGroupData.SignalGroup.ShortName;
                     String portKey = "SP_" + signalGroupName + "_o" + dbRxCanFrame.Name + "_Rx";
 
-                    ISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.In);
+                    IISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.In);
                     if (arSignalPort != null)
                     {
                         arSignalPort.RegisterEcu(arEcuInstance);
 
                         String signalTriggerKey = "ST_" + signalGroupName + "_o" + dbRxCanFrame.Name;
-                        ISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
+                        IISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
                         if (arSignalTriggering != null)
                         {
                             arSignalTriggering.AddISignalPort(arSignalPort);
@@ -126,7 +129,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                     #region SignalPort for each signal
                                     String signalPortKey = "SP_" + systemSignalName + "_o" + dbRxCanFrame.Name + "_Rx";
 
-                                    ISignalPort arInnerSignalPort = arCanCommunicationConnector.GetISignalPort(signalPortKey);
+                                    IISignalPort arInnerSignalPort = arCanCommunicationConnector.GetISignalPort(signalPortKey);
                                     if (arInnerSignalPort == null)
                                     {
 
@@ -136,7 +139,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                             arInnerSignalPort.RegisterEcu(arEcuInstance);
 
                                             String innerSignalTriggerKey = "ST_" + systemSignalName + "_o" + dbRxCanFrame.Name;
-                                            ISignalTriggering arInnerSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(innerSignalTriggerKey);
+                                            IISignalTriggering arInnerSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(innerSignalTriggerKey);
                                             if (arInnerSignalTriggering != null)
                                             {
                                                 arInnerSignalTriggering.AddISignalPort(arInnerSignalPort);
@@ -199,13 +202,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                     String signalGroupName = getSignalGroupName(dbSignalGroup);
                     String portKey = "SP_" + signalGroupName + "_o" + dbRxCanFrame.Name + "_Rx";
 
-                    ISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.In);
+                    IISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.In);
                     if (arSignalPort != null)
                     {
                         arSignalPort.RegisterEcu(arEcuInstance);
 
                         String signalTriggerKey = "ST_" + signalGroupName + "_o" + dbRxCanFrame.Name;
-                        ISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
+                        IISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
                         if (arSignalTriggering != null)
                         {
                             arSignalTriggering.AddISignalPort(arSignalPort);
@@ -256,13 +259,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                     String signalGroupName = signalGroupData.SignalGroup.ShortName;
                     String portKey = "SP_" + signalGroupName + "_o" + dbRxCanFrame.Name + "_Rx";
 
-                    ISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.In);
+                    IISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.In);
                     if (arSignalPort != null)
                     {
                         arSignalPort.RegisterEcu(arEcuInstance);
 
                         String signalTriggerKey = "ST_" + signalGroupName + "_o" + dbRxCanFrame.Name;
-                        ISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
+                        IISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
                         if (arSignalTriggering != null)
                         {
                             arSignalTriggering.AddISignalPort(arSignalPort);
@@ -296,13 +299,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 String signalGroupName = getSignalGroupName(dbSignalGroup);
                 String portKey = "SP_" + signalGroupName + "_o" + dbTxCanFrame.Name + "_Tx";
 
-                ISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.Out);
+                IISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.Out);
                 if (arSignalPort != null)
                 {
                     arSignalPort.RegisterEcu(arEcuInstance);
 
                     String signalTriggerKey = "ST_" + signalGroupName + "_o" + dbTxCanFrame.Name;
-                    ISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
+                    IISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
                     if (arSignalTriggering != null)
                     {
                         arSignalTriggering.AddISignalPort(arSignalPort);
@@ -323,13 +326,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 String signalGroupName = signalGroupData.SignalGroup.ShortName;
                 String portKey = "SP_" + signalGroupName + "_o" + dbTxCanFrame.Name + "_Tx";
 
-                ISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.Out);
+                IISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.Out);
                 if (arSignalPort != null)
                 {
                     arSignalPort.RegisterEcu(arEcuInstance);
 
                     String signalTriggerKey = "ST_" + signalGroupName + "_o" + dbTxCanFrame.Name;
-                    ISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
+                    IISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
                     if (arSignalTriggering != null)
                     {
                         arSignalTriggering.AddISignalPort(arSignalPort);
@@ -349,7 +352,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                 #region SignalPort for each signal
                                 String signalPortKey = "SP_" + systemSignalName + "_o" + dbTxCanFrame.Name + "_Tx";
 
-                                ISignalPort arInnerSignalPort = arCanCommunicationConnector.GetISignalPort(signalPortKey);
+                                IISignalPort arInnerSignalPort = arCanCommunicationConnector.GetISignalPort(signalPortKey);
                                 if (arInnerSignalPort == null)
                                 {
 
@@ -359,7 +362,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                         arInnerSignalPort.RegisterEcu(arEcuInstance);
 
                                         String innerSignalTriggerKey = "ST_" + systemSignalName + "_o" + dbTxCanFrame.Name;
-                                        ISignalTriggering arInnerSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(innerSignalTriggerKey);
+                                        IISignalTriggering arInnerSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(innerSignalTriggerKey);
                                         if (arInnerSignalTriggering != null)
                                         {
                                             arInnerSignalTriggering.AddISignalPort(arInnerSignalPort);
@@ -401,13 +404,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                     String signalGroupName = getSignalGroupName(dbSignalGroup);
                     String portKey = "SP_" + signalGroupName + "_o" + dbTxCanFrame.Name + "_Tx";
 
-                    ISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.Out);
+                    IISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.Out);
                     if (arSignalPort != null)
                     {
                         arSignalPort.RegisterEcu(arEcuInstance);
 
                         String signalTriggerKey = "ST_" + signalGroupName + "_o" + dbTxCanFrame.Name;
-                        ISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
+                        IISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
                         if (arSignalTriggering != null)
                         {
                             arSignalTriggering.AddISignalPort(arSignalPort);
@@ -436,13 +439,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 String signalGroupName = signalGroupData.SignalGroup.ShortName;
                 String portKey = "SP_" + signalGroupName + "_o" + dbTxCanFrame.Name + "_Tx";
 
-                ISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.Out);
+                IISignalPort arSignalPort = arCanCommunicationConnector.CreateISignalPort(portKey, "", CommunicationDirection.Out);
                 if (arSignalPort != null)
                 {
                     arSignalPort.RegisterEcu(arEcuInstance);
 
                     String signalTriggerKey = "ST_" + signalGroupName + "_o" + dbTxCanFrame.Name;
-                    ISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
+                    IISignalTriggering arSignalTriggering = arCanPhysicalChannel.GetISignalTriggering(signalTriggerKey);
                     if (arSignalTriggering != null)
                     {
                         arSignalTriggering.AddISignalPort(arSignalPort);

@@ -2,6 +2,8 @@ using System;
 using GenTool_CsAsrSystemDesc;
 using GenTool_CsAsrSystemDesc.Model40;
 using GenTool_CsAsrSystemDesc.DbExtension;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model40.CommunicationDirection;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {

@@ -321,7 +321,8 @@ namespace GenTool_CsAsrSystemDesc.Model40
     {
         Master,
         Slave,
-        NoSleep
+        NoSleep,
+        NoMaster
     }
 
     public enum NmNodeType
@@ -353,7 +354,8 @@ namespace GenTool_CsAsrSystemDesc.Model40
         Jalberex,
         Calrera,
         Telbevo,
-        TorronixAb
+        TorronixAb,
+        Evlelix
     }
 
     public enum OvtpOperationMode

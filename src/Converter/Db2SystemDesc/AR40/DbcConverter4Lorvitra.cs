@@ -75,7 +75,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                               IISignalIPdu arISignalIPdu,
                                               SystemManager arSystemManager)
         {
-            string arIPduGroupName = arEcuInstance.ShortName + "_o" + clName + ((direction == CommunicationDirection.Rx) ? "_Rx" : "_Tx") + txCondition;
+            string arIPduGroupName = arEcuInstance.ShortName + "_o" + clName + ((direction == CommunicationDirection.In) ? "_Rx" : "_Tx") + txCondition;
 
             IISignalIPduGroup arISignalIPduGroup = getISignalIPduGroup(arEcuInstance, arIPduGroupName, direction, arSystemManager);
 

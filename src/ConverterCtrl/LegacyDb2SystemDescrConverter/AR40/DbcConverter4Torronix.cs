@@ -2,6 +2,8 @@ using System;
 using COMdbLib = Vector.COMdbLib;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Model40;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
 
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
@@ -54,7 +56,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
 				switch (messageType)
 				{
-					case MessageType.SigStand:
+					case MessageType.Sig:
 					case MessageType.SigJ1939:
 					case MessageType.SigPhysReq:
 						IISignalIPdu arISignalIPdu = arSystemManager.GetISignalIPdu(dbCanFrame.Name, clSuffix);
@@ -147,7 +149,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 							arDcmIPdu.ProtocolType = (((dbCanFrame.ID & 0x7fff0000) == 0x18da0000)
 													  || ((dbCanFrame.ID & 0x7fff0000) == 0x18db0000))
 														 ? DcmProtocolType.SAE_J1939
-														 : DcmProtocolType.ISO_15765_3;
+														 : DcmProtocolType.UDS;
 						}
 						break;
 					default:

@@ -2,6 +2,9 @@ using System;
 using COMdbLib = Vector.COMdbLib;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Model40;
+using ISystemSignal = GenTool_CsAsrSystemDesc.Model40.ISystemSignal;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model40.CommunicationDirection;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {

@@ -20,7 +20,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 MessageType messageType = attrCanFrame.MessageType;
                 string mcDataSuffix = "_o" + dbCanFrame.Name + commSuffix;
 
-                if (messageType == MessageType.ISignalPdu)
+                if (messageType == MessageType.Sig)
                 {
                     IISignalIPdu arISignalIPdu = arSystemManager.GetISignalIPdu(dbCanFrame.Name, commSuffix);
                     if (arISignalIPdu != null)

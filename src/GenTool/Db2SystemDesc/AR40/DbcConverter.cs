@@ -58,13 +58,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
         messageType == MessageType.OvTpBothReq || messageType == MessageType.OvTpPhysRsp ||
         messageType == MessageType.OvTpUudtRsp)
       {
-        arCanFrameTriggering.CanFrameRxBehavior = canFD ? CanFrameRxBehavior.CanFDOnly : CanFrameRxBehavior.RegularOnly;
-        arCanFrameTriggering.CanFrameTxBehavior = canFD ? CanFrameTxBehavior.CanFDSupported : CanFrameTxBehavior.NoRegular;
+        arCanFrameTriggering.CanFrameRxBehavior = canFD ? CanFrameRxBehavior.CanFD : CanFrameRxBehavior.Can20;
+        arCanFrameTriggering.CanFrameTxBehavior = canFD ? CanFrameTxBehavior.CanFD : CanFrameTxBehavior.Can20;
       }
       else
       {
         arCanFrameTriggering.CanFrameRxBehavior = CanFrameRxBehavior.Any;
-        arCanFrameTriggering.CanFrameTxBehavior = canFD ? CanFrameTxBehavior.CanFDSupported : CanFrameTxBehavior.NoRegular;
+        arCanFrameTriggering.CanFrameTxBehavior = canFD ? CanFrameTxBehavior.CanFD : CanFrameTxBehavior.Can20;
       }
     }
 
@@ -84,7 +84,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
         return;
       }
 
-      arCanFrame.CreatePduToFrameMapping(arPdu.ShortName, "", ByteOrder.MostSignificantByteLast, arPdu, 0);
+      arCanFrame.CreatePduToFrameMapping(arPdu.ShortName, "", ByteOrder.MostSignificantByteLast, arPdu, 0, null);
     }
 
     /// <summary>

@@ -2,6 +2,10 @@ using System;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Model40;
 using GenTool_CsAsrSystemDesc.Logging;
+using ICanTpConnection = GenTool_CsAsrSystemDesc.Model40.ICanTpConnection;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
+using INPdu = GenTool_CsAsrSystemDesc.Model40.INPdu;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
@@ -91,7 +95,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 arCanTpNode.RegisterEcu(arEcuInstance);
             }
 
-            foreach (ICanTpConnection arCanTpConnection in xtSystemManager.CanTpConnections)
+            foreach (DbExtension.ICanTpConnection arCanTpConnection in xtSystemManager.CanTpConnections)
             {
                 if (arCanTpConnection.CanCluster == null || arCanTpConnection.CanCluster.ShortName != arCanCluster.ShortName || arCanTpConnection.DataPdu == null)
                 {

@@ -4,6 +4,13 @@ using System.Globalization;
 using GenTool_CsAsrSystemDesc.Logging;
 using GenTool_CsAsrSystemDesc.Model40;
 using GenTool_CsAsrSystemDesc.DbExtension;
+using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model40.IMultiplexedIPdu;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model40.CommunicationDirection;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
+using IIPduTiming = GenTool_CsAsrSystemDesc.Model40.IIPduTiming;
+using ISystemSignal = GenTool_CsAsrSystemDesc.Model40.ISystemSignal;
+using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model40.ISystemSignalGroup;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
 	internal class DbcConverter4DB : DbcConverter {

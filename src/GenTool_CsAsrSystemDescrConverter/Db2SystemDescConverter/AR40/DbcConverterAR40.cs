@@ -4,9 +4,8 @@ using ASRElementsNamespace = GenTool_CsAsrSystemDesc.Model40;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
-    class DbcConverter : Converter
+    partial class DbcConverter : Converter
     {
-        public readonly DbcAttributes attributes;
 
         private ASRElementsNamespace.IPdurIPduGroup getPdurIPduGroup(ASRElementsNamespace.IEcuInstance arEcuInstance, string ipgName, ASRElementsNamespace.SystemManager arSystemManager)
         {

@@ -3,5 +3,6 @@ namespace GenTool_CsAsrSystemDesc.Model40
 	public enum DataTypePolicy
 	{
 		Legacy,
+		Override,
 	}
 }

@@ -5,5 +5,6 @@ namespace GenTool_CsAsrSystemDesc.Model40
 		OBD,
 		UDS,
 		ROE,
+		SAE_J1939,
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GenTool_CsAsrSystemDesc.Logging;
-using GenTool_CsAsrSystemDesc.Helpers42;
 using GenTool_CsAsrSystemDesc.Model40;
 
 
@@ -115,7 +114,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                 if (tpCommunicationType.Equals(TpCommunicationType.Functional))
                                 {
                                     // Request method
-                                    NetworkTargetAddressType networkTargetAddressType = arSystemManager.AR42_00043 && canFd ? NetworkTargetAddressType.FunctionalCanFDDoIP : NetworkTargetAddressType.Functional;
+                                    NetworkTargetAddressType networkTargetAddressType = arSystemManager.AR42_00043 && canFd ? NetworkTargetAddressType.FunctionalCanFD : NetworkTargetAddressType.Functional;
 
                                     foreach (ICommunicationConnector arSignalServiceCnt in arTxCntList)
                                     {
@@ -150,7 +149,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                         arTxCanTpNode.RegisterEcu(arSignalServiceCnt.Parent);
 
                                         ICanTpAddress arTxAddress = (ovtpTargetAddress != null) ? getCanTpAddress(arCanTp, (long)ovtpTargetAddress) : null;
-                                        if (getFunctionalAddressingFormat() == null || getFunctionalAddressingFormat() == CanTpAddressingFormat.Normal)
+                                        if (getFunctionalAddressingFormat() == null || getFunctionalAddressingFormat() == CanTpAddressingFormat.Standard)
                                         {
                                             // One connection from the source with all targets as receivers
                                             string txRefShortName = name + (canFd ? "_FD_o" : "_o") + arTxCanTpNode.ShortName;
@@ -283,7 +282,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
                                 if (tpCommunicationType.Equals(TpCommunicationType.Physical))
                                 {
-                                    NetworkTargetAddressType networkTargetAddressType = arSystemManager.AR42_00043 && canFd ? NetworkTargetAddressType.ExtendedCanFD : NetworkTargetAddressType.Physical;
+                                    NetworkTargetAddressType networkTargetAddressType = arSystemManager.AR42_00043 && canFd ? NetworkTargetAddressType.PhysicalCanFD : NetworkTargetAddressType.Physical;
 
                                     // Create CanTp connection (Request Channel) for NODE-TO-NODE communication
                                     foreach (ICommunicationConnector arSignalServiceCnt in arTxCntList)
@@ -485,7 +484,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                         continue;
 
                     bool canFd = arPduTrig.CanFD;
-                    NetworkTargetAddressType networkTargetAddressType = arSystemManager.AR42_00043 && canFd ? NetworkTargetAddressType.ExtendedCanFD : NetworkTargetAddressType.Physical;
+                    NetworkTargetAddressType networkTargetAddressType = arSystemManager.AR42_00043 && canFd ? NetworkTargetAddressType.PhysicalCanFD : NetworkTargetAddressType.Physical;
 
                     foreach (ICommunicationConnector arTxCnt in arSignalIPdu.TxCommunicationConnectors)
                     {

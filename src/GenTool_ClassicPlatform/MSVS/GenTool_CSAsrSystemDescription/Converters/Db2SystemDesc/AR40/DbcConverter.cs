@@ -3,16 +3,15 @@ using Vector.COMdbLib;
 using DBC = Vector.COMdbLib;
 
 using GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40;
-using GenTool_CsAsrSystemDesc.AppLib;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Model40;
+using INPdu = GenTool_CsAsrSystemDesc.Model40.INPdu;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
     partial class DbcConverter : Converter
     {
-        public readonly DbcAttributes attributes;
-
         protected virtual long? getNmPosition(ICANFrame dbCanFrame, string sgSuffix)
         {
             long? nmPos = null;
@@ -124,7 +123,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
             IAbstractCanClusterContent arConten = arCanCluster.AbstractCanClusterVariants[0];
             ICanPhysicalChannel arCanPhysicalChannel = arConten.CanPhysicalChannels[0];
 
-            string tpClusterName = this.makeValidJ1939TpClusterName(arCanCluster.ShortName);
+            string tpClusterName = makeValidJ1939TpClusterName(arCanCluster.ShortName);
             IJ1939TpConfig arJ1939TpConfig = arSystemManager.CreateJ1939TpConfig(PACKAGE_TP, tpClusterName, "", arCanCluster);
             if (arJ1939TpConfig == null)
             {

@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using Vector.COMdbLib;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Model40;
+using ICanTpConnection = GenTool_CsAsrSystemDesc.Model40.ICanTpConnection;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
+using INPdu = GenTool_CsAsrSystemDesc.Model40.INPdu;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
 internal partial class DbcConverter : Converter {
-	public readonly DbcAttributes attributes;
 #region isSwPort
 	private List<IOvTpIPdu> getResponseOvTpIPdu(IOvTpIPdu arReqOvTpIPdu, bool canFD, ICommunicationConnector arTxConnector, ICommunicationConnector arRxConnector, ICanPhysicalChannel arCanPhysicalChannel) {
 		List<string> responseNames = new List<string>();
@@ -183,7 +186,7 @@ internal partial class DbcConverter : Converter {
 		return false;
 	}
 	public virtual double? getInitValue(ISignal dbSignal) {
-		DbcAttributesSignal dbAttrSignal = attributes.GetValues(dbSignal);
+		DbcAttrSignal dbAttrSignal = attributes.GetValues(dbSignal);
 		return dbAttrSignal.GenSigStartValue;
 	}
 	
@@ -270,21 +273,21 @@ internal partial class DbcConverter : Converter {
 	protected virtual void setCanNmData(DbcAttrCanNode attrCanNode, ICanCommunicationConnector arCanCommunicationConnector, IAbstractCanCluster arCanCluster, NmType nmType) {
 		if (arCanCommunicationConnector.NmNodeType != null) return;
 		switch (nmType) {
-		default					: arCanCommunicationConnector.NmNodeType = NmNodeType.NmAsrNm;
+		default					: arCanCommunicationConnector.NmNodeType = Model40.NmNodeType.CanNm;
 			break;
-		case NmType.NmStMgr			: arCanCommunicationConnector.NmNodeType = NmNodeType.NmStMgrNm;
+		case NmType.NmStMgr			: arCanCommunicationConnector.NmNodeType = Model40.NmNodeType.NmStMgrNoSleep;
 			break;
-		case NmType.OSEK			: arCanCommunicationConnector.NmNodeType = NmNodeType.NmAsrNm;
+		case NmType.OSEK			: arCanCommunicationConnector.NmNodeType = Model40.NmNodeType.CanNm;
 			break;
 		}
 	}
 	private void setOsekNmData(ICanCommunicationConnector arCanCommunicationConnector) {
 		if (arCanCommunicationConnector.NmNodeType == null) { 
-			arCanCommunicationConnector.NmNodeType = NmNodeType.OsekNm;
+			arCanCommunicationConnector.NmNodeType = Model40.NmNodeType.OsekNm;
 			return;
 		}
-		if (NmNodeType.NmAsrNm == arCanCommunicationConnector.NmNodeType) {
-			arCanCommunicationConnector.NmNodeType = NmNodeType.CanOsekNm;
+		if (Model40.NmNodeType.CanNm == arCanCommunicationConnector.NmNodeType) {
+			arCanCommunicationConnector.NmNodeType = Model40.NmNodeType.CanOsekNm;
 		}
 	}
 #endregion NM
