@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using GenTool_CsAsrSystemDesc.Logging;
-using GenTool_CsAsrSystemDesc.Utility;
 using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.Model;
 
@@ -88,7 +87,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
           {
             continue;
           }
-          if (DiagnosticDcmIPduDirection.RxOnly != dcmIPduIter.Direction)
+          if (DiagnosticDirection.Request != dcmIPduIter.Direction)
           {
             continue;
           }
@@ -306,7 +305,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
           {
             continue;
           }
-          if (DiagnosticDcmIPduDirection.RxOnly != arDcmIPduIter.Direction)
+          if (DiagnosticDirection.Request != arDcmIPduIter.Direction)
           {
             continue;
           }

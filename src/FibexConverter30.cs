@@ -144,7 +144,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
                     if (!fxCoding.BitLength.HasValue) {
                         continue;
                     }
-                    if (fxCoding.Encoding == FibexModel.Encoding.TwoC) {
+                    if (fxCoding.Encoding == FibexModel.Encoding.twoC) {
                         if (fxCoding.BitLength.Value == 1) {
                             name = "boolean";
                             encoding = BaseTypeEncoding.Boolean;
@@ -280,7 +280,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
 
                         }
                         foreach (FibexModel.IScaleConstr fxConstr in fxCompuMethod.PhysConstrs) {
-                            if (fxConstr.LowerLimit != null && fxConstr.UpperLimit != null && fxConstr.Validity == FibexModel.IntervalValidity.Closed) {
+                            if (fxConstr.LowerLimit != null && fxConstr.UpperLimit != null && fxConstr.Validity == FibexModel.ScaleConstrValidity.Valid) {
                                 if (intMin1 == null || intMin1 < fxConstr.LowerLimit) {
                                     intMin1 = fxConstr.LowerLimit;
                                 }
@@ -290,7 +290,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
                             }
                         }
                         foreach (FibexModel.IScaleConstr fxConstr in fxCompuMethod.InternalConstrs) {
-                            if (fxConstr.LowerLimit != null && fxConstr.UpperLimit != null && fxConstr.Validity == FibexModel.IntervalValidity.Closed) {
+                            if (fxConstr.LowerLimit != null && fxConstr.UpperLimit != null && fxConstr.Validity == FibexModel.ScaleConstrValidity.Valid) {
                                 if (intMin0 == null || intMin0 < fxConstr.LowerLimit) {
                                     intMin0 = fxConstr.LowerLimit;
                                 }
@@ -361,7 +361,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
                                 minValue = Double.MinValue;
                                 maxValue = Double.MaxValue;
                             } else if (fxCoding.BaseDataType == null && fxCoding.Encoding != null) {
-                                if (fxCoding.Encoding == FibexModel.Encoding.TwoC) {
+                                if (fxCoding.Encoding == FibexModel.Encoding.twoC) {
                                     minValue = -Math.Pow(2, (long)fxCoding.BitLength - 1);
                                     maxValue = Math.Pow(2, (long)fxCoding.BitLength - 1) - 1;
                                 } else if (fxCoding.Encoding == FibexModel.Encoding.Unsigned) {

@@ -8,6 +8,7 @@ using ArEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;
 using ArGateway = GenTool_CsAsrSystemDesc.Model.IGateway;
 using FxGateway = GenTool_CsAsrSystemDesc.FibexModel.IGateway;
 using FxSystemManager = GenTool_CsAsrSystemDesc.FibexModel.SystemManager;
+using ITpAddress = GenTool_CsAsrSystemDesc.Model.ITpAddress;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
@@ -287,7 +288,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                                                     {
                                                                         srcTpNode.RegisterEcu(txArCommConnector.Parent);
 
-                                                                        if (getAddressingFormat() == CanTpAddressingFormat.Normal)
+                                                                        if (getAddressingFormat() == CanTpAddressingFormat.Standard)
                                                                         {
                                                                             // _NORMAL: FUNCTIONAL: tp connection has target tpnode
                                                                             ICanTpConnectionChannel arCanTpConnection = arPhysChannel.CreateCanTpConnectionChannel("", getAddressingFormat(), null, txNPdu, null, null, true, arTpAddress, null, srcTpNode, NetworkTargetAddressType.Functional, null, reqDcmIPdu);

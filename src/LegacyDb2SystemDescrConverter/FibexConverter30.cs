@@ -10,7 +10,6 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
     {
         #region Private static constants
 
-        private const string DESC_PDU_SIGNAL_GROUP = "Pdu signal group";
 
         #endregion
 
@@ -76,7 +75,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
         {
             foreach (IPdu fxPdu in fxSystemManager.Pdus)
             {
-                if (fxPdu.PduType == PduType.Normal ||
+                if (fxPdu.PduType == PduType.Application ||
                     fxPdu.PduType == PduType.Bap ||
                     fxPdu.PduType == PduType.Service ||
                     fxPdu.PduType == PduType.Other)

@@ -173,7 +173,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 																	{
 																		arCanTpTxNode.RegisterEcu(aarTxConnector.Parent);
 
-																		if (getAddressingFormat() == Model40.CanTpAddressingFormat.Normal)
+																		if (getAddressingFormat() == Model40.CanTpAddressingFormat.Standard)
 																		{
 																			string
 																				strCanTpCon = arReqDcmIPdu.ShortName;

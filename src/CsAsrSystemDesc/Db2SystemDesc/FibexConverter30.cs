@@ -8,7 +8,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
         private Model.TransferProperty getTransferProperty(FibexModel.ExecuteConditionSignalState signalState, Int64 numberOfRepeats)
         {
-            if (signalState == FibexModel.ExecuteConditionSignalState.StateChange)
+            if (signalState == FibexModel.ExecuteConditionSignalState.ValueChanged)
             {
                 if (numberOfRepeats <= 0)
                 {
@@ -37,7 +37,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 return null;
             }
 
-            return (ackType == FibexModel.FrtpAckType.FrtpAckWithoutRt) ? Model.TpAckType.NoAck : ((ackType == FibexModel.FrtpAckType.FrtpAckWithRt) ? Model.TpAckType.AckWithRespAddr : Model.TpAckType.EnhancedWithRespAddr);
+            return (ackType == FibexModel.FrtpAckType.FrtpAckWithoutRt) ? Model.TpAckType.AckWithoutRt : ((ackType == FibexModel.FrtpAckType.FrtpAckWithRt) ? Model.TpAckType.AckWithRt : Model.TpAckType.NoAck);
         }
 
         private Model.TpMaximumMessageLengthType? getMaximumMessageLength(FibexModel.FrtpMaximumMessageLength? maximumMessageLength)
@@ -47,7 +47,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 return null;
             }
 
-            return (maximumMessageLength == FibexModel.FrtpMaximumMessageLength.FrtpIso3) ? Model.TpMaximumMessageLengthType.Iso3 : ((maximumMessageLength == FibexModel.FrtpMaximumMessageLength.FrtpIso6) ? Model.TpMaximumMessageLengthType.Iso6 : Model.TpMaximumMessageLengthType.Iso12);
+            return (maximumMessageLength == FibexModel.FrtpMaximumMessageLength.FrtpIso) ? Model.TpMaximumMessageLengthType.Iso : ((maximumMessageLength == FibexModel.FrtpMaximumMessageLength.FrtpIso6) ? Model.TpMaximumMessageLengthType.Iso6 : Model.TpMaximumMessageLengthType.L4g);
         }
 
         private Double getMinimumSeparationTime(Int64 stMin)

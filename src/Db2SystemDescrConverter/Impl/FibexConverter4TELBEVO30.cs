@@ -38,7 +38,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
             {
                 if (!allSafePduNameDictionary.ContainsKey(fxPdu.ShortName) &&
                     fxPdu.PduType != null &&
-                    (fxPdu.PduType.Value == PduType.AppSecOc ||
+                    (fxPdu.PduType.Value == PduType.Application ||
                      fxPdu.PduType.Value == PduType.Service))
                 {
                     bool containsValidSignal = false;

@@ -453,7 +453,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
       // ActivationPn
       foreach (FibexModel.IPdu fxPdu in fxSystemManager.Pdus)
       {
-        if ((fxPdu.PduType == FibexModel.PduType.Pdu) ||
+        if ((fxPdu.PduType == FibexModel.PduType.Application) ||
             (fxPdu.PduType == FibexModel.PduType.Service) ||
             (fxPdu.PduType == FibexModel.PduType.Nm))
         {
@@ -1551,6 +1551,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
                       arNmPdu.CreateISignalToIPduMapping(signalGroupName, "", getByteOrder(fxFirstSignalInstance.IsHighLowByteOrder), arISignal, fxFirstSignalInstance.BitPosition.Value, null);
                     }
+                  }
 
                     {
                       ISystemSignal arSystemSignal = arSystemManager.GetSystemSignal(fxSignal.UniqueName);
@@ -1563,7 +1564,6 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         }
                       }
                     }
-                  }
                 }
               }
             }

@@ -8,19 +8,19 @@ using GenTool_CsAsrSystemDesc.FibexModel;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
-    internal class FibexConverter30 : FibexConverter
+    internal partial class FibexConverter30 : FibexConverter
     {
         public override void CreateFramesAndPdus(FibexModel.SystemManager fxSystemManager, Model.SystemManager arSystemManager)
         {
             foreach (FibexModel.IPdu pdu in fxSystemManager.Pdus)
             {
-                if (pdu.ByteLength == null || pdu.PduType == null || arSystemManager.GetSignalIPdu(pdu.ShortName) != null || arSystemManager.GetMultiplexedIPdu(pdu.ShortName) != null
-                    || arSystemManager.GetDcmIPdu(pdu.ShortName) != null || arSystemManager.GetNmPdu(pdu.ShortName) != null || arSystemManager.GetNPdu(pdu.ShortName) != null)
+                if (pdu.ByteLength == null || pdu.PduType == null || arSystemManager.GetSignalIPdu(pdu.ShortName, "") != null || arSystemManager.GetMultiplexedIPdu(pdu.ShortName, "") != null
+                    || arSystemManager.GetDcmIPdu(pdu.ShortName, "") != null || arSystemManager.GetNmPdu(pdu.ShortName, "") != null || arSystemManager.GetNPdu(pdu.ShortName, "") != null)
                 {
                     continue;
                 }
 
-                if (pdu.PduType == PduType.MostPacket || pdu.PduType == PduType.Bap || pdu.PduType == PduType.Service
+                if (pdu.PduType == PduType.Application || pdu.PduType == PduType.Bap || pdu.PduType == PduType.Service
                     || pdu.PduType == PduType.Other || pdu.PduType == PduType.XcpPreConfigured || pdu.PduType == PduType.XcpRuntimeConfigured)
                 {
                     if (pdu.Multiplexers.Count != 0)
@@ -201,13 +201,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
             foreach (FibexModel.IPdu pdu in fxSystemManager.Pdus)
             {
-                if (pdu.ByteLength == null || pdu.PduType == null || arSystemManager.GetSignalIPdu(pdu.ShortName) != null || arSystemManager.GetMultiplexedIPdu(pdu.ShortName) != null
-                    || arSystemManager.GetDcmIPdu(pdu.ShortName) != null || arSystemManager.GetNmPdu(pdu.ShortName) != null || arSystemManager.GetNPdu(pdu.ShortName) != null)
+                if (pdu.ByteLength == null || pdu.PduType == null || arSystemManager.GetSignalIPdu(pdu.ShortName, "") != null || arSystemManager.GetMultiplexedIPdu(pdu.ShortName, "") != null
+                    || arSystemManager.GetDcmIPdu(pdu.ShortName, "") != null || arSystemManager.GetNmPdu(pdu.ShortName, "") != null || arSystemManager.GetNPdu(pdu.ShortName, "") != null)
                 {
                     continue;
                 }
 
-                if (pdu.PduType == PduType.MostPacket || pdu.PduType == PduType.Bap || pdu.PduType == PduType.Service
+                if (pdu.PduType == PduType.Application || pdu.PduType == PduType.Bap || pdu.PduType == PduType.Service
                     || pdu.PduType == PduType.Other)
                 {
                     if (pdu.Multiplexers.Count > 1)
@@ -256,7 +256,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             {
                                 if(switchedPduInstance.SwitchCode != null && switchedPduInstance.Pdu != null)
                                 {
-                                    Model.ISignalIPdu arSwitchedSignalIPdu = arSystemManager.GetSignalIPdu(switchedPduInstance.Pdu.ShortName);
+                                    Model.ISignalIPdu arSwitchedSignalIPdu = arSystemManager.GetSignalIPdu(switchedPduInstance.Pdu.ShortName, "");
                                     if (arSwitchedSignalIPdu != null)
                                     {
                                         Model.IDynamicPartAlternative arDynamicPartAlternative = arDynamicPart.CreateDynamicPartAlternative(arSwitchedSignalIPdu, false, (long)switchedPduInstance.SwitchCode);
@@ -277,7 +277,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             {
                                 continue;
                             }
-                            Model.ISignalIPdu arStaticPduInstance = arSystemManager.GetSignalIPdu(staticPduInstance.Pdu.ShortName);
+                            Model.ISignalIPdu arStaticPduInstance = arSystemManager.GetSignalIPdu(staticPduInstance.Pdu.ShortName, "");
                             if (arStaticPduInstance == null)
                             {
                                 continue;
@@ -329,7 +329,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         {
                             continue;
                         }
-                        if (fxPdu.PduType == PduType.MostPacket)
+                        if (fxPdu.PduType == PduType.Application)
                         {
                             continue;
                         }
@@ -376,7 +376,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                     }
                 }
 
-                if (arSystemManager.GetFrame(frame.ShortName) == null)
+                if (arSystemManager.GetFrame(frame.ShortName, "") == null)
                 {
                     var arFrame = arSystemManager.CreateFrame(PACKAGE_FRAME, frame.ShortName, "", "", (long)frame.ByteLength);
                     if (arFrame != null)
@@ -391,12 +391,12 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             }
 
                             FibexModel.IPdu fxPdu = fxPduInstance.Pdu;
-                            if (fxPdu.PduType == PduType.MostPacket || fxPdu.PduType == PduType.Bap || fxPdu.PduType == PduType.Service
+                            if (fxPdu.PduType == PduType.Application || fxPdu.PduType == PduType.Bap || fxPdu.PduType == PduType.Service
                                 || fxPdu.PduType == PduType.Other || fxPdu.PduType == PduType.XcpPreConfigured || fxPdu.PduType == PduType.XcpRuntimeConfigured)
                             {
                                 if (fxPdu.Multiplexers.Count == 0)
                                 {
-                                    Model.ISignalIPdu signalIPdu = arSystemManager.GetSignalIPdu(fxPdu.ShortName);
+                                    Model.ISignalIPdu signalIPdu = arSystemManager.GetSignalIPdu(fxPdu.ShortName, "");
                                     if (signalIPdu == null)
                                     {
                                         continue;
@@ -410,7 +410,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                 }
                                 else
                                 {
-                                    Model.IMultiplexedIPdu muxPdu = arSystemManager.GetMultiplexedIPdu(fxPdu.ShortName);
+                                    Model.IMultiplexedIPdu muxPdu = arSystemManager.GetMultiplexedIPdu(fxPdu.ShortName, "");
                                     if (muxPdu == null)
                                     {
                                         continue;
@@ -425,7 +425,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             }
                             else if (fxPdu.PduType == PduType.Nm)
                             {
-                                Model.INmPdu nmPdu = arSystemManager.GetNmPdu(fxPdu.ShortName);
+                                Model.INmPdu nmPdu = arSystemManager.GetNmPdu(fxPdu.ShortName, "");
                                 if (nmPdu != null)
                                 {
                                     Model.IPduToFrameMapping pduToFrameMapping = arFrame.CreatePduToFrameMapping(nmPdu.ShortName, "", getByteOrder(fxPduInstance.IsHighLowByteOrder), nmPdu,
@@ -434,7 +434,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             }
                             else if (fxPdu.PduType == PduType.DiagState || fxPdu.PduType == PduType.DiagRequest || fxPdu.PduType == PduType.DiagResponse)
                             {
-                                Model.IDcmIPdu dcmIPdu = arSystemManager.GetDcmIPdu(fxPdu.ShortName);
+                                Model.IDcmIPdu dcmIPdu = arSystemManager.GetDcmIPdu(fxPdu.ShortName, "");
                                 if (dcmIPdu == null)
                                 {
                                     continue;
@@ -450,7 +450,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             {
                                 // workaround
                                 string nPduName = fxPdu.ShortName + "_Tp";
-                                Model.INPdu nPdu = arSystemManager.GetNPdu(nPduName);
+                                Model.INPdu nPdu = arSystemManager.GetNPdu(nPduName, "");
                                 if (nPdu != null)
                                 {
                                     Model.IPduToFrameMapping pduToFrameMapping = arFrame.CreatePduToFrameMapping(nPdu.ShortName, "", getByteOrder(fxPduInstance.IsHighLowByteOrder), nPdu,

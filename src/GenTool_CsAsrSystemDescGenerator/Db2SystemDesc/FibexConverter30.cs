@@ -4,6 +4,15 @@ using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.Model;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Logging;
+using IPdu = GenTool_CsAsrSystemDesc.FibexModel.IPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;
+using ICanCluster = GenTool_CsAsrSystemDesc.Model.ICanCluster;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model.CommunicationDirection;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model.IMultiplexedIPdu;
+using INPdu = GenTool_CsAsrSystemDesc.Model.INPdu;
+using ISignalIPdu = GenTool_CsAsrSystemDesc.Model.ISignalIPdu;
+using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model.ISystemSignalGroup;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
@@ -101,7 +110,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             ((fxChannel.FlexRayChannelName == "A") || (fxChannel.FlexRayChannelName == "B")))
                         {
                             arFlexRayChannel = arFlexRayCluster.CreateFlexRayPhysicalChannel(
-                                fxChannel.ShortName, "", fxChannel.FlexRayChannelName == "A" ? FlexRayChannelName.A : FlexRayChannelName.B);
+                                fxChannel.ShortName, "", fxChannel.FlexRayChannelName == "A" ? FlexRayChannelName.ChannelA : FlexRayChannelName.ChannelB);
                             if (arFlexRayChannel == null)
                             {
                                 continue;
@@ -145,7 +154,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                     xtTiming.AccessRights == DbExtension.AccessRights.ReadWrite ? Model.AccessRights.ReadWrite : (Model.AccessRights?)null;
                             }
 
-                            if ((fxPdu.PduType.Value == PduType.Gateway) ||
+                            if ((fxPdu.PduType.Value == PduType.Application) ||
                                 (fxPdu.PduType.Value == PduType.Service) ||
                                 (fxPdu.PduType.Value == PduType.Bap) ||
                                 (fxPdu.PduType.Value == PduType.Other) ||
@@ -176,7 +185,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                     copyCyclicTimings(fxPduTriggering, arPdu.IPduTimingSpecification);
                                     copyEventControlledTimings(fxPduTriggering, arPdu.IPduTimingSpecification);
                                     copyRequestControlledTimings(fxPduTriggering, arPdu.IPduTimingSpecification);
-                                    if ((fxPdu.PduType.Value == PduType.Gateway) ||
+                                    if ((fxPdu.PduType.Value == PduType.Application) ||
                                         (fxPdu.PduType.Value == PduType.Service))
                                     {
                                         createISignalTriggerings(arPdu.ShortName, arPdu.ISignalToIPduMappings, arChannel, arPduTriggering);
@@ -388,7 +397,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                     continue;
                                 }
 
-                                if ((fxPdu.PduType.Value == PduType.Gateway) ||
+                                if ((fxPdu.PduType.Value == PduType.Application) ||
                                     (fxPdu.PduType.Value == PduType.Service) ||
                                     (fxPdu.PduType.Value == PduType.Bap) ||
                                     (fxPdu.PduType.Value == PduType.Other) ||
@@ -411,7 +420,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                             {
                                                 continue;
                                             }
-                                            if ((fxPdu.PduType.Value == PduType.Gateway) ||
+                                            if ((fxPdu.PduType.Value == PduType.Application) ||
                                                 (fxPdu.PduType.Value == PduType.Service))
                                             {
                                                 createISignalTriggerings(arPdu.ShortName, arPdu.ISignalToIPduMappings, arChannel, arPduTriggering);
@@ -456,7 +465,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                                                 arPduTriggering = arChannel.CreateIPduTriggering(arPduTriggeringName, "", arSwitchedPdu);
                                                                 if (arPduTriggering != null)
                                                                 {
-                                                                    if ((fxSwitchedPduInstance.Pdu.PduType.Value == PduType.Gateway) ||
+                                                                    if ((fxSwitchedPduInstance.Pdu.PduType.Value == PduType.Application) ||
                                                                         (fxSwitchedPduInstance.Pdu.PduType.Value == PduType.Service))
                                                                     {
                                                                         createISignalTriggerings(arSwitchedPdu.ShortName, arSwitchedPdu.ISignalToIPduMappings, arChannel, arPduTriggering);
@@ -486,7 +495,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                                                 arPduTriggering = arChannel.CreateIPduTriggering(arPduTriggeringName, "", arStaticPdu);
                                                                 if (arPduTriggering != null)
                                                                 {
-                                                                    if ((fxStaticPduInstance.Pdu.PduType.Value == PduType.Gateway) ||
+                                                                    if ((fxStaticPduInstance.Pdu.PduType.Value == PduType.Application) ||
                                                                         (fxStaticPduInstance.Pdu.PduType.Value == PduType.Service))
                                                                     {
                                                                         createISignalTriggerings(arStaticPdu.ShortName, arStaticPdu.ISignalToIPduMappings, arChannel, arPduTriggering);

@@ -4,12 +4,7 @@ using System;
 using System.Diagnostics;
 using System.Resources;
 using GenTool_CsAsrSystemDesc;
-using GenTool_CsAsrSystemDesc.Db2;
-using GenTool_CsAsrSystemDesc.Db2.Db;
-using GenTool_CsAsrSystemDesc.DbcModel;
 using GenTool_CsAsrSystemDesc.Model;
-using GenTool_CsAsrSystemDesc.Properties;
-using GenTool_CsAsrSystemDesc.Utils;
 
 #endregion Using Directives
 
@@ -32,7 +27,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 if (null != arSystemManager.GetFrame(fxFrame.ShortName, ""))
                     continue;
 
-                if (!fxFrame.FrameType.HasValue || ((fxFrame.FrameType.Value != FibexModel.FrameType.Unknown) && (fxFrame.FrameType.Value != FibexModel.FrameType.Bap) && (fxFrame.FrameType.Value != FibexModel.FrameType.Service) && (fxFrame.FrameType.Value != FibexModel.FrameType.Other) && (fxFrame.FrameType.Value != FibexModel.FrameType.Nm) && (fxFrame.FrameType.Value != FibexModel.FrameType.Tpl) && (fxFrame.FrameType.Value != FibexModel.FrameType.XcpPreConfigured) && (fxFrame.FrameType.Value != FibexModel.FrameType.XcpRuntimeConfigured)))
+                if (!fxFrame.FrameType.HasValue || ((fxFrame.FrameType.Value != FibexModel.FrameType.Application) && (fxFrame.FrameType.Value != FibexModel.FrameType.Bap) && (fxFrame.FrameType.Value != FibexModel.FrameType.Service) && (fxFrame.FrameType.Value != FibexModel.FrameType.Other) && (fxFrame.FrameType.Value != FibexModel.FrameType.Nm) && (fxFrame.FrameType.Value != FibexModel.FrameType.Tpl) && (fxFrame.FrameType.Value != FibexModel.FrameType.XcpPreConfigured) && (fxFrame.FrameType.Value != FibexModel.FrameType.XcpRuntimeConfigured)))
                     continue;
 
                 Model.IFrame arFrame = arSystemManager.CreateFrame(PACKAGE_FRAME, fxFrame.ShortName, "", "", fxFrame.ByteLength.Value);
@@ -45,7 +40,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
                 long bitPosition = 0;
 
-                if ((fxFrame.FrameType.Value == FibexModel.FrameType.Unknown) || (fxFrame.FrameType.Value == FibexModel.FrameType.Bap) || (fxFrame.FrameType.Value == FibexModel.FrameType.Service) || (fxFrame.FrameType.Value == FibexModel.FrameType.Other) || (fxFrame.FrameType.Value == FibexModel.FrameType.XcpPreConfigured) || (fxFrame.FrameType.Value == FibexModel.FrameType.XcpRuntimeConfigured))
+                if ((fxFrame.FrameType.Value == FibexModel.FrameType.Application) || (fxFrame.FrameType.Value == FibexModel.FrameType.Bap) || (fxFrame.FrameType.Value == FibexModel.FrameType.Service) || (fxFrame.FrameType.Value == FibexModel.FrameType.Other) || (fxFrame.FrameType.Value == FibexModel.FrameType.XcpPreConfigured) || (fxFrame.FrameType.Value == FibexModel.FrameType.XcpRuntimeConfigured))
                 {
                     if (0 == fxFrame.Multiplexers.Count)
                     {
@@ -108,7 +103,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                     if (null == arPdu)
                                         continue;
 
-                                    Model.IPduToFrameMapping arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arPdu.ShortName, "", arFrameByteOrder, arPdu, bitPosition + fxSignalBitPosition);
+                                    Model.IPduToFrameMapping arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arPdu.ShortName, "", arFrameByteOrder, arPdu, bitPosition + fxSignalBitPosition, null);
                                     if (null == arPduToFrameMapping)
                                         continue;
 
@@ -123,7 +118,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                         if (null == arIISignal)
                                             continue;
 
-                                        arPdu.CreateISignalToIPduMapping(xmlSignalGroupName, "", getByteOrder(fxIOrderedSignalParent.IsHighLowByteOrder), arIISignal, fxIOrderedSignalParent.BitPosition.Value - fxSignalBitPosition);
+                                        arPdu.CreateISignalToIPduMapping(xmlSignalGroupName, "", getByteOrder(fxIOrderedSignalParent.IsHighLowByteOrder), arIISignal, fxIOrderedSignalParent.BitPosition.Value - fxSignalBitPosition, null);
                                     }
                                 }
                                 else
@@ -131,7 +126,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                     Model.IPduToFrameMapping arPduToFrameMapping = arFrame.GetPduToFrameMapping(bitPosition + fxSignalBitPosition);
                                     if (null == arPduToFrameMapping)
                                     {
-                                        arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arPdu.ShortName, "", arFrameByteOrder, arPdu, bitPosition + fxSignalBitPosition);
+                                        arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arPdu.ShortName, "", arFrameByteOrder, arPdu, bitPosition + fxSignalBitPosition, null);
                                         continue;
                                     }
                                     else
@@ -147,7 +142,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                 {
                                     Model.IISignal arISignal = arSystemManager.CreateISignal(PACKAGE_ISIGNAL, fxSignal.ShortName, arIPduName, "", arSignal);
                                     if (null != arISignal)
-                                        arPdu.CreateISignalToIPduMapping(fxSignal.ShortName, "", getByteOrder(fxSignalInstance.IsHighLowByteOrder), arISignal, fxSignalInstance.BitPosition.Value - fxSignalBitPosition);
+                                        arPdu.CreateISignalToIPduMapping(fxSignal.ShortName, "", getByteOrder(fxSignalInstance.IsHighLowByteOrder), arISignal, fxSignalInstance.BitPosition.Value - fxSignalBitPosition, null);
                                 }
                             }
                         }
@@ -162,7 +157,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             Model.IMultiplexedIPdu arMultiplexedIPdu = arSystemManager.CreateMultiplexedIPdu(PACKAGE_PDU, fxFrame.ShortName, "", "", 8 * fxFrame.ByteLength.Value, getByteOrder(fxSwitch.IsHighLowByteOrder), fxSwitch.BitLength.Value, fxSwitch.BitPosition.Value);
                             if (null != arMultiplexedIPdu)
                             {
-                                Model.IPduToFrameMapping arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arMultiplexedIPdu.ShortName, "", arFrameByteOrder, arMultiplexedIPdu, bitPosition);
+                                Model.IPduToFrameMapping arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arMultiplexedIPdu.ShortName, "", arFrameByteOrder, arMultiplexedIPdu, bitPosition, null);
                                 if (null != arPduToFrameMapping)
                                 {
                                     foreach (FibexModel.ISignalInstance fxSignalInstance in fxFrame.SignalInstances)
@@ -254,7 +249,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                                             if (null == arIISignal)
                                                                 continue;
 
-                                                            arSignalIPdu.CreateISignalToIPduMapping(xmlSignalGroupName, "", getByteOrder(fxIOrderedSignalParent.IsHighLowByteOrder), arIISignal, fxIOrderedSignalParent.BitPosition.Value);
+                                                            arSignalIPdu.CreateISignalToIPduMapping(xmlSignalGroupName, "", getByteOrder(fxIOrderedSignalParent.IsHighLowByteOrder), arIISignal, fxIOrderedSignalParent.BitPosition.Value, null);
                                                         }
 
                                                         arDynamicPartAlternative = arDynamicPart.CreateDynamicPartAlternative(arSignalIPdu, false, arDynamicPartAlternativeSwitchCode);
@@ -269,7 +264,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                                     if (null == arIISignal)
                                                         continue;
 
-                                                    arSignalIPdu.CreateISignalToIPduMapping(fxSignal.ShortName, "", getByteOrder(fxSignalInstance.IsHighLowByteOrder), arIISignal, fxSignalInstance.BitPosition.Value);
+                                                    arSignalIPdu.CreateISignalToIPduMapping(fxSignal.ShortName, "", getByteOrder(fxSignalInstance.IsHighLowByteOrder), arIISignal, fxSignalInstance.BitPosition.Value, null);
                                                 }
                                             }
                                             else
@@ -331,7 +326,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                                         if (null == arIISignal)
                                                             continue;
 
-                                                        arSignalIPdu.CreateISignalToIPduMapping(xmlSignalGroupName, "", getByteOrder(fxIOrderedSignalParent.IsHighLowByteOrder), arIISignal, fxIOrderedSignalParent.BitPosition.Value);
+                                                        arSignalIPdu.CreateISignalToIPduMapping(xmlSignalGroupName, "", getByteOrder(fxIOrderedSignalParent.IsHighLowByteOrder), arIISignal, fxIOrderedSignalParent.BitPosition.Value, null);
                                                     }
 
                                                     arStaticPart = arMultiplexedIPdu.CreateStaticPart(arSignalIPdu);
@@ -346,7 +341,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                                 if (null == arIISignal)
                                                     continue;
 
-                                                Model.IISignalToIPduMapping arISignalToPduMapping = arSignalIPdu.CreateISignalToIPduMapping(fxSignal.ShortName, "", getByteOrder(fxSignalInstance.IsHighLowByteOrder), arIISignal, fxSignalInstance.BitPosition.Value);
+                                                Model.IISignalToIPduMapping arISignalToPduMapping = arSignalIPdu.CreateISignalToIPduMapping(fxSignal.ShortName, "", getByteOrder(fxSignalInstance.IsHighLowByteOrder), arIISignal, fxSignalInstance.BitPosition.Value, null);
                                             }
                                         }
                                     }
@@ -413,7 +408,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             arNmPdu = arSystemManager.CreateNmPdu(PACKAGE_PDU, fxIOrderedSignalParent.ShortName, "", "", fxIOrderedSignalParent.BitLength.Value);
                             if (null != arNmPdu)
                             {
-                                Model.IPduToFrameMapping arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arNmPdu.ShortName, "", arFrameByteOrder, arNmPdu, bitPosition + fxSignalBitPosition);
+                                Model.IPduToFrameMapping arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arNmPdu.ShortName, "", arFrameByteOrder, arNmPdu, bitPosition + fxSignalBitPosition, null);
                             }
                         }
                         else
@@ -421,7 +416,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             Model.IPduToFrameMapping arPduToFrameMapping = arFrame.GetPduToFrameMapping(bitPosition + fxSignalBitPosition);
                             if (null == arPduToFrameMapping)
                             {
-                                arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arNmPdu.ShortName, "", arFrameByteOrder, arNmPdu, bitPosition + fxSignalBitPosition);
+                                arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arNmPdu.ShortName, "", arFrameByteOrder, arNmPdu, bitPosition + fxSignalBitPosition, null);
                             }
                         }
                     }
@@ -484,7 +479,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             if (null == arNPdu)
                                 continue;
 
-                            Model.IPduToFrameMapping arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arNPdu.ShortName, "", arFrameByteOrder, arNPdu, bitPosition + fxSignalBitPosition);
+                            Model.IPduToFrameMapping arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arNPdu.ShortName, "", arFrameByteOrder, arNPdu, bitPosition + fxSignalBitPosition, null);
                             if (null == arPduToFrameMapping)
                                 continue;
                         }
@@ -492,7 +487,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         {
                             if (null == arFrame.GetPduToFrameMapping(bitPosition + fxSignalBitPosition))
                             {
-                                Model.IPduToFrameMapping arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arNPdu.ShortName, "", arFrameByteOrder, arNPdu, bitPosition + fxSignalBitPosition);
+                                Model.IPduToFrameMapping arPduToFrameMapping = arFrame.CreatePduToFrameMapping(arNPdu.ShortName, "", arFrameByteOrder, arNPdu, bitPosition + fxSignalBitPosition, null);
                                 if (null == arPduToFrameMapping)
                                     continue;
                             }

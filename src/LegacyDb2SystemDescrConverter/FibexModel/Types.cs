@@ -59,6 +59,7 @@ namespace GenTool_CsAsrSystemDesc.FibexModel
         Typedef,
         Structure,
         Union,
+        Array,
     }
 
     public enum CompuMethodCategory

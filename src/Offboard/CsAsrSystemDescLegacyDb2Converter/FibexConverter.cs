@@ -6,6 +6,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
     using System.Collections.Generic;
 	using GenTool_CsAsrSystemDesc.DbExtension;
 	using GenTool_CsAsrSystemDesc.Logging;
+	using SystemManager = GenTool_CsAsrSystemDesc.FibexModel.SystemManager;
+	using IFrame = GenTool_CsAsrSystemDesc.FibexModel.IFrame;
+	using IFrameTriggering = GenTool_CsAsrSystemDesc.FibexModel.IFrameTriggering;
+	using IAbsolutelyScheduledTiming = GenTool_CsAsrSystemDesc.FibexModel.IAbsolutelyScheduledTiming;
+	using ISignalIPdu = GenTool_CsAsrSystemDesc.DbExtension.ISignalIPdu;
 
 	/// <summary>Class with common methods for Fibex data</summary>
 	/// <remarks>A subclass may be defined which overrides some of the methods and properties in this class</remarks>

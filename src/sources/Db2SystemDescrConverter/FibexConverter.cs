@@ -6,6 +6,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
   using GenTool_CsAsrSystemDesc.FibexModel;
   using GenTool_CsAsrSystemDesc.Logging;
   using GenTool_CsAsrSystemDesc.Model;
+  using CommunicationDirection = GenTool_CsAsrSystemDesc.Model.CommunicationDirection;
+  using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+  using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model.IMultiplexedIPdu;
+  using ISignalIPdu = GenTool_CsAsrSystemDesc.Model.ISignalIPdu;
+  using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model.ISystemSignalGroup;
 
   internal partial class FibexConverter
   {
@@ -41,7 +46,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
             {
               if (fxChannel.FlexRayChannelName != "A" && fxChannel.FlexRayChannelName != "B")
                 continue;
-              IFlexRayPhysicalChannel arFlexRayPhysicalChannel = arFlexRayCluster.CreateFlexRayPhysicalChannel(fxChannel.ShortName, "", fxChannel.FlexRayChannelName == "A" ? FlexRayChannelName.CHA : FlexRayChannelName.CHB);
+              IFlexRayPhysicalChannel arFlexRayPhysicalChannel = arFlexRayCluster.CreateFlexRayPhysicalChannel(fxChannel.ShortName, "", fxChannel.FlexRayChannelName == "A" ? FlexRayChannelName.ChannelA : FlexRayChannelName.ChannelB);
               if (arFlexRayPhysicalChannel == null)
                 continue;
               this.copyLongNameAndDesc(fxChannel, arFlexRayPhysicalChannel);

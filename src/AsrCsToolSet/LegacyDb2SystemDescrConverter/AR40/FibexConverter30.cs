@@ -1,6 +1,7 @@
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.Model40;
+using SystemManager = GenTool_CsAsrSystemDesc.FibexModel.SystemManager;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
   partial class FibexConverter30 {

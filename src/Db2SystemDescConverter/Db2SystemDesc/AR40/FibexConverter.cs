@@ -10,6 +10,16 @@ using IPduTriggering = GenTool_CsAsrSystemDesc.Model40.IPduTriggering;
 using IFrameTriggering = GenTool_CsAsrSystemDesc.Model40.IFrameTriggering;
 using INetworkEndpoint = GenTool_CsAsrSystemDesc.Model40.INetworkEndpoint;
 using IMacMulticastGroup = GenTool_CsAsrSystemDesc.Model40.IMacMulticastGroup;
+using IFrame = GenTool_CsAsrSystemDesc.FibexModel.IFrame;
+using IPdu = GenTool_CsAsrSystemDesc.FibexModel.IPdu;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model40.IEcuInstance;
+using ICanCluster = GenTool_CsAsrSystemDesc.Model40.ICanCluster;
+using IFlexrayCluster = GenTool_CsAsrSystemDesc.Model40.IFlexrayCluster;
+using CommunicationDirection = GenTool_CsAsrSystemDesc.Model40.CommunicationDirection;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
+using INPdu = GenTool_CsAsrSystemDesc.Model40.INPdu;
+using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model40.IMultiplexedIPdu;
+using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model40.ISystemSignalGroup;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
@@ -142,7 +152,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                         else if (fxCluster.FlexRay)
                         {
                             if (fxChannel.FlexRayChannelName != "A" && fxChannel.FlexRayChannelName != "B") { continue; }
-                            IFlexrayPhysicalChannel arFlexrayPhysicalChannel = arFlexrayClusterVariant.CreateFlexrayPhysicalChannel(fxChannel.ShortName, "", fxChannel.FlexRayChannelName == "A" ? FlexrayChannelName.Channel_A : FlexrayChannelName.Channel_B);
+                            IFlexrayPhysicalChannel arFlexrayPhysicalChannel = arFlexrayClusterVariant.CreateFlexrayPhysicalChannel(fxChannel.ShortName, "", fxChannel.FlexRayChannelName == "A" ? FlexrayChannelName.ChannelA : FlexrayChannelName.ChannelB);
                             if (arFlexrayPhysicalChannel == null) { continue; }
                             copyLongNameAndDesc(fxChannel, arFlexrayPhysicalChannel);
                             arPhysicalChannel = arFlexrayPhysicalChannel;
@@ -168,7 +178,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                         ipduTimings.TryGetValue(fxPdu.MultiplexerPdu.ShortName, out xtIPduTiming);
                                     }
                                 }
-                                if (fxPdu.PduType == PduType.Appl || fxPdu.PduType == PduType.Bap
+                                if (fxPdu.PduType == PduType.Application || fxPdu.PduType == PduType.Bap
                                     || fxPdu.PduType == PduType.Service || fxPdu.PduType == PduType.Other)
                                 {
                                     if (fxPdu.Multiplexers.Count != 0)
@@ -185,7 +195,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                     if (arPduTriggering == null) { continue; }
                                     copyCyclicTimings(fxPduTriggering, arIPduTimingSpecification);
                                     copyEventControlledTimings(fxPduTriggering, arIPduTimingSpecification);
-                                    if (fxPdu.PduType == PduType.Appl || fxPdu.PduType == PduType.Service)
+                                    if (fxPdu.PduType == PduType.Application || fxPdu.PduType == PduType.Service)
                                     {
                                         createISignalTriggerings(arSignalIPdu.ShortName, arSignalIPdu.ISignalToIPduMappings, arPhysicalChannel, arPduTriggering);
                                     }
@@ -264,7 +274,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                     }
                                     else
                                     {
-                                        CanAddressingMode arAddressingMode = (fxFrameTriggering.ExtendedAddressing.GetValueOrDefault() && fxFrameTriggering.ExtendedAddressing != null ) ? CanAddressingMode.EXTENDED : CanAddressingMode.STANDARD;
+                                        CanAddressingMode arAddressingMode = (fxFrameTriggering.ExtendedAddressing.GetValueOrDefault() && fxFrameTriggering.ExtendedAddressing != null ) ? CanAddressingMode.Extended : CanAddressingMode.Standard;
                                         ICanFrameTriggering arCanFrameTriggering = arPhysicalChannel.CreateCanFrameTriggering(arFrameTriggeringName, "", arCanFrame, arAddressingMode, (long)fxFrameTriggering.Identifier, true);
                                         if (arCanFrameTriggering == null) { continue; }  // should not happen
                                         arFrameTriggering = arCanFrameTriggering;
@@ -304,7 +314,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                     IPdu fxPdu = fxPduInstance.Pdu;
                                     if (fxPdu != null && fxPdu.PduType != null) 
                                     {
-                                        if (fxPdu.PduType == PduType.Appl || fxPdu.PduType == PduType.Bap
+                                        if (fxPdu.PduType == PduType.Application || fxPdu.PduType == PduType.Bap
                                             || fxPdu.PduType == PduType.Service || fxPdu.PduType == PduType.Other)
                                         {
                                             if (fxPdu.Multiplexers.Count == 0)
@@ -317,7 +327,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                                 {
                                                     arPduTriggering = arPhysicalChannel.CreatePduTriggering(arPduTriggeringName, "", arSignalIPdu);
                                                     if (arPduTriggering == null) { continue; }  // should not happen
-                                                    if (fxPdu.PduType == PduType.Appl || fxPdu.PduType == PduType.Service)
+                                                    if (fxPdu.PduType == PduType.Application || fxPdu.PduType == PduType.Service)
                                                     {
                                                         createISignalTriggerings(arSignalIPdu.ShortName, arSignalIPdu.ISignalToIPduMappings, arPhysicalChannel, arPduTriggering);
                                                     }
@@ -357,7 +367,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                                                         arPduTriggering = arPhysicalChannel.CreatePduTriggering(arPduTriggeringName, "", arSignalIPdu);
                                                                         if (arPduTriggering != null)
                                                                         {
-                                                                            if (fxSwitchedPduInstance.Pdu.PduType == PduType.Appl || fxSwitchedPduInstance.Pdu.PduType == PduType.Service)
+                                                                            if (fxSwitchedPduInstance.Pdu.PduType == PduType.Application || fxSwitchedPduInstance.Pdu.PduType == PduType.Service)
                                                                             {
                                                                                 createISignalTriggerings(arSignalIPdu.ShortName, arSignalIPdu.ISignalToIPduMappings, arPhysicalChannel, arPduTriggering);
                                                                             }
@@ -386,7 +396,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                                                         arPduTriggering = arPhysicalChannel.CreatePduTriggering(arPduTriggeringName, "", arSignalIPdu);
                                                                         if (arPduTriggering != null)
                                                                         {
-                                                                            if (fxStaticPduInstance.Pdu.PduType == PduType.Appl || fxStaticPduInstance.Pdu.PduType == PduType.Service)
+                                                                            if (fxStaticPduInstance.Pdu.PduType == PduType.Application || fxStaticPduInstance.Pdu.PduType == PduType.Service)
                                                                             {
                                                                                 createISignalTriggerings(arSignalIPdu.ShortName, arSignalIPdu.ISignalToIPduMappings, arPhysicalChannel, arPduTriggering);
                                                                             }
@@ -767,11 +777,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                             }
                                             if (arFrameTriggering != null)
                                             {
-                                                string arPortName = "FP_" + fxFrameTriggering.FrameInstID + "_Rx";
-                                                IFramePort arFramePort = arCommunicationConnector.GetFramePort(arPortName);
+                                                string arFramePortName = "FP_" + fxFrameTriggering.FrameInstID + "_Rx";
+                                                IFramePort arFramePort = arCommunicationConnector.GetFramePort(arFramePortName);
                                                 if (arFramePort == null)
                                                 {
-                                                    arFramePort = arCommunicationConnector.CreateFramePort(arPortName, "", CommunicationDirection.In);
+                                                    arFramePort = arCommunicationConnector.CreateFramePort(arFramePortName, "", CommunicationDirection.In);
                                                     if (arFramePort == null) { continue; }  // should not happen
                                                     copyDesc(fxECUPort.Desc, arFramePort);
                                                     arFramePort.RegisterEcu(arEcuInstance);
@@ -1103,11 +1113,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                             }
                                             if (arFrameTriggering != null)
                                             {
-                                                string arPortName = "FP_" + fxFrameTriggering.FrameInstID + "_Tx";
-                                                IFramePort arFramePort = arCommunicationConnector.GetFramePort(arPortName);
+                                                string arFramePortName = "FP_" + fxFrameTriggering.FrameInstID + "_Tx";
+                                                IFramePort arFramePort = arCommunicationConnector.GetFramePort(arFramePortName);
                                                 if (arFramePort == null)
                                                 {
-                                                    arFramePort = arCommunicationConnector.CreateFramePort(arPortName, "", CommunicationDirection.Out);
+                                                    arFramePort = arCommunicationConnector.CreateFramePort(arFramePortName, "", CommunicationDirection.Out);
                                                     if (arFramePort == null) { continue; }  // should not happen
                                                     copyDesc(fxECUPort.Desc, arFramePort);
                                                     arFramePort.RegisterEcu(arEcuInstance);

@@ -4,7 +4,10 @@ using System.Linq;
 using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.Model;
 using GenTool_CsAsrSystemDesc.Logging;
-using GenTool_CsAsrSystemDesc.Base;
+using SystemManager = GenTool_CsAsrSystemDesc.Model.SystemManager;
+using IPdu = GenTool_CsAsrSystemDesc.FibexModel.IPdu;
+using IFrame = GenTool_CsAsrSystemDesc.FibexModel.IFrame;
+using TimeRangeType = GenTool_CsAsrSystemDesc.FibexModel.TimeRangeType;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.Logging;
 using GenTool_CsAsrSystemDesc.Model40;
+using IFrameTriggering = GenTool_CsAsrSystemDesc.FibexModel.IFrameTriggering;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
@@ -16,16 +17,16 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 if (!fxPdu.ByteLength.HasValue || !fxPdu.PduType.HasValue)
                     continue;
 
-                if ((arSystemManager.GetISignalIPdu(fxPdu.ShortName) != null) ||
-                    (arSystemManager.GetMultiplexedIPdu(fxPdu.ShortName) != null) ||
-                    (arSystemManager.GetDcmIPdu(fxPdu.ShortName) != null) ||
-                    (arSystemManager.GetXcpPdu(fxPdu.ShortName) != null) ||
-                    (arSystemManager.GetNmPdu(fxPdu.ShortName) != null) ||
-                    (arSystemManager.GetNPdu(fxPdu.ShortName + "_Tp") != null)
+                if ((arSystemManager.GetISignalIPdu(fxPdu.ShortName, "") != null) ||
+                    (arSystemManager.GetMultiplexedIPdu(fxPdu.ShortName, "") != null) ||
+                    (arSystemManager.GetDcmIPdu(fxPdu.ShortName, "") != null) ||
+                    (arSystemManager.GetXcpPdu(fxPdu.ShortName, "") != null) ||
+                    (arSystemManager.GetNmPdu(fxPdu.ShortName, "") != null) ||
+                    (arSystemManager.GetNPdu(fxPdu.ShortName + "_Tp", "") != null)
                    )
                     continue;
 
-                if ((fxPdu.PduType.Value == FibexModel.PduType.SignalIPdu) ||
+                if ((fxPdu.PduType.Value == FibexModel.PduType.Application) ||
                     (fxPdu.PduType.Value == FibexModel.PduType.Bap) ||
                     (fxPdu.PduType.Value == FibexModel.PduType.Service) ||
                     (fxPdu.PduType.Value == FibexModel.PduType.Other)
@@ -275,16 +276,16 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 if (!fxPdu.ByteLength.HasValue || !fxPdu.PduType.HasValue)
                     continue;
 
-                if ((arSystemManager.GetISignalIPdu(fxPdu.ShortName) != null) ||
-                    (arSystemManager.GetMultiplexedIPdu(fxPdu.ShortName) != null) ||
-                    (arSystemManager.GetDcmIPdu(fxPdu.ShortName) != null) ||
-                    (arSystemManager.GetXcpPdu(fxPdu.ShortName) != null) ||
-                    (arSystemManager.GetNmPdu(fxPdu.ShortName) != null) ||
-                    (arSystemManager.GetNPdu(fxPdu.ShortName + "_Tp") != null)
+                if ((arSystemManager.GetISignalIPdu(fxPdu.ShortName, "") != null) ||
+                    (arSystemManager.GetMultiplexedIPdu(fxPdu.ShortName, "") != null) ||
+                    (arSystemManager.GetDcmIPdu(fxPdu.ShortName, "") != null) ||
+                    (arSystemManager.GetXcpPdu(fxPdu.ShortName, "") != null) ||
+                    (arSystemManager.GetNmPdu(fxPdu.ShortName, "") != null) ||
+                    (arSystemManager.GetNPdu(fxPdu.ShortName + "_Tp", "") != null)
                    )
                     continue;
 
-                if ((fxPdu.PduType.Value == FibexModel.PduType.SignalIPdu) ||
+                if ((fxPdu.PduType.Value == FibexModel.PduType.Application) ||
                     (fxPdu.PduType.Value == FibexModel.PduType.Bap) ||
                     (fxPdu.PduType.Value == FibexModel.PduType.Service) ||
                     (fxPdu.PduType.Value == FibexModel.PduType.Other)
@@ -339,7 +340,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                             if (!fxSwitchedPdu.SwitchCode.HasValue || (fxSwitchedPdu.Pdu == null))
                                 continue;
 
-                            Model40.IISignalIPdu arISignalIPdu = arSystemManager.GetISignalIPdu(fxSwitchedPdu.Pdu.ShortName);
+                            Model40.IISignalIPdu arISignalIPdu = arSystemManager.GetISignalIPdu(fxSwitchedPdu.Pdu.ShortName, "");
                             if (arISignalIPdu == null)
                                 continue;
                             Model40.IDynamicPartAlternative arDynPartAlt =
@@ -354,7 +355,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                         IStaticPduInstance fxStaticPdu = fxMultiplexer.StaticPart.StaticPduInstances[0];
                         if (fxStaticPdu.Pdu == null)
                             continue;
-                        Model40.IISignalIPdu arIPdu = arSystemManager.GetISignalIPdu(fxStaticPdu.Pdu.ShortName);
+                        Model40.IISignalIPdu arIPdu = arSystemManager.GetISignalIPdu(fxStaticPdu.Pdu.ShortName, "");
                         if (arIPdu == null)
                             continue;
 
@@ -457,7 +458,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                         Model40.IFrame arFrame = null;
                         if (fxCluster.CAN)
                         {
-                            if (arSystemManager.GetCanFrame(fxFrame.ShortName) != null)
+                            if (arSystemManager.GetCanFrame(fxFrame.ShortName, "") != null)
                                 continue;   // CAN LPdu already created
 
                             Model40.ICanFrame arCanFrame = arSystemManager.CreateCanFrame(PACKAGE_CANFRAME,
@@ -469,7 +470,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                         }
                         else if (fxCluster.FlexRay)
                         {
-                            if (arSystemManager.GetFlexrayFrame(fxFrame.ShortName) != null)
+                            if (arSystemManager.GetFlexrayFrame(fxFrame.ShortName, "") != null)
                                 continue;   // FlexRay LPdu already created
 
                             Model40.IFlexrayFrame arFlexrayFrame = arSystemManager.CreateFlexrayFrame(PACKAGE_FLEXRAYFRAME,
@@ -495,7 +496,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                             if (!fxPdu.PduType.HasValue)
                                 continue;
 
-                            if ((fxPdu.PduType.Value == FibexModel.PduType.SignalIPdu) ||
+                            if ((fxPdu.PduType.Value == FibexModel.PduType.Application) ||
                                 (fxPdu.PduType.Value == FibexModel.PduType.Bap) ||
                                 (fxPdu.PduType.Value == FibexModel.PduType.Service) ||
                                 (fxPdu.PduType.Value == FibexModel.PduType.Other)
@@ -503,7 +504,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                             {
                                 if (fxPdu.Multiplexers.Count == 0)
                                 {
-                                    Model40.IISignalIPdu arIPdu = arSystemManager.GetISignalIPdu(fxPdu.ShortName);
+                                    Model40.IISignalIPdu arIPdu = arSystemManager.GetISignalIPdu(fxPdu.ShortName, "");
                                     if (arIPdu == null)
                                         continue;
                                     Model40.IPduToFrameMapping arPduMapping = arFrame.CreatePduToFrameMapping(
@@ -515,7 +516,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                 }
                                 else
                                 {
-                                    Model40.IMultiplexedIPdu arMultiplexedIPdu = arSystemManager.GetMultiplexedIPdu(fxPdu.ShortName);
+                                    Model40.IMultiplexedIPdu arMultiplexedIPdu = arSystemManager.GetMultiplexedIPdu(fxPdu.ShortName, "");
                                     if (arMultiplexedIPdu == null)
                                         continue;
                                     Model40.IPduToFrameMapping arPduMapping = arFrame.CreatePduToFrameMapping(
@@ -528,7 +529,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                             }
                             else if (fxPdu.PduType.Value == FibexModel.PduType.Nm)
                             {
-                                Model40.INmPdu arNMPdu = arSystemManager.GetNmPdu(fxPdu.ShortName);
+                                Model40.INmPdu arNMPdu = arSystemManager.GetNmPdu(fxPdu.ShortName, "");
                                 if (arNMPdu != null)
                                 {
                                     Model40.IPduToFrameMapping arPduMapping = arFrame.CreatePduToFrameMapping(
@@ -543,7 +544,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                      (fxPdu.PduType.Value == FibexModel.PduType.DiagRequest) ||
                                      (fxPdu.PduType.Value == FibexModel.PduType.DiagResponse))
                             {
-                                Model40.IDcmIPdu arDCMPdu = arSystemManager.GetDcmIPdu(fxPdu.ShortName);
+                                Model40.IDcmIPdu arDCMPdu = arSystemManager.GetDcmIPdu(fxPdu.ShortName, "");
                                 if (arDCMPdu == null)
                                     continue;
                                 Model40.IPduToFrameMapping arPduMapping = arFrame.CreatePduToFrameMapping(
@@ -556,7 +557,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                             else if (fxPdu.PduType.Value == FibexModel.PduType.Tpl)
                             {
                                 string nPduName = fxPdu.ShortName + "_Tp";
-                                Model40.INPdu arNPdu = arSystemManager.GetNPdu(nPduName);
+                                Model40.INPdu arNPdu = arSystemManager.GetNPdu(nPduName, "");
                                 if (arNPdu != null)
                                 {
                                     Model40.IPduToFrameMapping arPduMapping = arFrame.CreatePduToFrameMapping(
@@ -579,7 +580,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                             else if ((fxPdu.PduType.Value == FibexModel.PduType.XcpPreConfigured) ||
                                      (fxPdu.PduType.Value == FibexModel.PduType.XcpRuntimeConfigured))
                             {
-                                Model40.IXcpPdu arXcpPdu = arSystemManager.GetXcpPdu(fxPdu.ShortName);
+                                Model40.IXcpPdu arXcpPdu = arSystemManager.GetXcpPdu(fxPdu.ShortName, "");
                                 if (arXcpPdu != null)
                                 {
                                     Model40.IPduToFrameMapping arPduMapping = arFrame.CreatePduToFrameMapping(

@@ -1,11 +1,13 @@
 using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.Model40;
+using SystemManager = GenTool_CsAsrSystemDesc.Model40.SystemManager;
+using ICompuMethod = GenTool_CsAsrSystemDesc.Model40.ICompuMethod;
+using IUnit = GenTool_CsAsrSystemDesc.Model40.IUnit;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
     internal partial class FibexConverter30
     {
-        public const string PACKAGE_ISIGNAL = "ISignal";
         private IISignal createISignal(ISignal fxSignal, double? siInitValue,string ipSuffix, SystemManager arSystemManager)
         {
             ISwBaseType swBaseType = null;

@@ -4,8 +4,12 @@ using System.Linq;
 using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.Model40;
 using GenTool_CsAsrSystemDesc.Logging;
-using GenTool_CsAsrSystemDesc.FibexExtensions;
-using GenTool_CsAsrSystemDesc.GenericTools.Generating;
+using INetworkEndpoint = GenTool_CsAsrSystemDesc.Model40.INetworkEndpoint;
+using IFrame = GenTool_CsAsrSystemDesc.FibexModel.IFrame;
+using IPdu = GenTool_CsAsrSystemDesc.FibexModel.IPdu;
+using IFrameTriggering = GenTool_CsAsrSystemDesc.FibexModel.IFrameTriggering;
+using IPduTriggering = GenTool_CsAsrSystemDesc.FibexModel.IPduTriggering;
+using TimeRangeType = GenTool_CsAsrSystemDesc.Model40.TimeRangeType;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
@@ -30,7 +34,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 return null;
             }
             arNetworkEndpoint.Ipv4Address = fxConnector.SdMulticastIpAddress;
-            arNetworkEndpoint.Ipv4AddressSource = fxConnector.SdMulticastIpv4AddressSource == Ipv4AddressSourceType.Dynamic ?
+            arNetworkEndpoint.Ipv4AddressSource = fxConnector.SdMulticastIpv4AddressSource == Ipv4AddressSourceType.Dhcpv4 ?
                                                                                              Ipv4AddressSource.Dhcpv4 :
                                                                (fxConnector.SdMulticastIpv4AddressSource == Ipv4AddressSourceType.AutoIp ?
                                                                                              Ipv4AddressSource.AutoIp :
@@ -41,7 +45,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
             arNetworkEndpoint.NetworkMask = fxConnector.SdMulticastNetworkmask;
             arNetworkEndpoint.IpAddressPrefixLength = fxConnector.SdMulticastIpAddressPrefixLength;
             arNetworkEndpoint.Ipv6Address = fxConnector.SdMulticastIpv6Address;
-            arNetworkEndpoint.Ipv6AddressSource =  fxConnector.SdMulticastIpv6AddressSource == Ipv6AddressSourceType.Dynamic ?
+            arNetworkEndpoint.Ipv6AddressSource =  fxConnector.SdMulticastIpv6AddressSource == Ipv6AddressSourceType.Dhcpv6 ?
                                                                                              Ipv6AddressSource.Dhcpv6 :
                                                (fxConnector.SdMulticastIpv6AddressSource == Ipv6AddressSourceType.LinkLocal ?
                                                                                              Ipv6AddressSource.LinkLocal :
@@ -60,7 +64,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
             // check that all multiplexed ipdus have timings for the static and dynamic parts
             foreach (IPdu fxPdu in fxSystemManager.Pdus)
             {
-                if (((fxPdu.PduType == PduType.Multiplexed)
+                if (((fxPdu.PduType == PduType.Application)
                     || (fxPdu.PduType == PduType.Bap)
                     || (fxPdu.PduType == PduType.Service)
                     || (fxPdu.PduType == PduType.Other))

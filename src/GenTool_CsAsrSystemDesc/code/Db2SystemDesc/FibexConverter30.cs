@@ -1,4 +1,3 @@
-using GenTool_CsAsrSystemDesc.Bsw;
 using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.Model;
 using System;

@@ -4,6 +4,18 @@ using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.Model;
 using CommunicationDirection = GenTool_CsAsrSystemDesc.Model.CommunicationDirection;
+using IEcuInstance = GenTool_CsAsrSystemDesc.Model.IEcuInstance;
+using IMultiplexedIPdu = GenTool_CsAsrSystemDesc.Model.IMultiplexedIPdu;
+using ISignalIPdu = GenTool_CsAsrSystemDesc.Model.ISignalIPdu;
+using INPdu = GenTool_CsAsrSystemDesc.Model.INPdu;
+using IFrame = GenTool_CsAsrSystemDesc.FibexModel.IFrame;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+using IFrameTriggering = GenTool_CsAsrSystemDesc.FibexModel.IFrameTriggering;
+using IIPduTiming = GenTool_CsAsrSystemDesc.Model.IIPduTiming;
+using IIdentifiable = GenTool_CsAsrSystemDesc.Model.IIdentifiable;
+using ICompuScale = GenTool_CsAsrSystemDesc.Model.ICompuScale;
+using IPdu = GenTool_CsAsrSystemDesc.FibexModel.IPdu;
+using IAbsolutelyScheduledTiming = GenTool_CsAsrSystemDesc.FibexModel.IAbsolutelyScheduledTiming;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
@@ -35,8 +47,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
             }
 
             fxMultiplexorSignal.Coding.ShortName = "DT_" + shortDefaultValue;
-            fxMultiplexorSignal.Coding.BaseDataType = bitLength <= 8 ? BaseDataType.A_UINT8 :
-               (bitLength <= 16 ? BaseDataType.A_UINT16 : (bitLength <= 32 ? BaseDataType.A_UINT32 : BaseDataType.A_UINT64));
+            fxMultiplexorSignal.Coding.BaseDataType = bitLength <= 8 ? BaseDataType.UInt8 :
+               (bitLength <= 16 ? BaseDataType.UInt16 : (bitLength <= 32 ? BaseDataType.UInt32 : BaseDataType.UInt64));
             fxMultiplexorSignal.Coding.Category = CodingCategory.StandardLengthType;
             fxMultiplexorSignal.Coding.BitLength = bitLength;
 

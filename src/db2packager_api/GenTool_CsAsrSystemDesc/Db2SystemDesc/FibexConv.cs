@@ -281,7 +281,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         {
                             switch (fxCoding.Encoding)
                             {
-                                case Encoding.TwosComplement:
+                                case Encoding.twoC:
                                     lowerRangeLimit = -Math.Pow(2, fxCoding.BitLength.Value - 1);
                                     upperRangeLimit = Math.Pow(2, fxCoding.BitLength.Value - 1) - 1;
                                     break;

@@ -7,11 +7,8 @@ using GenTool_CsAsrSystemDesc.Logging;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
-    class FibexConverter30 : FibexConverter
+    partial class FibexConverter30 : FibexConverter
     {
-        // identifier for extension signal group
-        const string DESC_EXTENSION_SIGNAL_GROUP = "Extension signal group";
-
         public override void SetExtensionData(SystemManager fxSystemManager, GenTool_CsAsrSystemDesc.DbExtension.ISystemManager xtSystemManager)
         {
             if (xtSystemManager.CanClusterNames.Count == 0 &&

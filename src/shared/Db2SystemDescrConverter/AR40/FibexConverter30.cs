@@ -2,6 +2,11 @@ using System;
 using System.Collections.Generic;
 using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.Model40;
+using ICompuScale = GenTool_CsAsrSystemDesc.Model40.ICompuScale;
+using IPduTriggering = GenTool_CsAsrSystemDesc.FibexModel.IPduTriggering;
+using IPdu = GenTool_CsAsrSystemDesc.FibexModel.IPdu;
+using TimeRangeType = GenTool_CsAsrSystemDesc.FibexModel.TimeRangeType;
+using ICompuMethod = GenTool_CsAsrSystemDesc.FibexModel.ICompuMethod;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
@@ -170,7 +175,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
 		private TransferProperty getTransferProperty(ExecuteConditionSignalState signalState, long numberOfRepetitions)
 		{
-			if (signalState == ExecuteConditionSignalState.OnChange)
+			if (signalState == ExecuteConditionSignalState.ValueChanged)
 			{
 				if (numberOfRepetitions <= 0)
 					return TransferProperty.TriggeredOnChangeWithoutRepetition;
@@ -213,7 +218,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 			else if (fxSignalInstance.Signal != null && fxSignalInstance.Signal.Coding != null && fxSignalInstance.Signal.Coding.BaseDataType == null &&
 				fxSignalInstance.Signal.Coding.Encoding != null && 
 				fxSignalInstance.Signal.Coding.BitLength != null && fxSignalInstance.Signal.Coding.BitLength.Value > 32 && 
-				(fxSignalInstance.Signal.Coding.Encoding.Value == Encoding.Binary ||
+				(fxSignalInstance.Signal.Coding.Encoding.Value == Encoding.twoC ||
 				fxSignalInstance.Signal.Coding.Encoding.Value == Encoding.Unsigned))
 				return ByteOrder.Opaque;
 
@@ -316,7 +321,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 				if (fxCoding.BitLength == null)
 					return "";
 
-				if (fxCoding.Encoding.Value == Encoding.Binary)
+				if (fxCoding.Encoding.Value == Encoding.twoC)
 				{
 					if (fxCoding.BitLength == 1)
 						return "boolean";
@@ -451,8 +456,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 			if (!ackType.HasValue)
 				return null;
 
-			return ackType.Value == FrtpAckType.FrtpAckOnly ? FrArTpAckType.FrArTpAckOnRes :
-				(ackType.Value == FrtpAckType.FrtpAckWithRt ? FrArTpAckType.FrArTpAckOnResWithRes : FrArTpAckType.FrArTpAckOnly);
+			return ackType.Value == FrtpAckType.FrtpAckWithoutRt ? FrArTpAckType.AckWithoutRt :
+				(ackType.Value == FrtpAckType.FrtpAckWithRt ? FrArTpAckType.AckWithRt : FrArTpAckType.NoAck);
 		}
 
 		private MaximumMessageLengthType? getMaximumMessageLength(FrtpMaximumMessageLength? maximumMessageLength)
@@ -460,8 +465,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 			if (!maximumMessageLength.HasValue)
 				return null;
 
-			return maximumMessageLength.Value == FrtpMaximumMessageLength.FrtpIso12 ? MaximumMessageLengthType.FrArTpMaxMsgLen25 :
-				(maximumMessageLength.Value == FrtpMaximumMessageLength.FrtpIso6 ? MaximumMessageLengthType.FrArTpMaxMsgLen212 : MaximumMessageLengthType.FrArTpMaxMsgLen24);
+			return maximumMessageLength.Value == FrtpMaximumMessageLength.FrtpIso ? MaximumMessageLengthType.Iso :
+				(maximumMessageLength.Value == FrtpMaximumMessageLength.FrtpIso6 ? MaximumMessageLengthType.Iso6 : MaximumMessageLengthType.I4g);
 		}
 
 		private Nullable<double> getMinimumSeparationTime(Nullable<long> stMin)

@@ -10,7 +10,7 @@ using GenTool_CsAsrSystemDesc.Logging;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
-    class FibexConverter30 : FibexConverter
+    partial class FibexConverter30 : FibexConverter
     {
 		public override void CheckConsistency(SystemManager fxSystemManager)
         {

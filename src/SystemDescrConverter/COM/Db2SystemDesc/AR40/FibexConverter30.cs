@@ -1,4 +1,3 @@
-using COMdbLib12;
 using GenTool_CsAsrSystemDesc.FibexModel;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40

@@ -5,6 +5,11 @@ using System.Collections.Generic;
 using GenTool_CsAsrSystemDesc.DbExtension;
 using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.Model;
+using IFrame = GenTool_CsAsrSystemDesc.FibexModel.IFrame;
+using INPdu = GenTool_CsAsrSystemDesc.Model.INPdu;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model.IDcmIPdu;
+using IFrameTriggering = GenTool_CsAsrSystemDesc.FibexModel.IFrameTriggering;
+using IAbsolutelyScheduledTiming = GenTool_CsAsrSystemDesc.FibexModel.IAbsolutelyScheduledTiming;
 
 #endregion
 

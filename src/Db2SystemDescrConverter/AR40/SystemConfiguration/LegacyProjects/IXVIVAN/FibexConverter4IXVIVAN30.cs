@@ -4,6 +4,11 @@ using GenTool_CsAsrSystemDesc.Model40;
 using System;
 using System.Collections.Generic;
 using SystemManager = GenTool_CsAsrSystemDesc.Model40.SystemManager;
+using IFrame = GenTool_CsAsrSystemDesc.FibexModel.IFrame;
+using IPdu = GenTool_CsAsrSystemDesc.FibexModel.IPdu;
+using INPdu = GenTool_CsAsrSystemDesc.Model40.INPdu;
+using IDcmIPdu = GenTool_CsAsrSystemDesc.Model40.IDcmIPdu;
+using ICanTpConnection = GenTool_CsAsrSystemDesc.Model40.ICanTpConnection;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 {
@@ -412,7 +417,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
         protected override void setTpData(ICanTpConnection arCanTpConnection)
         {
-            if (arCanTpConnection.TaType == TpCommunicationType.Functional)
+            if (arCanTpConnection.TaType == NetworkTargetAddressType.Functional)
             {
                 arCanTpConnection.PaddingActivation = false;
                 arCanTpConnection.TimeoutBr = 0.1;

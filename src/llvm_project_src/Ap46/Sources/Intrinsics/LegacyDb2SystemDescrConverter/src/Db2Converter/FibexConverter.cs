@@ -3,6 +3,8 @@ using System.Globalization;
 using GenTool_CsAsrSystemDesc.FibexModel;
 using GenTool_CsAsrSystemDesc.Logging;
 using GenTool_CsAsrSystemDesc.Model;
+using IFrame = GenTool_CsAsrSystemDesc.FibexModel.IFrame;
+using ITpAddress = GenTool_CsAsrSystemDesc.Model.ITpAddress;
 
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
