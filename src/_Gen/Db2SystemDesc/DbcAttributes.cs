@@ -1758,14 +1758,16 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
       // Compute additional data
 
       values.IsSigMessageAR3 =
-        (values.MessageType == MessageType.Appl ||
+        (values.MessageType == MessageType.Sig ||
+         values.MessageType == MessageType.Appl ||
          values.MessageType == MessageType.SigJ1939 ||
          values.MessageType == MessageType.SigPhysReq ||
          values.MessageType == MessageType.J1939Dcm ||
          values.MessageType == MessageType.Mx);
 
       values.IsSigMessageAR4 =
-        (values.MessageType == MessageType.Appl ||
+        (values.MessageType == MessageType.Sig ||
+         values.MessageType == MessageType.Appl ||
          values.MessageType == MessageType.SigJ1939 ||
          values.MessageType == MessageType.SigPhysReq ||
          values.MessageType == MessageType.Sec ||
