@@ -7,6 +7,9 @@ using Xunit;
 using DbExt = GenTool_CsAsrSystemDesc.DbExtension;
 using Model = GenTool_CsAsrSystemDesc.Model;
 
+// The conversions of every release share the one DbExtension system manager: no test runs beside another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
 {
     // The program converts once per process into the one Model.SystemManager; it has no reset,
