@@ -574,9 +574,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                     }
                 }
                 // Create system
-                SystemConverter converter = new SystemConverter();
-                converter.CreateGatewayRoutings(ecuSystemManager, msr4Manager);
-                converter.CreatePNCs(ecuSystemManager, msr4Manager);
+                SystemConverter systemConverter = new SystemConverter();
+                systemConverter.CreateGatewayRoutings(ecuSystemManager, msr4Manager);
+                systemConverter.CreatePNCs(ecuSystemManager, msr4Manager);
                 VConsole.WriteInfo("Writing System Description...");
                 Exporter.ExportManager xml4Manager = Exporter.ExportManager.Instance;
                 Exporter.IExportCommand exportSystemDesc = xml4Manager.GetSystemDescExportCommand(dbHelper.GetSystemDescFile(), fileProlog, "VehicleProject", msr4Manager,
@@ -1193,9 +1193,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                     }
                 }
                 // Create system
-                AR40.SystemConverter converter = new AR40.SystemConverter();
-                converter.CreateGatewayRoutings(ecuSystemManager, msr4Manager);
-                converter.CreatePNCs(ecuSystemManager, msr4Manager);
+                AR40.SystemConverter systemConverter = new AR40.SystemConverter();
+                systemConverter.CreateGatewayRoutings(ecuSystemManager, msr4Manager);
+                systemConverter.CreatePNCs(ecuSystemManager, msr4Manager);
                 VConsole.WriteInfo("Writing System Description...");
                 Exporter.ExportManager xml4Manager = Exporter.ExportManager.Instance;
                 Exporter.IExportCommand exportSystemDesc = xml4Manager.GetSystemDescExportCommand(dbHelper.GetSystemDescFile(), fileProlog, "VehicleProject", msr4Manager,

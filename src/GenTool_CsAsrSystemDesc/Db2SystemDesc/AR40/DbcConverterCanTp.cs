@@ -286,6 +286,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 arRxCanTpNode = getCanTpNode(arCanTpConfig, arRxCnt, canFd, (long)arDcmIPdu.TargetTpAddress);
             else if (arRxCnt.TpAddress != null)
                 arRxCanTpNode = getCanTpNode(arCanTpConfig, arRxCnt, canFd, (long)arRxCnt.TpAddress);
+            else if (arDcmIPdu.CommunicationType == TpCommunicationType.Functional && arDcmIPdu.TargetTpAddress != null)
+                arRxCanTpNode = getCanTpNode(arCanTpConfig, arRxCnt, canFd);
             else
                 return null;
 
