@@ -1,0 +1,292 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GenTool_CsAsrSystemDesc.Db2SystemDesc;
+using Xunit;
+using DbExt = GenTool_CsAsrSystemDesc.DbExtension;
+using Fx = GenTool_CsAsrSystemDesc.FibexModel;
+using FxImporter = GenTool_CsAsrSystemDesc.FibexImporter;
+using Model = GenTool_CsAsrSystemDesc.Model;
+using Model40 = GenTool_CsAsrSystemDesc.Model40;
+
+namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
+{
+    // Each test converts one FIBEX file with the calls Convert31 or Convert40 makes, into a new model instance.
+    [Collection("Model31")]
+    public class FibexConverterTests
+    {
+        private readonly DbExt.ISystemManager xt = DbExt.Module.GetSystemManager();
+
+        public FibexConverterTests()
+        {
+            typeof(Model.SystemManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(Model40.SystemManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            xt.Reset();
+        }
+
+        private static string data(string name)
+        {
+            return Path.Combine(AppContext.BaseDirectory, "Data", name);
+        }
+
+        // the import and the FibexHelper steps of Convert31 and Convert40
+        private Fx.SystemManager import(string file)
+        {
+            Fx.SystemManager fx = Fx.SystemManager.Instance;
+            FxImporter.IImportCommand importCommand = FxImporter.ImportManager.Instance.GetFibexImportCommand(data(file), fx);
+            fx.Clear();
+            Assert.True(importCommand.Execute());
+            Assert.Empty(fx.UnresolvedElements);
+            if (FibexHelper.Instance.SignalGroupsArePdus(fx))
+                FibexHelper.Instance.SignalGroups2Pdus(fx);
+            if (xt.ChannelFilters.Count > 0)
+                FibexHelper.Instance.Filter(fx, xt.ChannelFilters);
+            return fx;
+        }
+
+        private static Model.SystemManager model31()
+        {
+            return Model.SystemManager.CreateInstance31("VehicleProject", "System", "", null, "LegacyDb2SystemDescrConverter", "1.0");
+        }
+
+        private static Model40.SystemManager model40()
+        {
+            return Model40.SystemManager.CreateInstance40("VehicleProject", "System", "", null, "LegacyDb2SystemDescrConverter", "1.0");
+        }
+
+        private Model.SystemManager convert31(Fx.SystemManager fx)
+        {
+            Model.SystemManager ar = model31();
+            FibexConverter30 converter = new FibexConverter30();
+            converter.CheckConsistency(fx);
+            converter.SetExtensionData(fx, xt);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            xt.Reset();
+            return ar;
+        }
+
+        private Model40.SystemManager convert40(Fx.SystemManager fx)
+        {
+            Model40.SystemManager ar = model40();
+            AR40.FibexConverter30 converter = new AR40.FibexConverter30();
+            converter.CheckConsistency(fx);
+            converter.SetExtensionData(fx, xt);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.CreateNmConfig(fx, xt, ar);
+            converter.CreateSWCs(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            xt.Reset();
+            return ar;
+        }
+
+        [Fact]
+        public void Fibex31_Convert31_GivesClustersEcusFramesPdusSignalsAndTypes()
+        {
+            Fx.SystemManager fx = import("Fibex31.xml");
+            Assert.Equal("3.1.0", fx.Version);
+            Model.SystemManager ar = convert31(fx);
+
+            Assert.Equal(new[] { "Body", "Chassis" }, ar.CanClusters.Select(c => c.ShortName).OrderBy(n => n));
+            Assert.Equal(new[] { "Brake", "Gateway" }, ar.EcuInstances.Select(e => e.ShortName).OrderBy(n => n));
+            Model.IFrame frame = ar.GetFrame("Status", "");
+            Model.ISignalIPdu pdu = Assert.IsAssignableFrom<Model.ISignalIPdu>(Assert.Single(frame.PduToFrameMappings).Pdu);
+            Assert.Equal("Status_Pdu", pdu.ShortName);
+            Assert.Equal("Speed", Assert.Single(pdu.ISignalToIPduMappings).Signal.SystemSignal.ShortName);
+            Assert.Equal(new[] { "Pressure", "Speed" }, ar.SystemSignals.Select(s => s.ShortName).OrderBy(n => n));
+            Assert.Equal("Word_Coding", Assert.Single(ar.IntegerTypes).ShortName);
+        }
+
+        [Fact]
+        public void Fibex31_Convert40_GivesClustersEcusFramesPdusSignalsAndTypes()
+        {
+            Model40.SystemManager ar = convert40(import("Fibex31.xml"));
+
+            Assert.Equal(new[] { "Body", "Chassis" }, ar.CanClusters.Select(c => c.ShortName).OrderBy(n => n));
+            Assert.Equal(new[] { "Brake", "Gateway" }, ar.EcuInstances.Select(e => e.ShortName).OrderBy(n => n));
+            Model40.ICanFrame frame = ar.CanFrames.Single(f => f.ShortName == "Status");
+            Model40.IISignalIPdu pdu = Assert.IsAssignableFrom<Model40.IISignalIPdu>(Assert.Single(frame.PduToFrameMappings).Pdu);
+            Assert.Equal("Status_Pdu", pdu.ShortName);
+            Assert.Equal("Speed", Assert.Single(pdu.ISignalToIPduMappings).ISignal.SystemSignal.ShortName);
+            Assert.Equal(new[] { "Pressure", "Speed" }, ar.SystemSignals.Select(s => s.ShortName).OrderBy(n => n));
+            Assert.Equal("uint16", Assert.Single(ar.SwBaseTypes).ShortName);
+        }
+
+        // FIBEX 2.0.1 has no PDUs: the signal group of the frame's signals becomes its PDU
+        [Fact]
+        public void Fibex201_FibexConverter_MakesThePduOfTheSignalGroup()
+        {
+            Fx.SystemManager fx = import("Fibex201.xml");
+            Assert.Equal("2.0.1", fx.Version);
+            Model.SystemManager ar = model31();
+            FibexConverter converter = new FibexConverter();
+            converter.CheckConsistency(fx);
+            converter.SetExtensionData(fx, xt);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            xt.Reset();
+
+            Assert.Equal("Door_Bus", Assert.Single(ar.CanClusters).ShortName);
+            Assert.Equal("DoorEcu", Assert.Single(ar.EcuInstances).ShortName);
+            Model.ISignalIPdu pdu = Assert.IsAssignableFrom<Model.ISignalIPdu>(Assert.Single(ar.GetFrame("FAHRGESTELLNUMMER", "").PduToFrameMappings).Pdu);
+            Assert.Equal("Door_Group", pdu.ShortName);
+            Assert.Equal(new[] { "Lock@0", "Window@8" }, pdu.ISignalToIPduMappings.Select(m => m.Signal.SystemSignal.ShortName + "@" + m.StartPosition));
+            Assert.Empty(ar.SystemSignalGroups);
+        }
+
+        // a 2.0.1 file whose frames carry only signal groups is turned into a 3.0.0 file with one PDU per group
+        [Fact]
+        public void Fibex201_SignalGroupsInFrames_BecomePdus()
+        {
+            Fx.SystemManager fx = import("Fibex201Groups.xml");
+            Assert.Equal("3.0.0", fx.Version);
+            Model.SystemManager ar = convert31(fx);
+
+            Model.ISignalIPdu pdu = Assert.IsAssignableFrom<Model.ISignalIPdu>(Assert.Single(ar.GetFrame("FAHRGESTELLNUMMER", "").PduToFrameMappings).Pdu);
+            Assert.Equal("Door_Group", pdu.ShortName);
+            Assert.Equal(new[] { "Lock@0", "Window@8" }, pdu.ISignalToIPduMappings.Select(m => m.Signal.SystemSignal.ShortName + "@" + m.StartPosition));
+        }
+
+        [Fact]
+        public void ChannelFilter_DropsTheOtherClustersTheirEcusAndFrameTriggerings()
+        {
+            xt.LoadExtensionFile(data("FibexFilter.vsde"));
+            Model.SystemManager ar = convert31(import("Fibex31.xml"));
+
+            Model.ICanCluster cluster = Assert.Single(ar.CanClusters);
+            Assert.Equal("Body", cluster.ShortName);
+            Assert.Equal("Gateway", Assert.Single(ar.EcuInstances).ShortName);
+            Assert.Equal("Status", Assert.Single(Assert.Single(cluster.PhysicalChannels).CanFrameTriggerings).Frame.ShortName);
+        }
+
+        // TELBEVO: a PDU with a _CRC and a _BZ signal is a safety PDU, its gaps filled with signals named after the CRC signal
+        [Fact]
+        public void Telbevo_CrcAndAliveCounterSignals_MakeASafetyPduWithGapSignals()
+        {
+            Model.SystemManager ar = model31();
+            FibexConverter4TELBEVO30 converter = new FibexConverter4TELBEVO30();
+            Fx.SystemManager fx = import("Oem31.xml");
+            converter.CheckConsistency(fx);
+            converter.SetManufacturerData(fx, xt);
+            converter.SetExtensionData(fx, xt);
+            converter.ReplicateSharedPdus(fx, xt);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.CreateFlexRayTpChannels(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            xt.Reset();
+            Assert.Contains("Airbag_0x0C_0x14@12", ar.GetSignalIPdu("Airbag_Pdu", "").ISignalToIPduMappings.Select(m => m.ShortName + "@" + m.StartPosition));
+            Assert.Equal("SG_Airbag_Pdu", Assert.Single(ar.SystemSignalGroups).ShortName);
+
+            Model40.SystemManager ar40 = model40();
+            AR40.FibexConverter4TELBEVO30 converter40 = new AR40.FibexConverter4TELBEVO30();
+            fx = import("Oem31.xml");
+            converter40.CheckConsistency(fx);
+            converter40.SetManufacturerData(fx, xt);
+            converter40.SetExtensionData(fx, xt);
+            converter40.ReplicateSharedPdus(fx, xt);
+            converter40.CreateDataTypes(fx, ar40);
+            converter40.CreateSystemSignals(fx, ar40);
+            converter40.CreateFramesAndPdus(fx, ar40);
+            converter40.CreateClustersAndEcus(fx, xt, ar40);
+            converter40.CreateGateways(fx, ar40);
+            converter40.CreateNmConfig(fx, xt, ar40);
+            converter40.CreateFlexrayArTpConfigs(fx, ar40);
+            converter40.CheckConsistency(fx, ar40);
+            xt.Reset();
+            Assert.Contains("Airbag_0x0C_0x14@12", ar40.ISignalIPdus.Single(p => p.ShortName == "Airbag_Pdu").ISignalToIPduMappings.Select(m => m.ShortName + "@" + m.StartPosition));
+            Assert.Equal("SG_Airbag_Pdu", Assert.Single(ar40.SystemSignalGroups).ShortName);
+        }
+
+        // IXVIVAN: the PDU FAHRGESTELLNUMMER becomes a signal group, and each CAN channel gets the tester's request frames
+        [Fact]
+        public void Ixvivan_VinPduBecomesASignalGroup_AndTesterFramesAreAdded()
+        {
+            Model.SystemManager ar = model31();
+            FibexConverter4IXVIVAN30 converter = new FibexConverter4IXVIVAN30();
+            Fx.SystemManager fx = import("Oem31.xml");
+            converter.CheckConsistency(fx);
+            converter.SetManufacturerData(fx, xt);
+            converter.SetExtensionData(fx, xt);
+            converter.ReplicateServiceNmTplFrames(fx);
+            converter.SetSourceTargetECUs(fx);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.SetCanNmAttributes(fx, ar);
+            converter.CreateCanTpConnectionChannels(fx, ar);
+            converter.CreateFlexRayTpChannels(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            xt.Reset();
+            Assert.Equal("SG_FAHRGESTELLNUMMER", Assert.Single(ar.SystemSignalGroups).ShortName);
+            Assert.Contains("DiagTester_Comfort_Channel", ar.EcuInstances.Select(e => e.ShortName));
+            Assert.NotNull(ar.GetFrame("DiagReq_TxF1", ""));
+
+            Model40.SystemManager ar40 = model40();
+            AR40.FibexConverter4IXVIVAN30 converter40 = new AR40.FibexConverter4IXVIVAN30();
+            fx = import("Oem31.xml");
+            converter40.CheckConsistency(fx);
+            converter40.SetManufacturerData(fx, xt);
+            converter40.SetExtensionData(fx, xt);
+            converter40.ReplicateServiceNmTplFrames(fx);
+            converter40.GetExtensionData(fx, xt);
+            converter40.SetSourceTargetECUs(fx);
+            converter40.CreateDataTypes(fx, ar40);
+            converter40.CreateSystemSignals(fx, ar40);
+            converter40.CreateFramesAndPdus(fx, ar40);
+            converter40.CreateClustersAndEcus(fx, xt, ar40);
+            converter40.CreateGateways(fx, ar40);
+            converter40.CreateNmConfig(fx, xt, ar40);
+            converter40.CreateCanTpConfigs(fx, ar40);
+            converter40.CreateFlexrayIsoTpConfigs(fx, ar40);
+            converter40.CheckConsistency(fx, ar40);
+            xt.Reset();
+            Assert.Equal("SG_FAHRGESTELLNUMMER", Assert.Single(ar40.SystemSignalGroups).ShortName);
+            Assert.Contains("DiagTester_Comfort_Channel", ar40.EcuInstances.Select(e => e.ShortName));
+            Assert.Contains("DiagReq_TxF1", ar40.CanFrames.Select(f => f.ShortName));
+        }
+
+        // IXVIVAN, FIBEX 2.0.1: the signal group of the frame FAHRGESTELLNUMMER is kept as a signal group
+        [Fact]
+        public void Ixvivan201_VinFrameKeepsItsSignalGroup()
+        {
+            Model.SystemManager ar = model31();
+            FibexConverter4IXVIVAN converter = new FibexConverter4IXVIVAN();
+            Fx.SystemManager fx = import("Fibex201.xml");
+            converter.CheckConsistency(fx);
+            converter.SetManufacturerData(fx, xt);
+            converter.SetExtensionData(fx, xt);
+            converter.ReplicateServiceNmTplFrames(fx);
+            converter.SetSourceTargetECUs(fx);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.CreateFlexRayTpChannels(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            xt.Reset();
+
+            Assert.Equal("SG_Door_Group", Assert.Single(ar.SystemSignalGroups).ShortName);
+            Assert.Contains("SG_Door_Group", ar.GetSignalIPdu("Door_Group", "").ISignalToIPduMappings.Select(m => m.ShortName));
+        }
+    }
+}
