@@ -166,5 +166,106 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Assert.Empty(sm.PortPrototypeBlueprints);
             Assert.Empty(sm.SenderReceiverInterfaces);
         }
+
+        // the small database through the converter of a maker, as Convert40 picks it
+        private static Model40.SystemManager convertFor(string maker)
+        {
+            string f = data("DbcConverter40.dbc");
+            switch (maker)
+            {
+                case "DB": convert(f, d => new DbcAttributes4DB(d, "00043"), a => new AR40.DbcConverter4DB((DbcAttributes4DB)a)); break;
+                case "TELBEVO": convert(f, d => new DbcAttributes4TELBEVO(d, "00043"), a => new AR40.DbcConverter4TELBEVO((DbcAttributes4TELBEVO)a)); break;
+                case "IXVIVAN": convert(f, d => new DbcAttributes4IXVIVAN(d, "00043"), a => new AR40.DbcConverter4IXVIVAN((DbcAttributes4IXVIVAN)a)); break;
+                case "Pelrenia": convert(f, d => new DbcAttributes4Pelrenia(d, "00043"), a => new AR40.DbcConverter4Pelrenia((DbcAttributes4Pelrenia)a)); break;
+                case "SYRIRO": convert(f, d => new DbcAttributes4SYRIRO(d, "00043"), a => new AR40.DbcConverter4SYRIRO((DbcAttributes4SYRIRO)a)); break;
+                case "Ralretor": convert(f, d => new DbcAttributes4Ralretor(d, "00043"), a => new AR40.DbcConverter4Ralretor((DbcAttributes4Ralretor)a)); break;
+                case "Ford": convert(f, d => new DbcAttributes4Ford(d, "00043"), a => new AR40.DbcConverter4Ford((DbcAttributes4Ford)a), (c, b, cl, x, s) => ((AR40.DbcConverter4Ford)c).CreateVersionPdus(b, cl, x, s)); break;
+                case "GM": convert(f, d => new DbcAttributes4GM(d, "00043"), a => new AR40.DbcConverter4GM((DbcAttributes4GM)a)); break;
+                case "Lorvitra": convert(f, d => new DbcAttributes4Lorvitra(d, "00043"), a => new AR40.DbcConverter4Lorvitra((DbcAttributes4Lorvitra)a), (c, b, cl, x, s) => ((AR40.DbcConverter4Lorvitra)c).CreateVersionPdus(b, cl, x, s)); break;
+                case "Selrodex": convert(f, d => new DbcAttributes4Selrodex(d, "00043"), a => new AR40.DbcConverter4Selrodex((DbcAttributes4Selrodex)a)); break;
+                case "Jalberex": convert(f, d => new DbcAttributes4Jalberex(d, "00043"), a => new AR40.DbcConverter4Jalberex((DbcAttributes4Jalberex)a), (c, b, cl, x, s) => ((AR40.DbcConverter4Jalberex)c).CreateTriggerSignals(b, cl, x, s)); break;
+                case "CALRERA": convert(f, d => new DbcAttributes4CALRERA(d, "00043", ""), a => new AR40.DbcConverter4CALRERA((DbcAttributes4CALRERA)a)); break;
+                case "Torronix": convert(f, d => new DbcAttributes4Torronix(d, "00043"), a => new AR40.DbcConverter4Torronix((DbcAttributes4Torronix)a)); break;
+                default: convertGeneric(); break;
+            }
+            return Model40.SystemManager.CreateInstance40("", "", "", null, "", "");
+        }
+
+        [Theory]
+        [InlineData("Pelrenia", Model40.Oem.Pelrenia)]
+        [InlineData("SYRIRO", Model40.Oem.SYRIRO)]
+        [InlineData("GM", Model40.Oem.GM)]
+        [InlineData("Lorvitra", Model40.Oem.Lorvitra)]
+        [InlineData("DB", Model40.Oem.Evlelix)]
+        public void MakerConvertersMarkTheClusterWithTheirMaker(string maker, Model40.Oem oem)
+        {
+            Assert.Equal(oem, convertFor(maker).GetCanCluster("Body40").Oem);
+        }
+
+        [Fact]
+        public void MakerRulesForDiagnosticMessages()
+        {
+            const string suffix = "_oBody40";
+            // DB, Ralretor and Torronix: UDS for the diagnostic messages of standard identifiers
+            Assert.Null(convertFor("generic").GetDcmIPdu("DiagReq40", suffix).ProtocolType);
+            Assert.Equal(Model40.DcmProtocolType.UDS, convertFor("DB").GetDcmIPdu("DiagReq40", suffix).ProtocolType);
+            Assert.Equal(Model40.DcmProtocolType.UDS, convertFor("Ralretor").GetDcmIPdu("DiagResp40", suffix).ProtocolType);
+            Assert.Equal(Model40.DcmProtocolType.UDS, convertFor("Torronix").GetDcmIPdu("DiagFunc40", suffix).ProtocolType);
+            // DB, TELBEVO and Ford take no TP addresses from DiagConnection
+            Assert.Null(convertFor("TELBEVO").GetDcmIPdu("DiagReq40", suffix).SourceTpAddress);
+            Assert.False(convertFor("Ford").GetCanCluster("Body40").HasTpAddresses);
+            // IXVIVAN: one physical request PDU per receiving ECU and one functional request PDU
+            Model40.SystemManager ixvivan = convertFor("IXVIVAN");
+            Assert.Null(ixvivan.GetDcmIPdu("DiagReq40", suffix));
+            Assert.Equal(Model40.TpCommunicationType.Physical, ixvivan.GetDcmIPdu("DiagReq40_Door40_Phys", suffix).CommunicationType);
+            Assert.Equal(Model40.TpCommunicationType.Functional, ixvivan.GetDcmIPdu("DiagReq40_Func", suffix).CommunicationType);
+            // CALRERA: diagnostic messages are user defined PDUs without CAN TP
+            Model40.SystemManager calrera = convertFor("CALRERA");
+            Assert.Null(calrera.GetDcmIPdu("DiagReq40", suffix));
+            Assert.NotNull(calrera.GetUserDefinedPdu("DiagReq40", suffix));
+            Assert.Empty(calrera.CanTpConfigs);
+        }
+
+        [Fact]
+        public void MakerRulesForCanTp()
+        {
+            // Selrodex: extended functional addressing, one connection per receiver
+            Model40.SystemManager selrodex = convertFor("Selrodex");
+            Model40.ICanTpConnection door = connection(selrodex, "DiagFunc40_oBody40_oTN_Door40");
+            Assert.Equal(Model40.CanTpAddressingFormat.Extended, door.AddressingFormat);
+            Assert.Equal(new[] { "TN_Door40" }, door.Receivers.Select(r => r.ShortName));
+            Assert.NotNull(connection(selrodex, "DiagFunc40_oBody40_oTN_Gw40"));
+            // Ford: half duplex channel instead of the full duplex one
+            Assert.Equal(Model40.CanTpChannelMode.FullDuplexMode, convertFor("generic").GetCanTpConfig("Body40_CAN").CanTpChannels.Single().ChannelMode);
+            Assert.Equal(Model40.CanTpChannelMode.HalfDuplexMode, convertFor("Ford").GetCanTpConfig("Body40_CAN").CanTpChannels.Single().ChannelMode);
+        }
+
+        [Fact]
+        public void MakerRulesForNm()
+        {
+            const string suffix = "_oBody40";
+            // TELBEVO: NM user data from byte 0 on
+            Assert.Equal(6, convertFor("generic").GetNmConfig("NmConfig").CanNmClusters.Single().NmUserDataLength);
+            Assert.Equal(8, convertFor("TELBEVO").GetNmConfig("NmConfig").CanNmClusters.Single().NmUserDataLength);
+            // Jalberex: NM messages are signal PDUs of an NM state manager without master
+            Model40.SystemManager jalberex = convertFor("Jalberex");
+            Assert.Null(jalberex.GetNmPdu("NmGw40", suffix));
+            Assert.NotNull(jalberex.GetISignalIPdu("NmGw40", suffix));
+            Model40.ICanCommunicationConnector connector = jalberex.GetEcuInstance("Gw40").GetCanCommunicationConnector("CN_Body40");
+            Assert.Equal(Model40.NmNodeType.NmStMgrNoSleep, connector.NmNodeType);
+            Assert.Equal(Model40.NmEcuType.NoMaster, connector.NmEcuType);
+            // CALRERA: no AUTOSAR NM nodes
+            Assert.Null(convertFor("CALRERA").GetEcuInstance("Gw40").GetCanCommunicationConnector("CN_Body40").NmNodeType);
+        }
+
+        [Fact]
+        public void MakerRulesForRoutingSignatures()
+        {
+            const string suffix = "_oBody40";
+            Assert.Equal("", convertFor("generic").GetISignalIPdu("Speed40", suffix).RoutingSignature);
+            // Ralretor: the PDU name; Ford: the identifier and the cluster
+            Assert.Equal("Speed40", convertFor("Ralretor").GetISignalIPdu("Speed40", suffix).RoutingSignature);
+            Assert.Equal("0100Body40", convertFor("Ford").GetISignalIPdu("Speed40", suffix).RoutingSignature);
+        }
     }
 }
