@@ -196,7 +196,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         [InlineData("SYRIRO", Model40.Oem.SYRIRO)]
         [InlineData("GM", Model40.Oem.GM)]
         [InlineData("Lorvitra", Model40.Oem.Lorvitra)]
-        [InlineData("DB", Model40.Oem.Evlelix)]
+        [InlineData("DB", Model40.Oem.Daimler)]
         public void MakerConvertersMarkTheClusterWithTheirMaker(string maker, Model40.Oem oem)
         {
             Assert.Equal(oem, convertFor(maker).GetCanCluster("Body40").Oem);

@@ -56,7 +56,7 @@ namespace LegacyDb2SystemDescrConverter.Tests
         [InlineData("SELRODEX", "", "Selrodex")]
         [InlineData("TORRONIX_AB", "", "TorronixAb")]
         [InlineData("Vector", "", null)]
-        [InlineData("DBAG", "", null)]
+        [InlineData("DBAG", "", "Daimler")]
         public void EachMaker_IsConvertedByItsConverter(string manufacturer, string alternative, string company)
         {
             string extra = alternative == "" ? "" : "BA_DEF_ \"Manufacturer_ALT\" STRING ;\nBA_DEF_DEF_ \"Manufacturer_ALT\" \"" + alternative + "\";\n";
@@ -107,7 +107,7 @@ namespace LegacyDb2SystemDescrConverter.Tests
         [InlineData("Jalberex", "", null)]
         [InlineData("Toyota", "", "Calrera")]
         [InlineData("TORRONIX_AB", "", "TorronixAb")]
-        [InlineData("DBAG", "", null)]
+        [InlineData("DBAG", "", "Daimler")]
         [InlineData("Vector", "", null)]
         public void EachMaker_IsConvertedByItsConverter(string manufacturer, string alternative, string company)
         {

@@ -10,6 +10,5 @@ namespace GenTool_CsAsrSystemDesc.Model
 		Selrodex,
 		Telbevo,
 		TorronixAb,
-		Evlelix,
 	}
 }

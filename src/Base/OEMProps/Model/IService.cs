@@ -354,8 +354,7 @@ namespace GenTool_CsAsrSystemDesc.Model40
         Jalberex,
         Calrera,
         Telbevo,
-        TorronixAb,
-        Evlelix
+        TorronixAb
     }
 
     public enum OvtpOperationMode

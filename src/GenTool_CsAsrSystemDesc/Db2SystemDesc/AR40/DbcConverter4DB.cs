@@ -15,7 +15,7 @@ using ISystemSignalGroup = GenTool_CsAsrSystemDesc.Model40.ISystemSignalGroup;
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
 	internal class DbcConverter4DB : DbcConverter {
 	
-		public DbcConverter4DB (DbcAttributes4DB attributes) : base (Oem.Evlelix, attributes)
+		public DbcConverter4DB (DbcAttributes4DB attributes) : base (Oem.Daimler, attributes)
 		{
 		}
 	

@@ -18,7 +18,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
   class DbcConverter4DB : DbcConverter
   {
-    public DbcConverter4DB(DbcAttributes4DB attributes) : base(Oem.Evlelix, attributes)
+    public DbcConverter4DB(DbcAttributes4DB attributes) : base(Oem.Daimler, attributes)
     {
     }
     public override void CreateSystemSignals(
