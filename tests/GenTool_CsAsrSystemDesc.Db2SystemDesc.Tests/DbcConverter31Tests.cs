@@ -20,18 +20,18 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
     [Collection("Model31")]
     public class DbcConverter31Tests
     {
-        private static string data(string name)
+        internal static string data(string name)
         {
             return Path.Combine(AppContext.BaseDirectory, "Data", name);
         }
 
-        private static Model.SystemManager system()
+        internal static Model.SystemManager system()
         {
             return Model.SystemManager.CreateInstance31("VehicleProject", "System", "", null, "LegacyDb2SystemDescrConverter", "1.0");
         }
 
         // the calls Convert31 makes for one DBC file, in its order
-        private static Model.ICanCluster convert(DbHelper dbHelper, string dbcFile, Func<IAttributeDefinitionSet, DbcAttributes> attributesOf,
+        internal static Model.ICanCluster convert(DbHelper dbHelper, string dbcFile, Func<IAttributeDefinitionSet, DbcAttributes> attributesOf,
             Func<DbcAttributes, DbcConverter> converterOf)
         {
             Assert.Equal(OpenDatabaseResult.blfOpenDatabaseNoErr, dbHelper.OpenDatabase(dbcFile));
@@ -58,7 +58,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             return canCluster;
         }
 
-        private static DbHelper helperFor(string dbcFile)
+        internal static DbHelper helperFor(string dbcFile)
         {
             DbHelper dbHelper = new DbHelper(new[] { dbcFile }, "");
             Assert.False(dbHelper.FatalError);
