@@ -16,7 +16,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
     [Collection("Model31")]
     public class DbcConverter40Tests
     {
-        private static string data(string name)
+        internal static string data(string name)
         {
             return Path.Combine(AppContext.BaseDirectory, "Data", name);
         }
@@ -27,9 +27,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             return Model40.SystemManager.CreateInstance00043("VehicleProject", "System", "", null, "LegacyDb2SystemDescrConverter", "1.0");
         }
 
-        // the calls Convert40 makes for one DBC file, in its order; extra runs after CreateCanCluster
-        private static Model40.IAbstractCanCluster convert(string file, Func<IAttributeDefinitionSet, DbcAttributes> attributesOf,
-            Func<DbcAttributes, AR40.DbcConverter> converterOf, Action<AR40.DbcConverter, ICANBus, Model40.IAbstractCanCluster, DbExt.ISystemManager, Model40.SystemManager> extra = null)
+        // the calls Convert40 makes for one DBC file, in its order; extra runs after CreateCanCluster;
+        // first names the cluster and runs before CreateDataTypes (else the cluster is named by DBName)
+        internal static Model40.IAbstractCanCluster convert(string file, Func<IAttributeDefinitionSet, DbcAttributes> attributesOf,
+            Func<DbcAttributes, AR40.DbcConverter> converterOf, Action<AR40.DbcConverter, ICANBus, Model40.IAbstractCanCluster, DbExt.ISystemManager, Model40.SystemManager> extra = null,
+            Func<AR40.DbcConverter, DbcAttributes, ICANBus, DbExt.ISystemManager, string> first = null)
         {
             DbHelper dbHelper = new DbHelper(new[] { file }, "");
             Assert.Equal(OpenDatabaseResult.blfOpenDatabaseNoErr, dbHelper.OpenDatabase(file));
@@ -39,7 +41,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Model40.SystemManager msr4Manager = newSystem();
             DbcAttributes dbcAttributes = attributesOf(dbHelper.GetAttributeDefinitions());
             AR40.DbcConverter converter = converterOf(dbcAttributes);
-            string clusterName = AR40.Converter.makeValidClusterName(dbcAttributes.GetValues(dbCanBus).DBName);
+            string clusterName = first != null ? first(converter, dbcAttributes, dbCanBus, ecuSystemManager)
+                : AR40.Converter.makeValidClusterName(dbcAttributes.GetValues(dbCanBus).DBName);
             converter.CreateDataTypes(dbNetwork, ecuSystemManager, msr4Manager);
             converter.CreateSystemSignals(clusterName, dbNetwork, ecuSystemManager, msr4Manager);
             Model40.IAbstractCanCluster canCluster = converter.CreateCanCluster(clusterName, dbCanBus, ecuSystemManager, msr4Manager);
