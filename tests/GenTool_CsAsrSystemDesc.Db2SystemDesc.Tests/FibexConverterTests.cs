@@ -16,7 +16,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
     [Collection("Model31")]
     public class FibexConverterTests
     {
-        private readonly DbExt.ISystemManager xt = DbExt.Module.GetSystemManager();
+        internal readonly DbExt.ISystemManager xt = DbExt.Module.GetSystemManager();
 
         public FibexConverterTests()
         {
@@ -25,13 +25,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             xt.Reset();
         }
 
-        private static string data(string name)
+        internal static string data(string name)
         {
             return Path.Combine(AppContext.BaseDirectory, "Data", name);
         }
 
         // the import and the FibexHelper steps of Convert31 and Convert40
-        private Fx.SystemManager import(string file)
+        internal Fx.SystemManager import(string file)
         {
             Fx.SystemManager fx = Fx.SystemManager.Instance;
             FxImporter.IImportCommand importCommand = FxImporter.ImportManager.Instance.GetFibexImportCommand(data(file), fx);
@@ -45,17 +45,17 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             return fx;
         }
 
-        private static Model.SystemManager model31()
+        internal static Model.SystemManager model31()
         {
             return Model.SystemManager.CreateInstance31("VehicleProject", "System", "", null, "LegacyDb2SystemDescrConverter", "1.0");
         }
 
-        private static Model40.SystemManager model40()
+        internal static Model40.SystemManager model40()
         {
             return Model40.SystemManager.CreateInstance40("VehicleProject", "System", "", null, "LegacyDb2SystemDescrConverter", "1.0");
         }
 
-        private Model.SystemManager convert31(Fx.SystemManager fx)
+        internal Model.SystemManager convert31(Fx.SystemManager fx)
         {
             Model.SystemManager ar = model31();
             FibexConverter30 converter = new FibexConverter30();
@@ -71,7 +71,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             return ar;
         }
 
-        private Model40.SystemManager convert40(Fx.SystemManager fx)
+        internal Model40.SystemManager convert40(Fx.SystemManager fx)
         {
             Model40.SystemManager ar = model40();
             AR40.FibexConverter30 converter = new AR40.FibexConverter30();
