@@ -61,7 +61,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                         continue;
                     }
                     MessageType msgType = attributes.GetValues(dbCanFrame, null).MessageType;
-                    if ((msgType != MessageType.Appl) && (msgType != MessageType.Mx))
+                    if ((msgType != MessageType.Sig) && (msgType != MessageType.Mx))
                     {
                         continue;
                     }
@@ -106,7 +106,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 foreach (ICANFrame dbCanFrame in dbCanNode.TxCANFrames)
                 {
                     MessageType msgType = attributes.GetValues(dbCanFrame, null).MessageType;
-                    if ((msgType != MessageType.Appl) && (msgType != MessageType.Mx))
+                    if ((msgType != MessageType.Sig) && (msgType != MessageType.Mx))
                     {
                         continue;
                     }

@@ -207,10 +207,12 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Assert.Equal("Chassis47", cluster.ShortName);
             Assert.Equal(new[] { "Bcm47", "Door47" }, sm.EcuInstances.Select(e => e.ShortName));
             // the partial network VN_<PNC> (identifier 21) of the bus, with the sender and the receiver of the
-            // application message whose signal has VNSig<PNC>, in a vector of 6 bytes from byte 2 on
+            // signal message whose signal has VNSig<PNC>, in a vector of 6 bytes from byte 2 on; its PDU stands in the PNC's groups
             Model40.IPncMapping pnc = sm.GetPncMapping(21);
             Assert.Equal("Pnc47", pnc.PncName);
             Assert.Equal(new[] { "Bcm47", "Door47" }, pnc.RegisteredEcus.Select(e => e.ShortName).OrderBy(n => n));
+            Assert.NotEmpty(pnc.PncGroups);
+            Assert.All(pnc.PncGroups, g => Assert.Contains(g.ISignalIPduRefConditionals, r => r.ISignalIPdu.ShortName.StartsWith("Pnc47")));
             Assert.Equal(new long?[] { 6, 2 }, new[] { sm.PncVectorLength, sm.PncVectorOffset });
         }
     }
