@@ -63,6 +63,45 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             return ar;
         }
 
+        private Model.SystemManager telbevo31(string file)
+        {
+            Model.SystemManager ar = FibexConverterTests.model31();
+            FibexConverter4TELBEVO30 converter = new FibexConverter4TELBEVO30();
+            Fx.SystemManager fx = fibex.import(file);
+            converter.CheckConsistency(fx);
+            converter.SetManufacturerData(fx, fibex.xt);
+            converter.SetExtensionData(fx, fibex.xt);
+            converter.ReplicateSharedPdus(fx, fibex.xt);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, fibex.xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.CreateFlexRayTpChannels(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            return ar;
+        }
+
+        private Model40.SystemManager telbevo40(string file)
+        {
+            Model40.SystemManager ar = FibexConverterTests.model40();
+            AR40.FibexConverter4TELBEVO30 converter = new AR40.FibexConverter4TELBEVO30();
+            Fx.SystemManager fx = fibex.import(file);
+            converter.CheckConsistency(fx);
+            converter.SetManufacturerData(fx, fibex.xt);
+            converter.SetExtensionData(fx, fibex.xt);
+            converter.ReplicateSharedPdus(fx, fibex.xt);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, fibex.xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.CreateNmConfig(fx, fibex.xt, ar);
+            converter.CreateFlexrayArTpConfigs(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            return ar;
+        }
+
         // a PNC configuration made from the FIBEX file stays in the extension manager past Reset, as the program keeps it for the next files
         public void Dispose()
         {
@@ -159,6 +198,57 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Assert.Equal((15L, 0.002, 1.0, 1.0), (engine.MaxFcWait.Value, engine.StMin.Value, engine.TimeoutAr.Value, engine.TimeoutAs.Value));
             Model40.ICanTpNode tester = tp.CanTpNodes.Single(n => n.ShortName == "TN_0x00F1_DiagTester_Powertrain_Channel");
             Assert.Equal((null, null, 1.0), (tester.MaxFcWait, tester.TimeoutAr, tester.TimeoutAs.Value));
+        }
+
+        // TELBEVO, FIBEX 3.x: safety PDU timing sent on change of its CRC and alive counter, NM user data after an SNI signal or
+        // over the whole PDU, no NM sync frames sent on a single channel cluster, and PDUs of both FlexRay channels replicated per channel
+        [Fact]
+        public void Telbevo30_SafetyTimingNmUserDataSyncFramesAndSharedPdus()
+        {
+            Model.SystemManager generic = fibex.convert31(fibex.import("FibexOemTelbevo.xml"));
+            fibex = new FibexConverterTests();
+            Model.SystemManager ar = telbevo31("FibexOemTelbevo.xml");
+
+            Assert.Equal(0.1, generic.GetSignalIPdu("Airbag_Pdu", "").IPduTimingSpecification.CyclicTiming.RepeatingTime.Value);
+            Model.ISignalIPdu airbag = ar.GetSignalIPdu("Airbag_Pdu", "");
+            Assert.Null(airbag.IPduTimingSpecification.CyclicTiming.RepeatingTime.Value);
+            Assert.Equal(Model.TransferProperty.TriggeredWithoutRepetition, airbag.GetISignalToIPduMapping("Airbag_CRC").TransferProperty);
+
+            Assert.All(generic.NmPdus, nm => Assert.Empty(nm.NmUserDatas));
+            Model.INmPdu sni = ar.GetNmPdu("NM_Body", "");
+            Assert.Equal(new long?[] { 0, 8, 2 }, new[] { sni.NmCbvPosition, sni.NmNidPosition, sni.NmUserDataLength });
+            Assert.Equal(new[] { "Body_User@0" }, mappings(ar.GetSignalIPdu("NM_Body_NMUD", "")));
+            Model.INmPdu plain = ar.GetNmPdu("NM_Chassis", "");
+            Assert.Equal(new long?[] { 0xFF, 0xFF, 2 }, new[] { plain.NmCbvPosition, plain.NmNidPosition, plain.NmUserDataLength });
+
+            Assert.Contains("FP_0502_Tx", generic.EcuInstances.Single(e => e.ShortName == "BodyEcu").CommunicationConnectors.SelectMany(c => c.FramePorts).Select(p => p.ShortName));
+            Assert.DoesNotContain("FP_0502_Tx", ar.EcuInstances.Single(e => e.ShortName == "BodyEcu").CommunicationConnectors.SelectMany(c => c.FramePorts).Select(p => p.ShortName));
+
+            Assert.Null(generic.GetSignalIPdu("Shared_Pdu_Ch_A", ""));
+            Assert.Equal("Shared_Pdu_Ch_A", Assert.Single(ar.GetFrame("Chassis_FA", "").PduToFrameMappings).Pdu.ShortName);
+            Assert.Equal("Shared_Pdu_Ch_B", Assert.Single(ar.GetFrame("Chassis_FB", "").PduToFrameMappings).Pdu.ShortName);
+        }
+
+        // TELBEVO, FIBEX 3.x to AR 4.x: FlexRay NM with the control bit vector and node IDs, and the shared PDUs of the 3.x converter
+        [Fact]
+        public void Telbevo40_FlexrayNmAndSharedPdus()
+        {
+            Model40.SystemManager generic = fibex.convert40(fibex.import("FibexOemTelbevo.xml"));
+            fibex = new FibexConverterTests();
+            Model40.SystemManager ar = telbevo40("FibexOemTelbevo.xml");
+
+            Model40.INmConfig genericNm = generic.NmConfigs.Single();
+            Assert.Null(genericNm.FlexrayNmClusters.Single().NmControlBitVectorActive);
+            Assert.Null(genericNm.FlexrayNmClusterCouplings.Single().NmControlBitVectorEnabled);
+            Assert.Null(genericNm.NmEcus.Single(e => e.ShortName == "ChassisEcu_FR").NmNodeIdEnabled);
+            Model40.INmConfig nm = ar.NmConfigs.Single();
+            Assert.True(nm.FlexrayNmClusters.Single().NmControlBitVectorActive);
+            Assert.True(nm.FlexrayNmClusterCouplings.Single().NmControlBitVectorEnabled);
+            Assert.True(nm.NmEcus.Single(e => e.ShortName == "ChassisEcu_FR").NmNodeIdEnabled);
+
+            Assert.DoesNotContain("Shared_Pdu_Ch_A", generic.ISignalIPdus.Select(p => p.ShortName));
+            Assert.Contains("Shared_Pdu_Ch_A", ar.ISignalIPdus.Select(p => p.ShortName));
+            Assert.Contains("Shared_Pdu_Ch_B", ar.ISignalIPdus.Select(p => p.ShortName));
         }
     }
 }
