@@ -250,5 +250,30 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Assert.Contains("Shared_Pdu_Ch_A", ar.ISignalIPdus.Select(p => p.ShortName));
             Assert.Contains("Shared_Pdu_Ch_B", ar.ISignalIPdus.Select(p => p.ShortName));
         }
+
+        // IXVIVAN, FIBEX 2.0.1 without safety PDUs of an extension file: the signal group of a CRC_ signal is kept as a signal group,
+        // where FibexConverter makes it only the PDU (Fibex201_FibexConverter_MakesThePduOfTheSignalGroup)
+        [Fact]
+        public void Ixvivan201_CrcSignalKeepsItsSignalGroup()
+        {
+            Model.SystemManager ar = FibexConverterTests.model31();
+            FibexConverter4IXVIVAN converter = new FibexConverter4IXVIVAN();
+            Fx.SystemManager fx = fibex.import("FibexOemIxvivan201.xml");
+            converter.CheckConsistency(fx);
+            converter.SetManufacturerData(fx, fibex.xt);
+            converter.SetExtensionData(fx, fibex.xt);
+            converter.ReplicateServiceNmTplFrames(fx);
+            converter.SetSourceTargetECUs(fx);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, fibex.xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.CreateFlexRayTpChannels(fx, ar);
+            converter.CheckConsistency(fx, ar);
+
+            Assert.Equal("SG_Door_Group", Assert.Single(ar.SystemSignalGroups).ShortName);
+            Assert.Equal(new[] { "CRC_Door@0", "Window@8", "SG_Door_Group@0" }, mappings(ar.GetSignalIPdu("Door_Group", "")));
+        }
     }
 }
