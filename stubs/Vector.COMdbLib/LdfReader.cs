@@ -413,7 +413,7 @@ namespace Vector.COMdbLib
         {
             if (masterValues != null && masterValues.Count > 0)
             {
-                master = new LINMasterNode { Name = named(masterValues[0]) };
+                master = new LINMasterNode { Name = masterValues[0] };
                 List<double> numbers = new List<double>();
                 foreach (string value in masterValues.GetRange(1, masterValues.Count - 1))
                 {

@@ -191,7 +191,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
 
             Assert.Equal("Rear", cluster.ShortName);
             Assert.Equal("RearSt", Assert.Single(system.LinUnconditionalFrames).ShortName);
-            Assert.Contains(system.EcuInstances, e => e.ShortName == "SeatL");
+            Assert.Equal(new[] { "BCM", "SeatL" }, system.EcuInstances.Select(e => e.ShortName).OrderBy(n => n));
             Assert.NotNull(system.GetSystemSignal("RearPos"));
             Assert.Equal("RearTable", Assert.Single(cluster.LinClusterVariants[0].LinPhysicalChannels[0].LinScheduleTables).ShortName);
         }
