@@ -105,7 +105,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         }
 
         [Fact]
-        public void Convert31_gives_the_lin_cluster_with_its_ecus_frames_pdus_signals_and_schedule_tables()
+        public void Convert31GivesTheLinClusterWithItsEcusFramesPdusSignalsAndScheduleTables()
         {
             Model.SystemManager system = system3x(false);
             Model.ILinCluster cluster = convert31(data("LdfConverter.ldf"), p => new LdfConverter(p), system);
@@ -140,7 +140,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         }
 
         [Fact]
-        public void Convert32_makes_the_lin_tp_channels_of_the_extension_file()
+        public void Convert32MakesTheLinTpChannelsOfTheExtensionFile()
         {
             ecuSystemManager.LoadExtensionFile(data("LdfConverterTp.vsde"));
             Model.SystemManager system = system3x(true);
@@ -150,7 +150,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         }
 
         [Fact]
-        public void Convert40_gives_the_lin_cluster_with_its_ecus_frames_pdus_signals_schedule_tables_and_tp_config()
+        public void Convert40GivesTheLinClusterWithItsEcusFramesPdusSignalsScheduleTablesAndTpConfig()
         {
             Model40.SystemManager system = system40();
             Model40.ILinCluster cluster = convert40(data("LdfConverter.ldf"), p => new AR40.LdfConverter(p), system);
@@ -184,7 +184,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         }
 
         [Fact]
-        public void The_channel_postfix_names_the_cluster_and_leaves_the_names_of_its_elements()
+        public void TheChannelPostfixNamesTheClusterAndLeavesTheNamesOfItsElements()
         {
             Model40.SystemManager system = system40();
             Model40.ILinCluster cluster = convert40(data("LdfConverterRear.ldf"), p => new AR40.LdfConverter(p), system);
@@ -197,7 +197,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         }
 
         [Fact]
-        public void Ralretor_gives_signal_pdus_and_signals_routing_signatures()
+        public void RalretorGivesSignalPdusAndSignalsRoutingSignatures()
         {
             Model.SystemManager system = system3x(false);
             convert31(data("LdfConverter.ldf"), p => new LdfConverterRalretor(p), system);
@@ -211,7 +211,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         }
 
         [Fact]
-        public void Telbevo_makes_crc_and_bz_frames_safety_pdus_and_upd_signals_update_bits()
+        public void TelbevoMakesCrcAndBzFramesSafetyPdusAndUpdSignalsUpdateBits()
         {
             Model.SystemManager system = system3x(false);
             convert31(data("LdfConverter.ldf"), p => new LdfConverterTELBEVO(p), system);
@@ -225,7 +225,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         }
 
         [Fact]
-        public void Torronix_cuts_isig_names_and_names_groups_without_prefix()
+        public void TorronixCutsIsigNamesAndNamesGroupsWithoutPrefix()
         {
             Model40.SystemManager system = system40();
             convert40(data("LdfConverter.ldf"), p => new AR40.LdfConverter4Torronix(p), system);

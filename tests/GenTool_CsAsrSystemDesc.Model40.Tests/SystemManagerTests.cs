@@ -32,7 +32,7 @@ namespace GenTool_CsAsrSystemDesc.Model40.Tests
         [InlineData("42", false, false, true, false, false, true, true)]
         [InlineData("00042", false, false, false, true, false, true, true)]
         [InlineData("00043", false, false, false, false, true, true, true)]
-        public void CreateInstance_sets_the_release_flags(string release, bool ar40, bool ar41, bool ar42, bool ar00042, bool ar00043, bool ar41_00043, bool ar42_00043)
+        public void CreateInstanceSetsTheReleaseFlags(string release, bool ar40, bool ar41, bool ar42, bool ar00042, bool ar00043, bool ar41_00043, bool ar42_00043)
         {
             SystemManager sm = Create(release);
             Assert.Equal(new[] { ar40, ar41, ar42, ar00042, ar00043, ar41_00043, ar42_00043 },
@@ -40,7 +40,7 @@ namespace GenTool_CsAsrSystemDesc.Model40.Tests
         }
 
         [Fact]
-        public void A_second_CreateInstance_keeps_the_first_release()
+        public void ASecondCreateInstanceKeepsTheFirstRelease()
         {
             SystemManager first = Create("40");
             SystemManager second = SystemManager.CreateInstance42("Other", "Other", "", 1, "T", "2");
@@ -50,7 +50,7 @@ namespace GenTool_CsAsrSystemDesc.Model40.Tests
         }
 
         [Fact]
-        public void Create_refuses_a_known_name_and_frames_are_told_apart_by_suffix()
+        public void CreateRefusesAKnownNameAndFramesAreToldApartBySuffix()
         {
             SystemManager sm = Create("41");
             ICanFrame a = sm.CreateCanFrame("Frames", "F", "_A", "", 8);
@@ -65,7 +65,7 @@ namespace GenTool_CsAsrSystemDesc.Model40.Tests
         }
 
         [Fact]
-        public void EcuInstances_ignore_case_and_fall_back_to_added_ones()
+        public void EcuInstancesIgnoreCaseAndFallBackToAddedOnes()
         {
             SystemManager sm = Create("40");
             IEcuInstance ecu = sm.CreateEcuInstance("ECUs", "Ecu", "");
@@ -84,7 +84,7 @@ namespace GenTool_CsAsrSystemDesc.Model40.Tests
         }
 
         [Fact]
-        public void RegisterEcu_on_a_signal_reaches_its_types_once()
+        public void RegisterEcuOnASignalReachesItsTypesOnce()
         {
             SystemManager sm = Create("42");
             IEcuInstance ecu = sm.CreateEcuInstance("ECUs", "Ecu", "");
@@ -106,7 +106,7 @@ namespace GenTool_CsAsrSystemDesc.Model40.Tests
         }
 
         [Fact]
-        public void DeriveGateway_maps_a_routed_pdu_from_the_receiving_to_the_sending_channel()
+        public void DeriveGatewayMapsARoutedPduFromTheReceivingToTheSendingChannel()
         {
             SystemManager sm = Create("40");
             IEcuInstance ecu = sm.CreateEcuInstance("ECUs", "Gw", "");
