@@ -18,90 +18,6 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         // its constructor resets the model and extension managers
         private FibexConverterTests fibex = new FibexConverterTests();
 
-        private Model.SystemManager ixvivan31(string file)
-        {
-            Model.SystemManager ar = FibexConverterTests.model31();
-            FibexConverter4IXVIVAN30 converter = new FibexConverter4IXVIVAN30();
-            Fx.SystemManager fx = fibex.import(file);
-            converter.CheckConsistency(fx);
-            converter.SetManufacturerData(fx, fibex.xt);
-            converter.SetExtensionData(fx, fibex.xt);
-            converter.ReplicateServiceNmTplFrames(fx);
-            converter.SetSourceTargetECUs(fx);
-            converter.CreateDataTypes(fx, ar);
-            converter.CreateSystemSignals(fx, ar);
-            converter.CreateFramesAndPdus(fx, ar);
-            converter.CreateClustersAndEcus(fx, fibex.xt, ar);
-            converter.CreateGateways(fx, ar);
-            converter.SetCanNmAttributes(fx, ar);
-            converter.CreateCanTpConnectionChannels(fx, ar);
-            converter.CreateFlexRayTpChannels(fx, ar);
-            converter.CheckConsistency(fx, ar);
-            return ar;
-        }
-
-        private Model40.SystemManager ixvivan40(string file)
-        {
-            Model40.SystemManager ar = FibexConverterTests.model40();
-            AR40.FibexConverter4IXVIVAN30 converter = new AR40.FibexConverter4IXVIVAN30();
-            Fx.SystemManager fx = fibex.import(file);
-            converter.CheckConsistency(fx);
-            converter.SetManufacturerData(fx, fibex.xt);
-            converter.SetExtensionData(fx, fibex.xt);
-            converter.ReplicateServiceNmTplFrames(fx);
-            converter.GetExtensionData(fx, fibex.xt);
-            converter.SetSourceTargetECUs(fx);
-            converter.CreateDataTypes(fx, ar);
-            converter.CreateSystemSignals(fx, ar);
-            converter.CreateFramesAndPdus(fx, ar);
-            converter.CreateClustersAndEcus(fx, fibex.xt, ar);
-            converter.CreateGateways(fx, ar);
-            converter.CreateNmConfig(fx, fibex.xt, ar);
-            converter.CreateCanTpConfigs(fx, ar);
-            converter.CreateFlexrayIsoTpConfigs(fx, ar);
-            converter.CheckConsistency(fx, ar);
-            return ar;
-        }
-
-        private Model.SystemManager telbevo31(string file)
-        {
-            Model.SystemManager ar = FibexConverterTests.model31();
-            FibexConverter4TELBEVO30 converter = new FibexConverter4TELBEVO30();
-            Fx.SystemManager fx = fibex.import(file);
-            converter.CheckConsistency(fx);
-            converter.SetManufacturerData(fx, fibex.xt);
-            converter.SetExtensionData(fx, fibex.xt);
-            converter.ReplicateSharedPdus(fx, fibex.xt);
-            converter.CreateDataTypes(fx, ar);
-            converter.CreateSystemSignals(fx, ar);
-            converter.CreateFramesAndPdus(fx, ar);
-            converter.CreateClustersAndEcus(fx, fibex.xt, ar);
-            converter.CreateGateways(fx, ar);
-            converter.CreateFlexRayTpChannels(fx, ar);
-            converter.CheckConsistency(fx, ar);
-            return ar;
-        }
-
-        private Model40.SystemManager telbevo40(string file)
-        {
-            Model40.SystemManager ar = FibexConverterTests.model40();
-            AR40.FibexConverter4TELBEVO30 converter = new AR40.FibexConverter4TELBEVO30();
-            Fx.SystemManager fx = fibex.import(file);
-            converter.CheckConsistency(fx);
-            converter.SetManufacturerData(fx, fibex.xt);
-            converter.SetExtensionData(fx, fibex.xt);
-            converter.ReplicateSharedPdus(fx, fibex.xt);
-            converter.CreateDataTypes(fx, ar);
-            converter.CreateSystemSignals(fx, ar);
-            converter.CreateFramesAndPdus(fx, ar);
-            converter.CreateClustersAndEcus(fx, fibex.xt, ar);
-            converter.CreateGateways(fx, ar);
-            converter.CreateNmConfig(fx, fibex.xt, ar);
-            converter.CreateFlexrayArTpConfigs(fx, ar);
-            converter.CheckConsistency(fx, ar);
-            return ar;
-        }
-
         // a PNC configuration made from the FIBEX file stays in the extension manager past Reset, as the program keeps it for the next files
         public void Dispose()
         {
@@ -125,7 +41,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         {
             Model.SystemManager generic = fibex.convert31(fibex.import("FibexOemIxvivan.xml"));
             fibex = new FibexConverterTests();
-            Model.SystemManager ar = ixvivan31("FibexOemIxvivan.xml");
+            Model.SystemManager ar = fibex.ixvivan31("FibexOemIxvivan.xml");
 
             Assert.Equal(new[] { "Engine_Chk@0" }, mappings(generic.GetSignalIPdu("Engine_Pdu", "")));
             Assert.Contains("Engine_Pdu_0x08_0x08@8", mappings(ar.GetSignalIPdu("Engine_Pdu", "")));
@@ -166,7 +82,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         {
             Model40.SystemManager generic = fibex.convert40(fibex.import("FibexOemIxvivan.xml"));
             fibex = new FibexConverterTests();
-            Model40.SystemManager ar = ixvivan40("FibexOemIxvivan.xml");
+            Model40.SystemManager ar = fibex.ixvivan40("FibexOemIxvivan.xml");
 
             Assert.Empty(generic.DcmIPdus);
             Assert.Equal(6, ar.DcmIPdus.Single(p => p.ShortName == "DiagReq_TxF1_0xDF_Func").Length);
@@ -207,7 +123,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         {
             Model.SystemManager generic = fibex.convert31(fibex.import("FibexOemTelbevo.xml"));
             fibex = new FibexConverterTests();
-            Model.SystemManager ar = telbevo31("FibexOemTelbevo.xml");
+            Model.SystemManager ar = fibex.telbevo31("FibexOemTelbevo.xml");
 
             Assert.Equal(0.1, generic.GetSignalIPdu("Airbag_Pdu", "").IPduTimingSpecification.CyclicTiming.RepeatingTime.Value);
             Model.ISignalIPdu airbag = ar.GetSignalIPdu("Airbag_Pdu", "");
@@ -235,7 +151,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         {
             Model40.SystemManager generic = fibex.convert40(fibex.import("FibexOemTelbevo.xml"));
             fibex = new FibexConverterTests();
-            Model40.SystemManager ar = telbevo40("FibexOemTelbevo.xml");
+            Model40.SystemManager ar = fibex.telbevo40("FibexOemTelbevo.xml");
 
             Model40.INmConfig genericNm = generic.NmConfigs.Single();
             Assert.Null(genericNm.FlexrayNmClusters.Single().NmControlBitVectorActive);

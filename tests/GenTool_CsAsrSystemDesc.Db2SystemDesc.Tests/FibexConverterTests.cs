@@ -89,6 +89,91 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             return ar;
         }
 
+        // the calls Convert31 and Convert40 make on the TELBEVO and IXVIVAN converters
+        internal Model.SystemManager ixvivan31(string file)
+        {
+            Model.SystemManager ar = model31();
+            FibexConverter4IXVIVAN30 converter = new FibexConverter4IXVIVAN30();
+            Fx.SystemManager fx = import(file);
+            converter.CheckConsistency(fx);
+            converter.SetManufacturerData(fx, xt);
+            converter.SetExtensionData(fx, xt);
+            converter.ReplicateServiceNmTplFrames(fx);
+            converter.SetSourceTargetECUs(fx);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.SetCanNmAttributes(fx, ar);
+            converter.CreateCanTpConnectionChannels(fx, ar);
+            converter.CreateFlexRayTpChannels(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            return ar;
+        }
+
+        internal Model40.SystemManager ixvivan40(string file)
+        {
+            Model40.SystemManager ar = model40();
+            AR40.FibexConverter4IXVIVAN30 converter = new AR40.FibexConverter4IXVIVAN30();
+            Fx.SystemManager fx = import(file);
+            converter.CheckConsistency(fx);
+            converter.SetManufacturerData(fx, xt);
+            converter.SetExtensionData(fx, xt);
+            converter.ReplicateServiceNmTplFrames(fx);
+            converter.GetExtensionData(fx, xt);
+            converter.SetSourceTargetECUs(fx);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.CreateNmConfig(fx, xt, ar);
+            converter.CreateCanTpConfigs(fx, ar);
+            converter.CreateFlexrayIsoTpConfigs(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            return ar;
+        }
+
+        internal Model.SystemManager telbevo31(string file)
+        {
+            Model.SystemManager ar = model31();
+            FibexConverter4TELBEVO30 converter = new FibexConverter4TELBEVO30();
+            Fx.SystemManager fx = import(file);
+            converter.CheckConsistency(fx);
+            converter.SetManufacturerData(fx, xt);
+            converter.SetExtensionData(fx, xt);
+            converter.ReplicateSharedPdus(fx, xt);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.CreateFlexRayTpChannels(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            return ar;
+        }
+
+        internal Model40.SystemManager telbevo40(string file)
+        {
+            Model40.SystemManager ar = model40();
+            AR40.FibexConverter4TELBEVO30 converter = new AR40.FibexConverter4TELBEVO30();
+            Fx.SystemManager fx = import(file);
+            converter.CheckConsistency(fx);
+            converter.SetManufacturerData(fx, xt);
+            converter.SetExtensionData(fx, xt);
+            converter.ReplicateSharedPdus(fx, xt);
+            converter.CreateDataTypes(fx, ar);
+            converter.CreateSystemSignals(fx, ar);
+            converter.CreateFramesAndPdus(fx, ar);
+            converter.CreateClustersAndEcus(fx, xt, ar);
+            converter.CreateGateways(fx, ar);
+            converter.CreateNmConfig(fx, xt, ar);
+            converter.CreateFlexrayArTpConfigs(fx, ar);
+            converter.CheckConsistency(fx, ar);
+            return ar;
+        }
+
         [Fact]
         public void Fibex31_Convert31_GivesClustersEcusFramesPdusSignalsAndTypes()
         {
@@ -176,39 +261,12 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         [Fact]
         public void Telbevo_CrcAndAliveCounterSignals_MakeASafetyPduWithGapSignals()
         {
-            Model.SystemManager ar = model31();
-            FibexConverter4TELBEVO30 converter = new FibexConverter4TELBEVO30();
-            Fx.SystemManager fx = import("Oem31.xml");
-            converter.CheckConsistency(fx);
-            converter.SetManufacturerData(fx, xt);
-            converter.SetExtensionData(fx, xt);
-            converter.ReplicateSharedPdus(fx, xt);
-            converter.CreateDataTypes(fx, ar);
-            converter.CreateSystemSignals(fx, ar);
-            converter.CreateFramesAndPdus(fx, ar);
-            converter.CreateClustersAndEcus(fx, xt, ar);
-            converter.CreateGateways(fx, ar);
-            converter.CreateFlexRayTpChannels(fx, ar);
-            converter.CheckConsistency(fx, ar);
+            Model.SystemManager ar = telbevo31("Oem31.xml");
             xt.Reset();
             Assert.Contains("Airbag_0x0C_0x14@12", ar.GetSignalIPdu("Airbag_Pdu", "").ISignalToIPduMappings.Select(m => m.ShortName + "@" + m.StartPosition));
             Assert.Equal("SG_Airbag_Pdu", Assert.Single(ar.SystemSignalGroups).ShortName);
 
-            Model40.SystemManager ar40 = model40();
-            AR40.FibexConverter4TELBEVO30 converter40 = new AR40.FibexConverter4TELBEVO30();
-            fx = import("Oem31.xml");
-            converter40.CheckConsistency(fx);
-            converter40.SetManufacturerData(fx, xt);
-            converter40.SetExtensionData(fx, xt);
-            converter40.ReplicateSharedPdus(fx, xt);
-            converter40.CreateDataTypes(fx, ar40);
-            converter40.CreateSystemSignals(fx, ar40);
-            converter40.CreateFramesAndPdus(fx, ar40);
-            converter40.CreateClustersAndEcus(fx, xt, ar40);
-            converter40.CreateGateways(fx, ar40);
-            converter40.CreateNmConfig(fx, xt, ar40);
-            converter40.CreateFlexrayArTpConfigs(fx, ar40);
-            converter40.CheckConsistency(fx, ar40);
+            Model40.SystemManager ar40 = telbevo40("Oem31.xml");
             xt.Reset();
             Assert.Contains("Airbag_0x0C_0x14@12", ar40.ISignalIPdus.Single(p => p.ShortName == "Airbag_Pdu").ISignalToIPduMappings.Select(m => m.ShortName + "@" + m.StartPosition));
             Assert.Equal("SG_Airbag_Pdu", Assert.Single(ar40.SystemSignalGroups).ShortName);
@@ -218,46 +276,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         [Fact]
         public void Ixvivan_VinPduBecomesASignalGroup_AndTesterFramesAreAdded()
         {
-            Model.SystemManager ar = model31();
-            FibexConverter4IXVIVAN30 converter = new FibexConverter4IXVIVAN30();
-            Fx.SystemManager fx = import("Oem31.xml");
-            converter.CheckConsistency(fx);
-            converter.SetManufacturerData(fx, xt);
-            converter.SetExtensionData(fx, xt);
-            converter.ReplicateServiceNmTplFrames(fx);
-            converter.SetSourceTargetECUs(fx);
-            converter.CreateDataTypes(fx, ar);
-            converter.CreateSystemSignals(fx, ar);
-            converter.CreateFramesAndPdus(fx, ar);
-            converter.CreateClustersAndEcus(fx, xt, ar);
-            converter.CreateGateways(fx, ar);
-            converter.SetCanNmAttributes(fx, ar);
-            converter.CreateCanTpConnectionChannels(fx, ar);
-            converter.CreateFlexRayTpChannels(fx, ar);
-            converter.CheckConsistency(fx, ar);
+            Model.SystemManager ar = ixvivan31("Oem31.xml");
             xt.Reset();
             Assert.Equal("SG_FAHRGESTELLNUMMER", Assert.Single(ar.SystemSignalGroups).ShortName);
             Assert.Contains("DiagTester_Comfort_Channel", ar.EcuInstances.Select(e => e.ShortName));
             Assert.NotNull(ar.GetFrame("DiagReq_TxF1", ""));
 
-            Model40.SystemManager ar40 = model40();
-            AR40.FibexConverter4IXVIVAN30 converter40 = new AR40.FibexConverter4IXVIVAN30();
-            fx = import("Oem31.xml");
-            converter40.CheckConsistency(fx);
-            converter40.SetManufacturerData(fx, xt);
-            converter40.SetExtensionData(fx, xt);
-            converter40.ReplicateServiceNmTplFrames(fx);
-            converter40.GetExtensionData(fx, xt);
-            converter40.SetSourceTargetECUs(fx);
-            converter40.CreateDataTypes(fx, ar40);
-            converter40.CreateSystemSignals(fx, ar40);
-            converter40.CreateFramesAndPdus(fx, ar40);
-            converter40.CreateClustersAndEcus(fx, xt, ar40);
-            converter40.CreateGateways(fx, ar40);
-            converter40.CreateNmConfig(fx, xt, ar40);
-            converter40.CreateCanTpConfigs(fx, ar40);
-            converter40.CreateFlexrayIsoTpConfigs(fx, ar40);
-            converter40.CheckConsistency(fx, ar40);
+            Model40.SystemManager ar40 = ixvivan40("Oem31.xml");
             xt.Reset();
             Assert.Equal("SG_FAHRGESTELLNUMMER", Assert.Single(ar40.SystemSignalGroups).ShortName);
             Assert.Contains("DiagTester_Comfort_Channel", ar40.EcuInstances.Select(e => e.ShortName));
