@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
 using Xunit;
 
 namespace LegacyDb2SystemDescrConverter.Tests
@@ -48,6 +50,17 @@ namespace LegacyDb2SystemDescrConverter.Tests
             Assert.Equal(0, tool.ExitCode);
             Assert.Equal("http://autosar.org/schema/r4.0 AUTOSAR_4-2-1.xsd", tool.Arxml("Body.arxml").Schema());
             Assert.True(tool.Exists("Body_Engine.arxml"));
+        }
+
+        [Fact]
+        public void VersionInfoInComponentsBesideTheProgramFolder_ShowsInThePrologAndTheArxmlHeader()
+        {
+            Tool tool = Tool.RunCopy(new Dictionary<string, string> { { "Body.dbc", Tool.Data("Body.dbc") }, { "Door.ldf", Tool.Data("Door.ldf") },
+                { "Components/version.info", Tool.Data("version.info") } }, "-r", "40", "Body.dbc", "Door.ldf");
+
+            Assert.Equal(0, tool.ExitCode);
+            Assert.Contains("Licensed for CBD1800042, release D07", tool.Output);
+            Assert.Contains("Licensed for CBD1800042, release D07", tool.Arxml("Body.arxml").Nodes().OfType<XComment>().First().Value);
         }
     }
 }

@@ -29,6 +29,22 @@ namespace LegacyDb2SystemDescrConverter.Tests
         // Writes the files (name -> text) and runs the program there with the arguments.
         public static Tool Run(Dictionary<string, string> files, params string[] args)
         {
+            return Write(files).Start(AppContext.BaseDirectory, args);
+        }
+
+        // Like Run, with a copy of the program's folder in bin/ of the run's folder.
+        public static Tool RunCopy(Dictionary<string, string> files, params string[] args)
+        {
+            Tool tool = Write(files);
+            string bin = Path.Combine(tool.Dir, "bin");
+            Directory.CreateDirectory(bin);
+            foreach (string file in Directory.GetFiles(AppContext.BaseDirectory))
+                File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
+            return tool.Start(bin, args);
+        }
+
+        private static Tool Write(Dictionary<string, string> files)
+        {
             Tool tool = new Tool();
             foreach (KeyValuePair<string, string> file in files)
             {
@@ -36,21 +52,26 @@ namespace LegacyDb2SystemDescrConverter.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
                 File.WriteAllText(path, file.Value);
             }
+            return tool;
+        }
+
+        private Tool Start(string programDir, string[] args)
+        {
             ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet");
-            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "LegacyDb2SystemDescrConverter.dll"));
+            start.ArgumentList.Add(Path.Combine(programDir, "LegacyDb2SystemDescrConverter.dll"));
             foreach (string arg in args)
                 start.ArgumentList.Add(arg);
-            start.WorkingDirectory = tool.Dir;
+            start.WorkingDirectory = Dir;
             start.RedirectStandardOutput = true;
             start.RedirectStandardError = true;
             using (Process process = Process.Start(start))
             {
                 var error = process.StandardError.ReadToEndAsync();
-                tool.Output = process.StandardOutput.ReadToEnd() + error.Result;
+                Output = process.StandardOutput.ReadToEnd() + error.Result;
                 process.WaitForExit();
-                tool.ExitCode = process.ExitCode;
+                ExitCode = process.ExitCode;
             }
-            return tool;
+            return this;
         }
 
         // Runs the program on copies of files of Data/.

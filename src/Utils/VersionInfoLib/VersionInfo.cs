@@ -15,11 +15,11 @@ namespace Vector.VersionInfoLib
       Assembly asm = Assembly.GetEntryAssembly();
       FileInfo fInfo = new FileInfo(asm.Location);
       string binaryPath = fInfo.DirectoryName;
-      string vinfoFile = binaryPath + @"\..\Components\version.info";
+      string vinfoFile = Path.Combine(binaryPath, "..", "Components", "version.info");
       if (!File.Exists(vinfoFile))
       {
         // Testing Purpose
-        vinfoFile = binaryPath + @"\..\..\..\Components\version.info";
+        vinfoFile = Path.Combine(binaryPath, "..", "..", "..", "Components", "version.info");
         if (!File.Exists(vinfoFile))
         {
           licenseInfo = Resources.LicenseInfoMissing;
