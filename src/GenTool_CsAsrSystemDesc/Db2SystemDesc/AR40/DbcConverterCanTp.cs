@@ -50,19 +50,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
                     foreach (ICommunicationConnector arTxCnt in arDcmIPdu.TxCommunicationConnectors)
                     {
-                        if (arCanPhysicalChannel.GetCommunicationConnectorRefConditional(arTxCnt) == null)
-                            continue;
-
-                        arCanTpConfig.RegisterEcu(arTxCnt.Parent);
-                        ICanTpEcu arTxCanTpEcu = getCanTpEcu(arCanTpConfig, arTxCnt.Parent);
-                        if (arTxCanTpEcu == null)
-                            continue;
-                        arTxCanTpEcu.RegisterEcu(arTxCnt.Parent);
-
-                        ICanTpNode arTxCanTpNode = getTxCanTpNode(arCanTpConfig, arCanCluster, arDcmIPdu, arTxCnt, canFd);
+                        ICanTpNode arTxCanTpNode = getTxCanTpNode(arCanTpConfig, arCanCluster, arCanPhysicalChannel, arDcmIPdu, arTxCnt, canFd);
                         if (arTxCanTpNode == null)
                             continue;
-                        arTxCanTpNode.RegisterEcu(arTxCnt.Parent);
 
                         ICanTpAddress arTargetAddress = (arDcmIPdu.TargetTpAddress != null) ? getCanTpAddress(arCanTpConfig, (long)arDcmIPdu.TargetTpAddress) : null;
                         CanTpAddressingFormat? addressingFormat = getFunctionalAddressingFormat();
@@ -143,19 +133,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
                     foreach (ICommunicationConnector arTxCnt in arDcmIPdu.TxCommunicationConnectors)
                     {
-                        if (arCanPhysicalChannel.GetCommunicationConnectorRefConditional(arTxCnt) == null)
-                            continue;
-
-                        arCanTpConfig.RegisterEcu(arTxCnt.Parent);
-                        ICanTpEcu arTxCanTpEcu = getCanTpEcu(arCanTpConfig, arTxCnt.Parent);
-                        if (arTxCanTpEcu == null)
-                            continue;
-                        arTxCanTpEcu.RegisterEcu(arTxCnt.Parent);
-
-                        ICanTpNode arTxCanTpNode = getTxCanTpNode(arCanTpConfig, arCanCluster, arDcmIPdu, arTxCnt, canFd);
+                        ICanTpNode arTxCanTpNode = getTxCanTpNode(arCanTpConfig, arCanCluster, arCanPhysicalChannel, arDcmIPdu, arTxCnt, canFd);
                         if (arTxCanTpNode == null)
                             continue;
-                        arTxCanTpNode.RegisterEcu(arTxCnt.Parent);
 
                         foreach (ICommunicationConnector arRxCnt in arDcmIPdu.RxCommunicationConnectors)
                         {
@@ -252,17 +232,32 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
         }
 
         /// <summary>
-        /// CAN TP node of the sender of a diagnostic pdu
+        /// CAN TP node of the sender of a diagnostic pdu, registered with its ECU
         /// </summary>
-        private ICanTpNode getTxCanTpNode(ICanTpConfig arCanTpConfig, IAbstractCanCluster arCanCluster, IDcmIPdu arDcmIPdu, ICommunicationConnector arTxCnt, bool canFd)
+        private ICanTpNode getTxCanTpNode(ICanTpConfig arCanTpConfig, IAbstractCanCluster arCanCluster, ICanPhysicalChannel arCanPhysicalChannel, IDcmIPdu arDcmIPdu, ICommunicationConnector arTxCnt, bool canFd)
         {
-            if (!arCanCluster.HasTpAddresses)
-                return getCanTpNode(arCanTpConfig, arTxCnt, canFd);
-            if (arDcmIPdu.SourceTpAddress != null)
-                return getCanTpNode(arCanTpConfig, arTxCnt, canFd, (long)arDcmIPdu.SourceTpAddress);
-            if (arTxCnt.TpAddress == null)
+            if (arCanPhysicalChannel.GetCommunicationConnectorRefConditional(arTxCnt) == null)
                 return null;
-            return getCanTpNode(arCanTpConfig, arTxCnt, canFd, (long)arTxCnt.TpAddress);
+
+            arCanTpConfig.RegisterEcu(arTxCnt.Parent);
+            ICanTpEcu arTxCanTpEcu = getCanTpEcu(arCanTpConfig, arTxCnt.Parent);
+            if (arTxCanTpEcu == null)
+                return null;
+            arTxCanTpEcu.RegisterEcu(arTxCnt.Parent);
+
+            ICanTpNode arTxCanTpNode;
+            if (!arCanCluster.HasTpAddresses)
+                arTxCanTpNode = getCanTpNode(arCanTpConfig, arTxCnt, canFd);
+            else if (arDcmIPdu.SourceTpAddress != null)
+                arTxCanTpNode = getCanTpNode(arCanTpConfig, arTxCnt, canFd, (long)arDcmIPdu.SourceTpAddress);
+            else if (arTxCnt.TpAddress != null)
+                arTxCanTpNode = getCanTpNode(arCanTpConfig, arTxCnt, canFd, (long)arTxCnt.TpAddress);
+            else
+                return null;
+
+            if (arTxCanTpNode != null)
+                arTxCanTpNode.RegisterEcu(arTxCnt.Parent);
+            return arTxCanTpNode;
         }
 
         /// <summary>
