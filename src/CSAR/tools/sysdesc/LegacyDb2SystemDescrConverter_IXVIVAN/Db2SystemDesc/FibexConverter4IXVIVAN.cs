@@ -69,7 +69,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         {
                             continue;
                         }
-                        if (signalInstance.Signal.OrderedSignals.Count <= 1 && signalInstance.Signal.OrderedSignals.Count != 0)
+                        if (signalInstance.Signal != null && signalInstance.Signal.OrderedSignals.Count <= 1 && signalInstance.Signal.OrderedSignals.Count != 0)
                         {
                             IOrderedSignal fxOrderedSignal = signalInstance.Signal.OrderedSignals[0];
                             ISignalGroup fxSignalGroup = fxOrderedSignal.Parent;
@@ -87,7 +87,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 }
                 foreach (ISignalInstance signalInstance in fxFrame.SignalInstances)
                 {
-                    if (signalInstance.Signal.OrderedSignals.Count <= 1 && signalInstance.Signal.OrderedSignals.Count != 0)
+                    if (signalInstance.Signal != null && signalInstance.Signal.OrderedSignals.Count <= 1 && signalInstance.Signal.OrderedSignals.Count != 0)
                     {
                         IOrderedSignal fxOrderedSignal = signalInstance.Signal.OrderedSignals[0];
                         ISignalGroup fxSignalGroup = fxOrderedSignal.Parent;
@@ -193,7 +193,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
 					if (fxFrameTriggering.SubFrame == null)
 					{
-						IFrame fxOtherFrame = createDuplicateFrame(fxSystemManager, fxFrame, fxFrameTriggering.FrameInstID);
+						IFrame fxOtherFrame = fxSystemManager.GetFrame(fxFrame.ID + fxFrameTriggering.FrameInstID);
+						if (!fxOtherFrame.Replicated)
+						{
+							fxOtherFrame = createDuplicateFrame(fxSystemManager, fxFrame, fxFrameTriggering.FrameInstID);
+						}
 						if (fxOtherFrame != null)
 						{
 							fxFrameTriggering.Frame = fxOtherFrame;
