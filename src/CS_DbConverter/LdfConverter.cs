@@ -453,6 +453,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
           if (messageType == MessageType.SubstSpr)
           {
             ILinSporadicFrame arLinSporadicFrame = arSystemManager.GetLinSporadicFrame(frName, clSuffix);
+            if (arLinSporadicFrame != null)
+              continue;
           }
           if (messageType == MessageType.SubstEvt)
             if (arSystemManager.GetLinEventTriggeredFrame(frName, clSuffix) != null)
@@ -709,10 +711,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                   dbLinBus.BaseProtocolVersion == Vector.COMdbLib.LINBaseProtocolVersion.LINBASEPROTVERSION_V13)
               {
                 // Collect LinSlaves
-                if (dictNADToLinSlave.ContainsKey(dbLinSlaveNode.ConfiguredNAD))
-                  continue;
-
-                dictNADToLinSlave.Add(dbLinSlaveNode.ConfiguredNAD, arLinSlave);
+                if (!dictNADToLinSlave.ContainsKey(dbLinSlaveNode.ConfiguredNAD))
+                  dictNADToLinSlave.Add(dbLinSlaveNode.ConfiguredNAD, arLinSlave);
               }
 
               uint dbSupplierID = 0;
