@@ -60,7 +60,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
         }
         protected override long? getPduGapInitValue(long length)
         {
-            return length <= 56 ? (long?)(System.Math.Pow(2, (int)length) - 1) : null;
+            return length <= 56 ? (long?)((1L << (int)length) - 1) : null;
         }
         /// <summary>
         /// Returns whether the frame is a safety frame or not based on the DBC selector field code
