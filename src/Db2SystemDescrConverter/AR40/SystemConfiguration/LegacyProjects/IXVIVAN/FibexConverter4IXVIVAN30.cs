@@ -66,7 +66,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                     }
                     if (!fxECU.ResponseAddress.HasValue)
                     {
-                        return;
+                        continue;
                     }
                     if (!fxFrame.TesterAddress.HasValue)
                     {
