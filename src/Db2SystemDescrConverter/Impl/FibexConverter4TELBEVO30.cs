@@ -721,13 +721,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                                 {
                                                     xtPncGroup.RemoveSignalIPdu(xtSignalIPdu);
 
-                                                    if (isChPdu(fxCluster, fxECU, true, xtPncGroup.CommunicationDirection.Value == CommunicationDirection.In, chAPduInstancesDict[xtSignalIPdu.ShortName]))
+                                                    if (isChPdu(fxCluster, fxECU, true, xtPncGroup.CommunicationDirection.Value == CommunicationDirection.In, getPduInstances(chAPduInstancesDict, duplicatablePdusDict[xtSignalIPdu.ShortName])))
                                                     {
                                                         ISignalIPdu xtSignalIPduCh_A = xtSystemManager.GetSignalIPdu(xtSignalIPdu.ShortName + "_Ch_A");
                                                         xtPncGroup.AddSignalIPdu(xtSignalIPduCh_A);
                                                     }
 
-                                                    if (isChPdu(fxCluster, fxECU, false, xtPncGroup.CommunicationDirection.Value == CommunicationDirection.In, chBPduInstancesDict[xtSignalIPdu.ShortName]))
+                                                    if (isChPdu(fxCluster, fxECU, false, xtPncGroup.CommunicationDirection.Value == CommunicationDirection.In, getPduInstances(chBPduInstancesDict, duplicatablePdusDict[xtSignalIPdu.ShortName])))
                                                     {
                                                         ISignalIPdu xtSignalIPduCh_B = xtSystemManager.GetSignalIPdu(xtSignalIPdu.ShortName + "_Ch_B");
                                                         xtPncGroup.AddSignalIPdu(xtSignalIPduCh_B);
@@ -954,6 +954,16 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 }
             }
             return null;
+        }
+
+        private List<IPduInstance> getPduInstances(SortedDictionary<string, List<IPduInstance>> chPduInstancesDict, IPdu fxPdu)
+        {
+            List<IPduInstance> fxPduInstances;
+            if (chPduInstancesDict.TryGetValue(fxPdu.ShortName, out fxPduInstances))
+                return fxPduInstances;
+            if (fxPdu.MultiplexerPdu != null && chPduInstancesDict.TryGetValue(fxPdu.MultiplexerPdu.ShortName, out fxPduInstances))
+                return fxPduInstances;
+            return new List<IPduInstance>();
         }
 
         private bool isChPdu(ICluster fxCluster, IECU fxECU, bool chA, bool rx, List<IPduInstance> fxPduInstances)
