@@ -144,6 +144,13 @@ namespace GenTool_CsAsrSystemDesc.DbExtension
         }
       }
       {
+        orgJ1939ClusterNames.Clear();
+        foreach (J1939ClusterName f in allJ1939ClusterNames)
+        {
+          orgJ1939ClusterNames.Add(f);
+        }
+      }
+      {
         orgLinClusterNames.Clear();
         foreach (LinClusterName f in allLinClusterNames)
         {
@@ -277,6 +284,13 @@ namespace GenTool_CsAsrSystemDesc.DbExtension
         }
       }
       {
+        orgJ1939Clusters.Clear();
+        foreach (KeyValuePair<string, J1939Cluster> kvp in allJ1939Clusters)
+        {
+          orgJ1939Clusters.Add(kvp.Key, kvp.Value);
+        }
+      }
+      {
         orgLinClusters.Clear();
         foreach (KeyValuePair<string, LinCluster> kvp in allLinClusters)
         {
@@ -357,6 +371,13 @@ namespace GenTool_CsAsrSystemDesc.DbExtension
         foreach (CanClusterName f in orgCanClusterNames)
         {
           allCanClusterNames.Add(f);
+        }
+      }
+      {
+        allJ1939ClusterNames.Clear();
+        foreach (J1939ClusterName f in orgJ1939ClusterNames)
+        {
+          allJ1939ClusterNames.Add(f);
         }
       }
       {
@@ -490,6 +511,13 @@ namespace GenTool_CsAsrSystemDesc.DbExtension
         foreach (KeyValuePair<string, CanCluster> kvp in orgCanClusters)
         {
           allCanClusters.Add(kvp.Key, kvp.Value);
+        }
+      }
+      {
+        allJ1939Clusters.Clear();
+        foreach (KeyValuePair<string, J1939Cluster> kvp in orgJ1939Clusters)
+        {
+          allJ1939Clusters.Add(kvp.Key, kvp.Value);
         }
       }
       {
@@ -2851,6 +2879,7 @@ namespace GenTool_CsAsrSystemDesc.DbExtension
     private SortedIdentifiables<NPdu> orgNPdus = new SortedIdentifiables<NPdu>();
     private List<ChannelFilter> orgChannelFilters = new List<ChannelFilter>();
     private List<CanClusterName> orgCanClusterNames = new List<CanClusterName>();
+    private List<J1939ClusterName> orgJ1939ClusterNames = new List<J1939ClusterName>();
     private List<LinClusterName> orgLinClusterNames = new List<LinClusterName>();
     private List<FlexrayClusterName> orgFlexrayClusterNames = new List<FlexrayClusterName>();
     private List<EcuInstanceName> orgEcuInstanceNames = new List<EcuInstanceName>();
@@ -2870,6 +2899,7 @@ namespace GenTool_CsAsrSystemDesc.DbExtension
     private List<GatewayRouting> orgGatewayRoutings = new List<GatewayRouting>();
     private List<PncConfiguration> orgPncConfigurations = new List<PncConfiguration>();
     private SortedIdentifiables<CanCluster> orgCanClusters = new SortedIdentifiables<CanCluster>();
+    private SortedIdentifiables<J1939Cluster> orgJ1939Clusters = new SortedIdentifiables<J1939Cluster>();
     private SortedIdentifiables<LinCluster> orgLinClusters = new SortedIdentifiables<LinCluster>();
     private SortedIdentifiables<FlexrayCluster> orgFlexrayClusters = new SortedIdentifiables<FlexrayCluster>();
     private SortedIdentifiables<EcuInstance> orgEcuInstances = new SortedIdentifiables<EcuInstance>();
