@@ -388,11 +388,12 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                             canTpNode.RegisterEcu(connector.Parent);
                                             canTpNode2.RegisterEcu(communicationConnector.Parent);
 
+                                            ITpAddress channelTargetAddress = targetAddress;
                                             if (arCanCluster.HasTpAddresses)
                                             {
                                                 if (connector.FunctionalTpAddress.HasValue)
                                                 {
-                                                    targetAddress =
+                                                    channelTargetAddress =
                                                         getTpAddress(channel,
                                                             connector.FunctionalTpAddress.Value);
                                                 }
@@ -402,7 +403,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                                 connection.ShortName, getFunctionalAddressingFormat(),
                                                 transmitPdu.TpBs, transmitPdu, null,
                                                 transmitPdu.TpSTmin, true,
-                                                targetAddress, getPaddingActivation(),
+                                                channelTargetAddress, getPaddingActivation(),
                                                 canTpNode, NetworkTargetAddressType.Functional, canTpNode2,
                                                 dataPdu);
                                             if (canTpConnectionChannel != null)
