@@ -1601,12 +1601,12 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
           {
             if (fxEcu.ResponseAddress == null)
             {
-              return;
+              continue;
             }
 
             if (fxFrame.TesterAddress == null)
             {
-              return;
+              continue;
             }
 
             long? fxTesterAddress = fxFrame.TesterAddress;
