@@ -773,7 +773,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         {
                             foreach (ISwitchedPduInstance switchedInstance in fxMux.DynamicPart.SwitchedPduInstances)
                             {
-                                if (fxPdus.ContainsKey(switchedInstance.Pdu))
+                                if (switchedInstance.Pdu != null && fxPdus.ContainsKey(switchedInstance.Pdu))
                                 {
                                     bFoundPdu = true;
                                 }
@@ -783,7 +783,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         {
                             foreach (IStaticPduInstance staticInstance in fxMux.StaticPart.StaticPduInstances)
                             {
-                                if (fxPdus.ContainsKey(staticInstance.Pdu))
+                                if (staticInstance.Pdu != null && fxPdus.ContainsKey(staticInstance.Pdu))
                                 {
                                     bFoundPdu = true;
                                 }
