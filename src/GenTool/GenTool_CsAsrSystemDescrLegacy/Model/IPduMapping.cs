@@ -84,7 +84,7 @@ namespace GenTool_CsAsrSystemDesc.Model
 					if (initialValue != 0)
 					{
 						long	bit = 1;
-						long	bitPos = mapping.StartPosition;
+						long	bitPos = (mapping.PackingByteOrder == ByteOrder.MostSignificantByteFirst) ? ((mapping.StartPosition ^ 7) + systemSignal.Length - 1) ^ 7 : mapping.StartPosition;
 						for (int j = 0; j < systemSignal.Length; j++)
 						{
 							// generate bit masks
@@ -100,7 +100,7 @@ namespace GenTool_CsAsrSystemDesc.Model
 							if (mapping.PackingByteOrder == ByteOrder.MostSignificantByteFirst)
 							{
 								// next bit position in reverse byte direction
-								bitPos = ((bitPos ^ 7) + 1) ^ 7;
+								bitPos = (bitPos % 8 == 7) ? bitPos - 15 : bitPos + 1;
 							}
 							else
 							{
