@@ -70,7 +70,7 @@ internal partial class FibexConverter
             }
             else
             {
-                strValue += ":00";
+                strValue += ":" + (idx < 8 ? ((data >> (int)(8 * idx)) & 0xFF) : 0UL).ToString("X2");
             }
         }
         return strValue;
