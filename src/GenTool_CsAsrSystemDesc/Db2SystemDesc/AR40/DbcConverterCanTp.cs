@@ -107,10 +107,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                 arTxCanTpNode.RegisterEcu(arRxCnt.Parent);
                                 arRxCanTpNode.RegisterEcu(arTxCnt.Parent);
 
-                                if (arCanCluster.HasTpAddresses && arRxCnt.FunctionalTpAddress != null)
-                                    arTargetAddress = getCanTpAddress(arCanTpConfig, (long)arRxCnt.FunctionalTpAddress);
+                                ICanTpAddress arRxTargetAddress = (arCanCluster.HasTpAddresses && arRxCnt.FunctionalTpAddress != null)
+                                    ? getCanTpAddress(arCanTpConfig, (long)arRxCnt.FunctionalTpAddress) : arTargetAddress;
 
-                                ICanTpConnection arCanTpConnection = arCanTpConfig.CreateCanTpConnection(name + "_o" + arRxCanTpNode.ShortName, addressingFormat, arCanTpChannel, arNPdu, null, arTargetAddress, arRxCanTpNode, networkTargetAddressType, arDcmIPdu, arTxCanTpNode);
+                                ICanTpConnection arCanTpConnection = arCanTpConfig.CreateCanTpConnection(name + "_o" + arRxCanTpNode.ShortName, addressingFormat, arCanTpChannel, arNPdu, null, arRxTargetAddress, arRxCanTpNode, networkTargetAddressType, arDcmIPdu, arTxCanTpNode);
                                 if (arCanTpConnection == null)
                                     continue;
 
