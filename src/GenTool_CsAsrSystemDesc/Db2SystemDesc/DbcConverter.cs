@@ -294,6 +294,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
                               lSrcNode.RegisterEcu(lRxComCon.Parent);
                               lTgtNode.RegisterEcu(lTxComCon.Parent);
+                              lTgtAdr = lDiagnosticReqIPdu.TargetTpAddress == null ? null : getTpAddress(lPhysicalChannel, lDiagnosticReqIPdu.TargetTpAddress.Value);
                               if (arCanCluster.HasTpAddresses)
                               {
                                 if (lRxComCon.FunctionalTpAddress != null)
