@@ -112,7 +112,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
       string frSuffix = "__" + clName;
 
       // process ByteOrder
-      ByteOrder isByteOrder = (dbLinBus.GetByteOrder() == Vector.COMdbLib.ByteOrder.Motorola) ? ByteOrder.MostSignificantByteLast : ByteOrder.MostSignificantByteFirst;
+      ByteOrder isByteOrder = (dbLinBus.GetByteOrder() == Vector.COMdbLib.ByteOrder.Motorola) ? ByteOrder.MostSignificantByteFirst : ByteOrder.MostSignificantByteLast;
       long baseOffSet = (dbLinBus.GetByteOrder() == Vector.COMdbLib.ByteOrder.Motorola) ? 7 : 0;
 
       // availabilty of ComMIns
@@ -668,6 +668,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 } // if (allSlaves.ContainsKey(arLinSlave.ConfiguredNAD))
                 allSlaves.Add(arLinSlave.ConfiguredNAD, arLinSlave);
               } // if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN21 || ...
+              else if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN20 &&
+                       !allSlaves.ContainsKey(arLinSlave.ConfiguredNAD))
+              {
+                allSlaves.Add(arLinSlave.ConfiguredNAD, arLinSlave);
+              } // if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN20 && ...
 
               // set basic attributes
               uint baseVal = 0;
