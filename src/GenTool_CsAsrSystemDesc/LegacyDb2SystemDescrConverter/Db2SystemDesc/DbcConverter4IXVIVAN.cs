@@ -132,7 +132,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 return null;
             }
 
-            return (long)(Math.Pow(2, (int)length) - 1);
+            return (long)((1L << (int)length) - 1);
         }
 
         protected override bool isSafetyPdu(IFrameOrPDU dbFrameOrPDU, long? selectorFieldCode)
