@@ -389,15 +389,15 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 			}
 			crCalled = false;
 			lineIndent++;
-			// Constrain indent to range [0..32]
-			lineIndentLtd = lineIndent < 0 ? 0 : lineIndent > 32 ? 32 : lineIndent;
+			// Constrain indent to range [0..31]
+			lineIndentLtd = lineIndent < 0 ? 0 : lineIndent > 31 ? 31 : lineIndent;
 		}
 
 		protected void writeEndElementCR()
 		{
 			lineIndent--;
-			// Constrain indent to range [0..32]
-			lineIndentLtd = lineIndent < 0 ? 0 : lineIndent > 32 ? 32 : lineIndent;
+			// Constrain indent to range [0..31]
+			lineIndentLtd = lineIndent < 0 ? 0 : lineIndent > 31 ? 31 : lineIndent;
 			if(crCalled)
 			{
 				for(int i = maxIndex; i >= 0; i--)
@@ -461,9 +461,15 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 				{
 					if(containsUnicode)
 					{
-						foreach(char c in text)
+						for(int k = 0; k < text.Length; k++)
 						{
-							if((c >= 256))
+							char c = text[k];
+							if(char.IsHighSurrogate(c) && k + 1 < text.Length && char.IsLowSurrogate(text[k + 1]))
+							{
+								xmlWriters[i].WriteSurrogateCharEntity(text[k + 1], c);
+								k++;
+							}
+							else if((c >= 256))
 							{
 								xmlWriters[i].WriteCharEntity((char)(c));
 							}
@@ -975,7 +981,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 				{
 					xmlWriters[i].WriteWhitespace(lineBreaks[lineIndentLtd]);
 					xmlWriters[i].WriteStartElement(element);
-					xmlWriters[i].WriteValue((float)value);
+					xmlWriters[i].WriteValue(value);
 					xmlWriters[i].WriteEndElement();
 				}
 			}
@@ -1033,7 +1039,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 				{
 					xmlWriters[i].WriteWhitespace(lineBreaks[lineIndentLtd]);
 					xmlWriters[i].WriteStartElement(element);
-					xmlWriters[i].WriteValue((float)value);
+					xmlWriters[i].WriteValue((double)value);
 					xmlWriters[i].WriteEndElement();
 				}
 			}
