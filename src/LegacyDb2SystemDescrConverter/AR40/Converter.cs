@@ -484,7 +484,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 								makeValidUnitName( unitName );
 								IUnit unit = null;
 								ICompuMethod cs = arSystemManager.CreateCompuMethod( PACKAGE_SEMANTICS, csName, "", unit );
-								cs.Category = CATEGORY_IDENTICAL;
+								if ( cs != null ) cs.Category = CATEGORY_IDENTICAL;
 							}
 						}
 					}
@@ -939,6 +939,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 									bool contained = false;
 									foreach ( IMappedSignalGroup mg in db.MappedSignalGroups )
 									{
+										if ( mg.SignalGroup == null ) continue;
 										foreach ( IMappedGroupSignal gs in mg.SignalGroup.MappedGroupSignals )
 										{
 											if ( gs.Signal == signal )
