@@ -204,7 +204,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                     {
                         if (fxSwitchedPduInstance.Pdu != null)
                         {
-                            fxSwitchedPduInstance.Pdu.ByteLength = fxPdu.ByteLength.Value;
+                            if (fxPdu.ByteLength.HasValue)
+                            {
+                                fxSwitchedPduInstance.Pdu.ByteLength = fxPdu.ByteLength.Value;
+                            }
 
                             foreach (ISignalInstance fxSignalInstance in fxSwitchedPduInstance.Pdu.SignalInstances)
                             {
@@ -243,7 +246,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         {
                             if (fxStaticPduInstance.Pdu != null)
                             {
-                                fxStaticPduInstance.Pdu.ByteLength = fxPdu.ByteLength.Value;
+                                if (fxPdu.ByteLength.HasValue)
+                                {
+                                    fxStaticPduInstance.Pdu.ByteLength = fxPdu.ByteLength.Value;
+                                }
 
                                 foreach (ISignalInstance fxSignalInstance in fxStaticPduInstance.Pdu.SignalInstances)
                                 {
@@ -346,6 +352,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                             fxPduSegmentPostion.IsHighLowByteOrder = fxMultiplexerSwitch.IsHighLowByteOrder.Value;
                             fxPduSegmentPostion.BitLength = fxMultiplexerSwitch.BitLength.Value;
                         }
+                    }
+
+                    if (fxMultiplexer.DynamicPart == null)
+                    {
+                        continue;
                     }
 
                     foreach (ISwitchedPduInstance fxSwitchedPduInstance in fxMultiplexer.DynamicPart.SwitchedPduInstances)
