@@ -49,14 +49,14 @@ namespace GenTool_CsAsrSystemDesc.Model40
                             {
                                 long intValue = (long)Math.Round(map.ISignal.InitValue.Value);
                                 long intMask = 0x01L;
-                                long position = map.StartPosition.Value;
+                                long position = ((map.PackingByteOrder.HasValue) && (map.PackingByteOrder.Value == ByteOrder.MostSignificantByteFirst)) ? ((map.StartPosition.Value ^ 0x07L) + map.ISignal.Length - 0x01L) ^ 0x07L : map.StartPosition.Value;
                                 for (int j=0; j<pdu.Length*8; j++)
                                 {
                                     if ((intValue & intMask) != 0)
                                     {
                                         int index = (int)(position / 8);
                                         int value = 1 << (int)(position % 8);
-                                        if (index < defaultValue.Length)
+                                        if ((position >= 0) && (index < defaultValue.Length))
                                         {
                                             defaultValue[index] |= value;
                                         }
@@ -64,7 +64,7 @@ namespace GenTool_CsAsrSystemDesc.Model40
                                     intMask <<= 1;
                                     if ((map.PackingByteOrder.HasValue) && (map.PackingByteOrder.Value == ByteOrder.MostSignificantByteFirst))
                                     {
-                                        position = (position ^ 0x07L) + 0x01L ^ 0x07L;
+                                        position = ((position ^ 0x07L) - 0x01L) ^ 0x07L;
                                     }
                                     else
                                     {
