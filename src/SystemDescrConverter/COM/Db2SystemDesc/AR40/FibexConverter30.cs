@@ -328,7 +328,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                 arFrTpChannel.MaxFrIf = fxTpNodeRx.MaxFrif;
                             }
 
-                            double? separationTime = getMinimumSeparationTime(fxTpNodeRx.StMin.Value);
+                            double? separationTime = (fxTpNodeRx.StMin != null) ? getMinimumSeparationTime(fxTpNodeRx.StMin.Value) : (double?)null;
                             if (multicast)
                             {
                                 if (arFrTpChannel.MinimumMulticastSeparationTime == null)
@@ -432,7 +432,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                 arFrTpChannel.MaxFrIf = fxTpNodeTx.MaxFrif;
                             }
 
-                            double? separationTime = getMinimumSeparationTime(fxTpNodeTx.StMin.Value);
+                            double? separationTime = (fxTpNodeTx.StMin != null) ? getMinimumSeparationTime(fxTpNodeTx.StMin.Value) : (double?)null;
                             if (multicast)
                             {
                                 if (arFrTpChannel.MinimumMulticastSeparationTime == null)
