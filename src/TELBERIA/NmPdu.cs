@@ -147,9 +147,14 @@ namespace GenTool_CsAsrSystemDesc.Model
 
         public IISignalToIPduMapping GetISignalToIPduMapping(long startPosition)
         {
-            ISignalToIPduMapping signalToIPduMapping;
-            allISignalToIPduMappings.TryGetValue(startPosition, out signalToIPduMapping);
-            return ( signalToIPduMapping );
+            foreach (KeyValuePair<long, ISignalToIPduMapping> item in allISignalToIPduMappings)
+            {
+                if (item.Value.Signal.StartPosition == startPosition)
+                {
+                    return ( item.Value );
+                }
+            }
+            return ( null );
         }
 
         public List<IISignalToIPduMapping> ISignalToIPduMappings
