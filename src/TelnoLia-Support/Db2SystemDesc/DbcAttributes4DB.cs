@@ -271,7 +271,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
         string src = dbCanFrame.Name.Substring(idxPhys + 1, idxSrc - idxPhys - 1);
         string dst = dbCanFrame.Name.Substring(idxSrc + 1);
         // Response messages have destination 'TST' (ew)
-        if (src.CompareTo(dst) >= 0) return MessageType.DcmPhysRsp;
+        if (dst == "TST") return MessageType.DcmPhysRsp;
         return MessageType.DcmPhysReq;
       }
 
