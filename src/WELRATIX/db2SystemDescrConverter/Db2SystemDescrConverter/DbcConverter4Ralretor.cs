@@ -199,6 +199,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
             return (msgType == MessageType.DcmPhysReq ||
                    msgType == MessageType.DcmFuncReq ||
+                   msgType == MessageType.DcmBothReq ||
                    msgType == MessageType.DcmPhysRsp);
         }
 
