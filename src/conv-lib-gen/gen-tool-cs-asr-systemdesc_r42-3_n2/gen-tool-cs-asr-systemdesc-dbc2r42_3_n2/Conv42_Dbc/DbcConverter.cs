@@ -253,16 +253,17 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                                 arRxCanTpNode.RegisterEcu(arSignalServiceCnt.Parent);
                                                 arRxCanTpNode.RegisterEcu(arSignalTargetCnt.Parent);
 
+                                                ICanTpAddress arRxTxAddress = arTxAddress;
                                                 if (arCanCluster.HasTpAddresses)
                                                 {
                                                     if (arSignalTargetCnt.FunctionalTpAddress != null)
                                                     {
-                                                        arTxAddress = getCanTpAddress(arCanTp, (long)arSignalTargetCnt.FunctionalTpAddress);
+                                                        arRxTxAddress = getCanTpAddress(arCanTp, (long)arSignalTargetCnt.FunctionalTpAddress);
                                                     }
                                                 }
 
                                                 string txRefShortName = name + "_o" + arRxCanTpNode.ShortName;
-                                                ICanTpConnection arConnector = arCanTp.CreateCanTpConnection(txRefShortName, getFunctionalAddressingFormat(), arCanTpChannel, txNPdu, null, arTxAddress, arRxCanTpNode, networkTargetAddressType, arIPdu, arTxCanTpNode);
+                                                ICanTpConnection arConnector = arCanTp.CreateCanTpConnection(txRefShortName, getFunctionalAddressingFormat(), arCanTpChannel, txNPdu, null, arRxTxAddress, arRxCanTpNode, networkTargetAddressType, arIPdu, arTxCanTpNode);
                                                 if (arConnector == null)
                                                     continue;
 
@@ -445,7 +446,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                     IPdu arPdu = arPduTrig.IPdu;
                     IOvTpIPdu ovTpIPdu = (IOvTpIPdu)arPduTrig.IPdu;
                     DiagPduType pduType = ovTpIPdu.PduType;
-                    TpCommunicationType tpCommunicationType = TpCommunicationType.Functional;
+                    TpCommunicationType tpCommunicationType = ovTpIPdu.CommunicationType;
                     List<ICommunicationConnector> arTxCntList = ovTpIPdu.TxCommunicationConnectors;
                     List<ICommunicationConnector> arRxCntList = ovTpIPdu.RxCommunicationConnectors;
 
