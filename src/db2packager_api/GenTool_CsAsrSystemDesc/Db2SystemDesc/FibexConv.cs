@@ -241,8 +241,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 
                         if (lowerPhysLimit != null && upperPhysLimit != null)
                         {
-                            lowerIntLimit = (lowerPhysLimit - factor) / offset;
-                            upperIntLimit = (upperPhysLimit - factor) / offset;
+                            var intLimitA = (lowerPhysLimit.Value - factor) / offset;
+                            var intLimitB = (upperPhysLimit.Value - factor) / offset;
+                            lowerIntLimit = Math.Min(intLimitA, intLimitB);
+                            upperIntLimit = Math.Max(intLimitA, intLimitB);
                         }
 
                         double? lowerRangeLimit = null;
