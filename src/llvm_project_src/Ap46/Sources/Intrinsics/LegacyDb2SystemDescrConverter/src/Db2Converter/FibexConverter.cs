@@ -457,7 +457,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                 if( arDynamicPartAlternative.IPdu != null && arDynamicPartAlternative.IPdu.IPduTimingSpecification != null && arDynamicPartAlternative.IPdu.IPduTimingSpecification.CyclicTiming.RepeatingTime.Value.HasValue )
                                 {
                                     long arRepeatingTime2 = (long)System.Math.Round( 1000.0 * arDynamicPartAlternative.IPdu.IPduTimingSpecification.CyclicTiming.RepeatingTime.Value.Value );
-                                    if( arRepeatingTime2 % arRepeatingTime != 0L )
+                                    if( arRepeatingTime != 0L && arRepeatingTime2 % arRepeatingTime != 0L )
                                     {
                                         VConsole.WriteWarning( "{0:D}-ms dynamic part pdu {1} is not multiple of {2:D}-ms static part pdu {3}", arRepeatingTime2, arDynamicPartAlternative.IPdu.ShortName, arRepeatingTime, arMultiplexedIPdu.StaticPart.IPdu.ShortName );
                                     }
