@@ -418,7 +418,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                         comSenders[xtIPduMapping.TargetIPdu.ShortName].Add(targetCluster);
                                         if (xtIPduMapping.SendType.HasValue)
                                         {
-                                            comSenderTypes.Add(xtIPduMapping.TargetIPdu.ShortName, xtIPduMapping.SendType.Value);
+                                            comSenderTypes[xtIPduMapping.TargetIPdu.ShortName] = xtIPduMapping.SendType.Value;
                                         }
                                     }
                                 }
