@@ -327,13 +327,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 						return "boolean";
 					else
 						if (fxCoding.BitLength <= 8)
-						return "int8";
+						return "sint8";
 					else
 						if (fxCoding.BitLength <= 16)
-						return "int16";
+						return "sint16";
 					else
 						if (fxCoding.BitLength <= 32)
-						return "int32";
+						return "sint32";
 					else
 						if (fxCoding.BitLength <= 64)
 						return "uint8_8_iso_8859_1";
