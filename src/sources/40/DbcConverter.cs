@@ -216,10 +216,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
           }
 
           IISignalIPdu iSignalIPdu = arSystemManager.GetISignalIPdu(((IStructDef)dbCanFrame).Name, architectureTxNamespace);
-          if (iSignalIPdu == null) { continue;}
-          if (iSignalIPdu.IPduTimingSpecifications.Count > 0) { continue; }
+          if (iSignalIPdu == null) { goto setSignalPorts; }
+          if (iSignalIPdu.IPduTimingSpecifications.Count > 0) { goto setSignalPorts; }
           Model40.IIPduTiming iIPduTiming = iSignalIPdu.CreateIPduTimingSpecification();
-          if (iIPduTiming == null) { continue; }
+          if (iIPduTiming == null) { goto setSignalPorts; }
 
           long? startDelayTime_true = null;
           long? cycleTime_true = null;
@@ -627,11 +627,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
           if (multiplexedIPdu.StaticPart != null)
           {
             IISignalIPdu iSignalIPdu = multiplexedIPdu.StaticPart.IPdu;
-            if (iSignalIPdu == null) { continue;}
-            if (iSignalIPdu.IPduTimingSpecifications.Count > 0) { continue; }
+            if (iSignalIPdu == null) { goto setSignalPorts; }
+            if (iSignalIPdu.IPduTimingSpecifications.Count > 0) { goto setSignalPorts; }
 
             Model40.IIPduTiming iIPduTiming = iSignalIPdu.CreateIPduTimingSpecification();
-            if (iIPduTiming == null) { continue; }
+            if (iIPduTiming == null) { goto setSignalPorts; }
 
             long? delayTime = null;
             foreach (IMappedSignal mappedSignal in dbCanFrame.MappedSignals)
@@ -751,6 +751,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
             }
           }
         }
+        setSignalPorts:
         if (canFrameAttr.IsSigMessageAR4)
         {
           // Normal message
