@@ -214,7 +214,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
               {
                 IISignal element = arSystemManager.CreateISignal(PACKAGE_ISIGNAL, name, frSuffix, "", systemSignalGroup);
                 if (element != null)
-                  arSignalIPdu.CreateISignalToIPduMapping(name, "", valuesDb.FlexKomIsMotorola ? ByteOrder.MostSignificantByteLast : ByteOrder.MostSignificantByteFirst, element, valuesDb.FlexKomSigStartPos.Value, null);
+                  arSignalIPdu.CreateISignalToIPduMapping(name, "", valuesDb.FlexKomIsMotorola ? ByteOrder.MostSignificantByteFirst : ByteOrder.MostSignificantByteLast, element, valuesDb.FlexKomSigStartPos.Value, null);
               }
             }
           }
@@ -256,7 +256,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                   }
                   else if (multiplexedPartIpdu.GetISignalToIPduMapping(name) != null)
                     continue;
-                  multiplexedPartIpdu.CreateISignalToIPduMapping(name, "", valuesDb.FlexKomIsMotorola ? ByteOrder.MostSignificantByteLast : ByteOrder.MostSignificantByteFirst, element, valuesDb.FlexKomSigStartPos.Value, null);
+                  multiplexedPartIpdu.CreateISignalToIPduMapping(name, "", valuesDb.FlexKomIsMotorola ? ByteOrder.MostSignificantByteFirst : ByteOrder.MostSignificantByteLast, element, valuesDb.FlexKomSigStartPos.Value, null);
                 }
               }
             }
