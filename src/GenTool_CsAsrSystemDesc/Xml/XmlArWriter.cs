@@ -620,9 +620,15 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 					xmlWriters[i].WriteStartElement(element);
 					if(containsUnicode)
 					{
-						foreach(char c in text)
+						for(int k = 0; k < text.Length; k++)
 						{
-							if((c >= 256))
+							char c = text[k];
+							if(char.IsHighSurrogate(c) && k + 1 < text.Length && char.IsLowSurrogate(text[k + 1]))
+							{
+								xmlWriters[i].WriteSurrogateCharEntity(text[k + 1], c);
+								k++;
+							}
+							else if((c >= 256))
 							{
 								xmlWriters[i].WriteCharEntity((char)(c));
 							}
@@ -664,9 +670,15 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 					xmlWriters[i].WriteEndAttribute();
 					if(containsUnicode)
 					{
-						foreach(char c in text)
+						for(int k = 0; k < text.Length; k++)
 						{
-							if((c >= 256))
+							char c = text[k];
+							if(char.IsHighSurrogate(c) && k + 1 < text.Length && char.IsLowSurrogate(text[k + 1]))
+							{
+								xmlWriters[i].WriteSurrogateCharEntity(text[k + 1], c);
+								k++;
+							}
+							else if((c >= 256))
 							{
 								xmlWriters[i].WriteCharEntity((char)(c));
 							}
@@ -706,9 +718,15 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 					xmlWriters[i].WriteStartElement(subelement);
 					if(containsUnicode)
 					{
-						foreach(char c in text)
+						for(int k = 0; k < text.Length; k++)
 						{
-							if((c >= 256))
+							char c = text[k];
+							if(char.IsHighSurrogate(c) && k + 1 < text.Length && char.IsLowSurrogate(text[k + 1]))
+							{
+								xmlWriters[i].WriteSurrogateCharEntity(text[k + 1], c);
+								k++;
+							}
+							else if((c >= 256))
 							{
 								xmlWriters[i].WriteCharEntity((char)(c));
 							}
@@ -752,9 +770,15 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 					xmlWriters[i].WriteEndAttribute();
 					if(containsUnicode)
 					{
-						foreach(char c in text)
+						for(int k = 0; k < text.Length; k++)
 						{
-							if((c >= 256))
+							char c = text[k];
+							if(char.IsHighSurrogate(c) && k + 1 < text.Length && char.IsLowSurrogate(text[k + 1]))
+							{
+								xmlWriters[i].WriteSurrogateCharEntity(text[k + 1], c);
+								k++;
+							}
+							else if((c >= 256))
 							{
 								xmlWriters[i].WriteCharEntity((char)(c));
 							}
