@@ -97,5 +97,25 @@ namespace GenTool_CsAsrSystemDesc.Model.Tests
             Assert.Same(rxSignal, signalMapping.SourceSignal.ISignal);
             Assert.Same(txSignal, signalMapping.TargetSignal.ISignal);
         }
+
+        [Fact]
+        public void IPduMappingDefaultValueHoldsTheInitValuesOfMotorolaAndIntelSignals()
+        {
+            SystemManager sm = System31();
+            ICanCluster cluster = sm.CreateCanCluster("Cluster", "CanDef", "", 8, "CAN", "2.0", 500000);
+            IPhysicalChannel channel = cluster.CreatePhysicalChannel("Def", "");
+            ISignalIPdu pdu = sm.CreateSignalIPdu("PDU", "PduDef", "", "", 32, false);
+            IIPduTriggering triggering = channel.CreateIPduTriggering("PduDef", "", pdu);
+            IIntegerType type = sm.CreateIntegerType("DataType", "TDef", "", null, null, 0, 65535);
+            // Motorola: the start position is the most significant bit, 0x0102 fills bytes 0 and 1
+            ISystemSignal motorola = sm.CreateSystemSignal("Signal", "SDefM", "", type, sm.CreateIntegerLiteral("Constant", "CDefM", "", type, 0x0102), 16);
+            pdu.CreateISignalToIPduMapping("SDefM", "", ByteOrder.MostSignificantByteFirst, sm.CreateISignal("ISignal", "SDefM", "", "", motorola), 7, null);
+            ISystemSignal intel = sm.CreateSystemSignal("Signal", "SDefI", "", type, sm.CreateIntegerLiteral("Constant", "CDefI", "", type, 0x0304), 16);
+            pdu.CreateISignalToIPduMapping("SDefI", "", ByteOrder.MostSignificantByteLast, sm.CreateISignal("ISignal", "SDefI", "", "", intel), 16, null);
+
+            IIPduMapping mapping = sm.CreateGateway("Gateway", "GwDef", "", sm.CreateEcuInstance("ECU", "EcuDef", "")).CreateIPduMapping(triggering, false, triggering, true);
+
+            Assert.Equal(new[] { 0x01, 0x02, 0x04, 0x03 }, mapping.TargetDefaultValue);
+        }
     }
 }
