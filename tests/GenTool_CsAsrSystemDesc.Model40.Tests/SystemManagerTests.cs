@@ -125,6 +125,24 @@ namespace GenTool_CsAsrSystemDesc.Model40.Tests
             Assert.Same(tx, mapping.TargetIPdu);
         }
 
+        [Fact]
+        public void IPduMappingDefaultValueHoldsTheInitValuesOfMotorolaAndIntelSignals()
+        {
+            SystemManager sm = Create("40");
+            IEcuInstance ecu = sm.CreateEcuInstance("ECUs", "Gw", "");
+            IISignalIPdu pdu = sm.CreateISignalIPdu("Pdus", "P", "", "", 4, 0);
+            IPduTriggering triggering = Channel(sm, ecu, "A").CreatePduTriggering("P_A", "", pdu);
+            // Motorola: the start position is the most significant bit, 0x0102 fills bytes 0 and 1
+            IISignal motorola = sm.CreateISignal("ISignals", "M", "", "", DataTypePolicy.Legacy, 0x0102, null, 16, null, null, null, null, sm.CreateSystemSignal("Signals", "M", "", false, null, null, null));
+            pdu.CreateISignalToIPduMapping("M", "", motorola, ByteOrder.MostSignificantByteFirst, 7, null);
+            IISignal intel = sm.CreateISignal("ISignals", "I", "", "", DataTypePolicy.Legacy, 0x0304, null, 16, null, null, null, null, sm.CreateSystemSignal("Signals", "I", "", false, null, null, null));
+            pdu.CreateISignalToIPduMapping("I", "", intel, ByteOrder.MostSignificantByteLast, 16, null);
+
+            IIPduMapping mapping = sm.CreateGateway("Gateway", "Gw", "", ecu).CreateIPduMapping(triggering, triggering, true);
+
+            Assert.Equal(new[] { 0x01, 0x02, 0x04, 0x03 }, mapping.TargetDefaultValue);
+        }
+
         private static ICanPhysicalChannel Channel(SystemManager sm, IEcuInstance ecu, string name)
         {
             ICanCommunicationController controller = ecu.CreateCanCommunicationController("Ctrl" + name, "");
