@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using GenTool_CsAsrSystemDesc.Model;
 using Xunit;
 
@@ -23,7 +24,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.Tests
             ft.AddIPduTriggering(pt);
             ICompuInternalToPhys compu = sm.CreateCompuInternalToPhys("DataType/Semantics", "Cm_Sig1", "", null);
             IIntegerType type = sm.CreateIntegerType("DataType", "T_Sig1", "", compu, null, 0, 255);
-            ISystemSignal systemSignal = sm.CreateSystemSignal("Signal", "Sig1", "", type, null, 8);
+            ISystemSignal systemSignal = sm.CreateSystemSignal("Signal", "Sig1", "Speed \U0001D463", type, null, 8);
             IISignal iSignal = sm.CreateISignal("ISignal", "Sig1", "__Msg1__Can1", "", systemSignal);
             pdu.CreateISignalToIPduMapping("Sig1", "", ByteOrder.MostSignificantByteLast, iSignal, 0, null);
             IISignalTriggering st = channel.CreateISignalTriggering("ST_Sig1", "", iSignal);
@@ -45,6 +46,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.Tests
                 pt.AddIPduPort(pp);
                 pt.RegisterEcu(ecu);
                 ISignalPort sp = connector.CreateSignalPort("SP_Sig1_Rx", "", CommunicationDirection.In);
+                sp.Timeout = 0.123456789;
                 st.AddSignalPort(sp);
                 st.RegisterEcu(ecu);
             }
@@ -94,6 +96,17 @@ namespace GenTool_CsAsrSystemDesc.Exporter.Tests
             Assert.Equal("SYSTEM-SIGNAL", arxml.Kind("/Signal/Sig1"));
             Assert.Equal("INTEGER-TYPE", arxml.Kind("/DataType/T_Sig1"));
             Assert.Empty(arxml.UnresolvedReferences());
+        }
+
+        [Fact]
+        public void TextsOutsideTheBasicPlaneAndDoublesAreWrittenAsTheyAre()
+        {
+            string file = Path.Combine(Arxml.TempDir(), "System.arxml");
+            Export(new[] { file }, false);
+            Arxml arxml = new Arxml(file);
+
+            Assert.Equal("Speed \U0001D463", arxml.Paths["/Signal/Sig1"].Elements().Single(e => e.Name.LocalName == "DESC").Value);
+            Assert.Equal("0.123456789", arxml.Doc.Descendants().Single(e => e.Name.LocalName == "TIMEOUT").Value);
         }
 
         [Fact]
