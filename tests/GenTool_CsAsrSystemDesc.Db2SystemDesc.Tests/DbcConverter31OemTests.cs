@@ -66,14 +66,15 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Assert.Equal(254, sm.GetIntegerType("DT_Cyc41Sna").InvalidValue);
 
             // diagnostics: UDS or ROE, connection name from the D_RQ_/D_RS_ name, connection id from TpTxIndex;
-            // a TpTxIndex message is a diagnostic one by its name (generic: plain TP message without protocol or connection)
+            // a TpTxIndex message is a diagnostic one by its name, a response for the destination TST
+            // (generic: plain TP message without protocol or connection)
             Model.IDcmIPdu request = sm.GetDcmIPdu("D_RQ_Ecu41", suffix);
             Assert.Equal(Model.DcmProtocolType.UDS, request.ProtocolType);
             Assert.Equal("Ecu41", request.ConnectionName);
             Model.IDcmIPdu roe = sm.GetDcmIPdu("D_RS_Ecu41_RoE", suffix);
             Assert.Equal(Model.DcmProtocolType.ROE, roe.ProtocolType);
             Assert.Equal("Ecu41", roe.ConnectionName);
-            Model.IDcmIPdu indexed = sm.GetDcmIPdu("Tp41_TST_Ecu41", suffix);
+            Model.IDcmIPdu indexed = sm.GetDcmIPdu("Tp41_Ecu41_TST", suffix);
             Assert.Equal(Model.DiagnosticDirection.Response, indexed.Direction);
             Assert.Equal(5, indexed.ConnectionID);
 
