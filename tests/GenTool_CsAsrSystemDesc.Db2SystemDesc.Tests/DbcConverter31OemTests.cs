@@ -33,14 +33,15 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             // generic: no maker
             Assert.Equal(Model.Oem.Daimler, cluster.Oem);
 
-            // signals with the same FlexKomSigName form a signal group, mapped at FlexKomSigStartPos and
-            // registered with sender and receiver (generic: no group)
+            // signals with the same FlexKomSigName form a signal group, mapped at FlexKomSigStartPos, Intel
+            // without FlexKomIsMotorola, and registered with sender and receiver (generic: no group)
             Model.ISystemSignalGroup group = sm.GetSystemSignalGroup("SG_Grp41");
             Assert.True(group.ContainsSystemSignal(sm.GetSystemSignal("Flex41A")));
             Assert.True(group.ContainsSystemSignal(sm.GetSystemSignal("Flex41B")));
             Model.IISignalToIPduMapping groupMapping = sm.GetSignalIPdu("Flex41", suffix).GetISignalToIPduMapping("SG_Grp41");
             Assert.Same(group, groupMapping.Signal.SystemSignal);
             Assert.Equal(0, groupMapping.StartPosition);
+            Assert.Equal(Model.ByteOrder.MostSignificantByteLast, groupMapping.PackingByteOrder);
             Model.IISignal groupSignal = sm.GetISignal("SG_Grp41", "__Flex41" + suffix);
             Assert.Contains(sm.GetEcuInstance("ECU", "Ecu41"), groupSignal.RegisteredEcus);
             Assert.Contains(sm.GetEcuInstance("ECU", "Tester41"), groupSignal.RegisteredEcus);
@@ -48,6 +49,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Model.IISignalToIPduMapping partMapping = sm.GetMultiplexedIPdu("MxGrp41", suffix).GetDynamicPartIPdu(1).GetISignalToIPduMapping("SG_GrpMx41");
             Assert.Same(sm.GetSystemSignalGroup("SG_GrpMx41"), partMapping.Signal.SystemSignal);
             Assert.Equal(8, partMapping.StartPosition);
+            Assert.Equal(Model.ByteOrder.MostSignificantByteLast, partMapping.PackingByteOrder);
             Assert.Equal(2, sm.GetISignal("SG_GrpMx41", "__MxGrp41" + suffix).RegisteredEcus.Count);
 
             // GenMsgSendType cyclicX: cycle time; GenSigSendType spontanX: triggered (generic: neither)
