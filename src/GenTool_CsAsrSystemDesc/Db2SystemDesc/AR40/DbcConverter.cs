@@ -309,16 +309,17 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                 arRxCanTpNode.RegisterEcu(arCommunicationConnector.Parent);
                                 arRxCanTpNode.RegisterEcu(rxCC.Parent);
 
+                                ICanTpAddress arRxSourceCanTpAddress = arSourceCanTpAddress;
                                 if (arCanCluster.HasTpAddresses)
                                 {
                                     if (rxCC.FunctionalTpAddress != null)
                                     {
-                                        arSourceCanTpAddress = getCanTpAddress(arCanTpConfig, (long)rxCC.FunctionalTpAddress);
+                                        arRxSourceCanTpAddress = getCanTpAddress(arCanTpConfig, (long)rxCC.FunctionalTpAddress);
                                     }
                                 }
 
                                 string pdu2CanTpConnectionName = arCanTpConnection.ShortName + "_o" + arRxCanTpNode.ShortName;
-                                ICanTpConnection arCanTpConnection2 = arCanTpConfig.CreateCanTpConnection(pdu2CanTpConnectionName, getFunctionalAddressingFormat(), arCanTpChannel, arNPdu, null, arSourceCanTpAddress, arRxCanTpNode, NetworkTargetAddressType.Functional, arDcmIPdu, arTxCanTpNode);
+                                ICanTpConnection arCanTpConnection2 = arCanTpConfig.CreateCanTpConnection(pdu2CanTpConnectionName, getFunctionalAddressingFormat(), arCanTpChannel, arNPdu, null, arRxSourceCanTpAddress, arRxCanTpNode, NetworkTargetAddressType.Functional, arDcmIPdu, arTxCanTpNode);
                                 if (arCanTpConnection2 != null)
                                 {
                                     setTpData(arCanTpConnection2);
