@@ -166,7 +166,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
         {
             MessageType messageType = attributes.GetValues(dbCanFrame).MessageType;
             return (messageType == MessageType.DcmPhysReq) || (messageType == MessageType.DcmFuncReq)
-                || (messageType == MessageType.DcmPhysRsp);
+                || (messageType == MessageType.DcmBothReq) || (messageType == MessageType.DcmPhysRsp);
         }
 
         protected override bool isNmUserDataMessage(IFrameOrPDU dbFrameOrPDU)
