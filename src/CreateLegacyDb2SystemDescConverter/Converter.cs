@@ -1111,8 +1111,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 				if (dataType == null)
 				{
 					double lowerLimit = 0.0;
-					double upperLimit = length <= 56L ? Math.Pow(2.0, (double) length) - 1.0 : 0.0;
-					dataType = (IPrimitiveType) arSystemManager.CreateIntegerType(Converter.PACKAGE_DATATYPE, typeName, "", null, new long?(), (long) Math.Round(lowerLimit), (long) Math.Round(upperLimit));
+					long upperLimit = length <= 56L ? (1L << (int) length) - 1L : 0L;
+					dataType = (IPrimitiveType) arSystemManager.CreateIntegerType(Converter.PACKAGE_DATATYPE, typeName, "", null, new long?(), (long) Math.Round(lowerLimit), upperLimit);
 					if (dataType == null)
 						return (ISystemSignal) null;
 				}
