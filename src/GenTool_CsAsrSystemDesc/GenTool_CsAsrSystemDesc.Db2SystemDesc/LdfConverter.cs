@@ -662,11 +662,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
               if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN21 ||
                   dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN22)
               {
-                if (allSlaves.ContainsKey(arLinSlave.ConfiguredNAD))
+                if (!allSlaves.ContainsKey(arLinSlave.ConfiguredNAD))
                 {
-                  continue; // NAD already used
-                } // if (allSlaves.ContainsKey(arLinSlave.ConfiguredNAD))
-                allSlaves.Add(arLinSlave.ConfiguredNAD, arLinSlave);
+                  allSlaves.Add(arLinSlave.ConfiguredNAD, arLinSlave);
+                } // if (!allSlaves.ContainsKey(arLinSlave.ConfiguredNAD))
               } // if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN21 || ...
               else if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN20 &&
                        !allSlaves.ContainsKey(arLinSlave.ConfiguredNAD))
