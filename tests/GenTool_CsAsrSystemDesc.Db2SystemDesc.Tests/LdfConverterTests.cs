@@ -183,6 +183,34 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Assert.Contains(tpConfig.LinTpConnections, c => c.Transmitter.ShortName == "TN_Master" && c.Receivers.Count == 2);
         }
 
+        // two slaves with one configured NAD: each keeps its slave data and connector, and a slot of the second one finds them
+        [Fact]
+        public void SlavesSharingAConfiguredNadBothGetTheirSlaveDataAndConnector()
+        {
+            string ldfFile = Path.Combine(Path.GetTempPath(), "LdfConverterSameNad" + Guid.NewGuid().ToString("N") + ".ldf");
+            File.WriteAllText(ldfFile, File.ReadAllText(data("LdfConverter.ldf"))
+                .Replace("configured_NAD = 0x0B;", "configured_NAD = 0x0A;")
+                .Replace("SaveConfiguration { SeatL }", "SaveConfiguration { SeatR }"));
+            try
+            {
+                Model.SystemManager system31 = system3x(false);
+                convert31(ldfFile, p => new LdfConverter(p), system31);
+                Model.IEcuInstance seatR31 = system31.EcuInstances.Single(e => e.ShortName == "SeatR");
+                Assert.Equal(0x12, seatR31.GetLinSlave("CT_Seat").SupplierID);
+                Assert.Single(seatR31.CommunicationConnectors);
+
+                Model40.SystemManager system = system40();
+                convert40(ldfFile, p => new AR40.LdfConverter(p), system);
+                Model40.IEcuInstance seatR = system.EcuInstances.Single(e => e.ShortName == "SeatR");
+                Assert.Equal(0x0A, Assert.Single(seatR.GetLinSlave("CT_Seat").LinSlaveVariants).ConfiguredNAD);
+                Assert.Single(seatR.LinCommunicationConnectors);
+            }
+            finally
+            {
+                File.Delete(ldfFile);
+            }
+        }
+
         [Fact]
         public void TheChannelPostfixNamesTheClusterAndLeavesTheNamesOfItsElements()
         {
