@@ -183,6 +183,19 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Assert.Contains(tpConfig.LinTpConnections, c => c.Transmitter.ShortName == "TN_Master" && c.Receivers.Count == 2);
         }
 
+        // LIN sends the least significant byte first: the PDUs of its frames are mapped with the most significant byte last in both releases
+        [Fact]
+        public void LinFramesMapTheirPdusWithTheMostSignificantByteLast()
+        {
+            Model.SystemManager system31 = system3x(false);
+            convert31(data("LdfConverter.ldf"), p => new LdfConverter(p), system31);
+            Assert.Equal(Model.ByteOrder.MostSignificantByteLast, Assert.Single(system31.GetFrame("SeatLSt", "__Seat").PduToFrameMappings).PackingByteOrder);
+
+            Model40.SystemManager system = system40();
+            convert40(data("LdfConverter.ldf"), p => new AR40.LdfConverter(p), system);
+            Assert.Equal(Model40.ByteOrder.MostSignificantByteLast, Assert.Single(system.LinUnconditionalFrames.Single(f => f.ShortName == "SeatLSt").PduToFrameMappings).PackingByteOrder);
+        }
+
         // two slaves with one configured NAD: each keeps its slave data and connector, and a slot of the second one finds them
         [Fact]
         public void SlavesSharingAConfiguredNadBothGetTheirSlaveDataAndConnector()
