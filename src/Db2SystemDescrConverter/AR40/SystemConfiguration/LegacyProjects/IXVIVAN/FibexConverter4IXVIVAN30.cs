@@ -70,7 +70,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                     }
                     if (!fxFrame.TesterAddress.HasValue)
                     {
-                        return;
+                        continue;
                     }
                     Int64 sourceTpAddress = fxFrame.TesterAddress.Value;
                     String dcmIPduName = dpBaseName + "_0x" + fxECU.FunctionalAddress.Value.ToString("X2") + "_Func";
