@@ -144,7 +144,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                 {
                                     long startingTime = (long)Math.Round(1000 * arDynamicPartAlternative.IPdu.IPduTimingSpecification.CyclicTiming.RepeatingTime.Value.Value);
 
-                                    if ((startingTime % repeatingTime) != 0)
+                                    if (repeatingTime != 0 && (startingTime % repeatingTime) != 0)
                                     {
                                         VConsole.WriteWarning("{0:D}-ms dynamic part pdu {1} is not multiple of {2:D}-ms static part pdu {3}", startingTime, arDynamicPartAlternative.IPdu.ShortName, repeatingTime, arMultiplexedIPdu.StaticPart.IPdu.ShortName);
                                     }
