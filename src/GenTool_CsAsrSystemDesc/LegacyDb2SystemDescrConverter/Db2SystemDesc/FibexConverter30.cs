@@ -120,7 +120,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                         && arDynamicPartAlternative.IPdu.IPduTimingSpecifications[0].TransmissionModeTrueTiming.CyclicTiming.TimePeriod.Value != null)
                                     {
                                         long arDynamicPartAlternativePeriod = (long)Math.Round(1000.0 * (double)arDynamicPartAlternative.IPdu.IPduTimingSpecifications[0].TransmissionModeTrueTiming.CyclicTiming.TimePeriod.Value);
-                                        if ((arDynamicPartAlternativePeriod % sppMs) != 0)
+                                        if ((sppMs != 0) && ((arDynamicPartAlternativePeriod % sppMs) != 0))
                                         {
                                             VConsole.WriteWarning("{0:D}-ms dynamic part pdu {1} is not multiple of {2:D}-ms static part pdu {3}",
                                                                                  arDynamicPartAlternativePeriod,
