@@ -206,6 +206,27 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Assert.Equal("uint16", Assert.Single(ar.SwBaseTypes).ShortName);
         }
 
+        // a signed coding given only by its two's complement encoding gets the base type sint16, as a coding of base data type A_INT16 does
+        [Fact]
+        public void Fibex31_Convert40_TwosComplementCodingWithoutBaseDataType_GivesTheSignedBaseType()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "Fibex31TwoC" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(file, File.ReadAllText(data("Fibex31.xml"))
+                .Replace("ho:BASE-DATA-TYPE=\"A_UINT16\" CATEGORY=\"STANDARD-LENGTH-TYPE\" ENCODING=\"UNSIGNED\"", "CATEGORY=\"STANDARD-LENGTH-TYPE\" ENCODING=\"2C\""));
+            try
+            {
+                Model40.SystemManager ar = convert40(import(file));
+
+                Assert.Equal("sint16", Assert.Single(ar.SwBaseTypes).ShortName);
+                Model40.IISignal speed = ar.ISignals.Single(s => s.ShortName == "Speed");
+                Assert.Equal("sint16", speed.NetworkRepresentationProps.SwDataDefPropsVariants[0].BaseType.ShortName);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         // FIBEX 2.0.1 has no PDUs: the signal group of the frame's signals becomes its PDU
         [Fact]
         public void Fibex201_FibexConverter_MakesThePduOfTheSignalGroup()
