@@ -333,8 +333,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
                         // minimum/maximum of interanl value using the optional
                         // factor and offset.
 
-                        intMin0 = (intMin1 - compuNumerator0) / compuNumerator1;
-                        intMax0 = (intMax1 - compuNumerator0) / compuNumerator1;
+                        double intLimitA = (intMin1.Value - compuNumerator0) / compuNumerator1;
+                        double intLimitB = (intMax1.Value - compuNumerator0) / compuNumerator1;
+                        intMin0 = Math.Min(intLimitA, intLimitB);
+                        intMax0 = Math.Max(intLimitA, intLimitB);
                     }
 
                     if ( intMin0 == null && intMax0 == null && fxUnit == null && fxConsts.Count == 0 && fxFormulas.Count == 0) {
