@@ -1523,7 +1523,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 				else if (index == 3L)
 					str = str + ":" + (data >> 24 & byte.MaxValue).ToString("X2");
 				else
-					str += ":00";
+					str = str + ":" + (index < 8L ? data >> (int) (8L * index) & byte.MaxValue : 0UL).ToString("X2");
 			}
 			return str;
 		}
