@@ -278,6 +278,16 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Assert.Equal("Status", Assert.Single(Assert.Single(cluster.PhysicalChannels).CanFrameTriggerings).Frame.ShortName);
         }
 
+        // a PDU COM routed with a send type to both channels of a FlexRay cluster gets the proxy signal of a routed PDU
+        [Fact]
+        public void ComRouting_WithSendTypeToBothFlexrayChannels_GivesThePduItsProxySignal()
+        {
+            xt.LoadExtensionFile(data("FibexRouting.vsde"));
+            Model.SystemManager ar = convert31(import("FibexOemTelbevo.xml"));
+
+            Assert.Contains("Shared_Pdu_0x00_0x08@0", ar.GetSignalIPdu("Shared_Pdu", "").ISignalToIPduMappings.Select(m => m.Signal.ShortName + "@" + m.StartPosition));
+        }
+
         // TELBEVO: a PDU with a _CRC and a _BZ signal is a safety PDU, its gaps filled with signals named after the CRC signal
         [Fact]
         public void Telbevo_CrcAndAliveCounterSignals_MakeASafetyPduWithGapSignals()
