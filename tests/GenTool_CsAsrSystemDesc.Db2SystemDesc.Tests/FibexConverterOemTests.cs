@@ -145,6 +145,17 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             Assert.Equal("Shared_Pdu_Ch_B", Assert.Single(ar.GetFrame("Chassis_FB", "").PduToFrameMappings).Pdu.ShortName);
         }
 
+        // TELBEVO, FIBEX 3.x: a PNC group of a switched PDU of a multiplexed PDU sent on both FlexRay channels gets the PDU's copy of each channel
+        [Fact]
+        public void Telbevo30_PncGroupOfASwitchedPduOfASharedMultiplexer_GetsTheCopiesOfBothChannels()
+        {
+            fibex.xt.LoadExtensionFile(FibexConverterTests.data("FibexPnc.vsde"));
+            fibex.telbevo31("FibexOemTelbevo.xml");
+
+            DbExt.IPncGroup pncGroup = fibex.xt.PncConfigurations.Single().PncClusters.Single().PncEcus.Single().PncGroups.Single();
+            Assert.Equal(new[] { "Sub_Pdu_Ch_A", "Sub_Pdu_Ch_B" }, pncGroup.SignalIPdus.Select(p => p.ShortName).OrderBy(n => n));
+        }
+
         // TELBEVO, FIBEX 3.x to AR 4.x: FlexRay NM with the control bit vector and node IDs, and the shared PDUs of the 3.x converter
         [Fact]
         public void Telbevo40_FlexrayNmAndSharedPdus()
