@@ -486,39 +486,39 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
             }  //foreach (IComSignalRouting xtComSignalRouting in xtGatewayRouting.ComSignalRoutings)
             
             // TP high level routing
-            foreach (ITpHighLevelRouting xtTpHighLevelRound in xtGatewayRouting.TpHighLevelRoutings)
+            foreach (ITpHighLevelRouting xtTpHighLevelRouting in xtGatewayRouting.TpHighLevelRoutings)
             {
-               if (xtTpHighLevelRound.EcuInstance != null)
+               if (xtTpHighLevelRouting.EcuInstance != null)
                {
                   string sourceChannelName = "";
-                  if (xtTpHighLevelRound.SourceCanTpConnection != null)
+                  if (xtTpHighLevelRouting.SourceCanTpConnection != null)
                   {
-                     sourceChannelName = xtTpHighLevelRound.SourceCanTpConnection.ShortName;
+                     sourceChannelName = xtTpHighLevelRouting.SourceCanTpConnection.ShortName;
                   }
-                  else if (xtTpHighLevelRound.SourceLinTpConnection != null)
+                  else if (xtTpHighLevelRouting.SourceLinTpConnection != null)
                   {
-                     sourceChannelName = xtTpHighLevelRound.SourceLinTpConnection.ShortName;
+                     sourceChannelName = xtTpHighLevelRouting.SourceLinTpConnection.ShortName;
                   }
-                  else if (xtTpHighLevelRound.SourceFlexrayTpConnection != null)
+                  else if (xtTpHighLevelRouting.SourceFlexrayTpConnection != null)
                   {
-                     sourceChannelName = xtTpHighLevelRound.SourceFlexrayTpConnection.ShortName;
+                     sourceChannelName = xtTpHighLevelRouting.SourceFlexrayTpConnection.ShortName;
                   }
                   else
                   {
                      continue;
                   }
                   string targetChannelName = "";
-                  if (xtTpHighLevelRound.TargetCanTpConnection != null)
+                  if (xtTpHighLevelRouting.TargetCanTpConnection != null)
                   {
-                     targetChannelName = xtTpHighLevelRound.TargetCanTpConnection.ShortName;
+                     targetChannelName = xtTpHighLevelRouting.TargetCanTpConnection.ShortName;
                   }
-                  else if (xtTpHighLevelRound.TargetLinTpConnection != null)
+                  else if (xtTpHighLevelRouting.TargetLinTpConnection != null)
                   {
-                     targetChannelName = xtTpHighLevelRound.TargetLinTpConnection.ShortName;
+                     targetChannelName = xtTpHighLevelRouting.TargetLinTpConnection.ShortName;
                   }
-                  else if (xtTpHighLevelRound.TargetFlexrayTpConnection != null)
+                  else if (xtTpHighLevelRouting.TargetFlexrayTpConnection != null)
                   {
-                     targetChannelName = xtTpHighLevelRound.TargetFlexrayTpConnection.ShortName;
+                     targetChannelName = xtTpHighLevelRouting.TargetFlexrayTpConnection.ShortName;
                   }
                   else
                   {
@@ -526,7 +526,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                   }
 
                   AR40.IGateway arGateway = getGateway(
-                     xtTpHighLevelRound.EcuInstance.ShortName,
+                     xtTpHighLevelRouting.EcuInstance.ShortName,
                      "TP high level routing",
                      sourceChannelName,
                      targetChannelName,
@@ -538,10 +538,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
                   // source connection
                   AR40.IPduTriggering arSourcePduTriggering = null;
-                  if (xtTpHighLevelRound.SourceCanTpConnection != null)
+                  if (xtTpHighLevelRouting.SourceCanTpConnection != null)
                   {
                      List<AR40.ICanTpConnection> arSourceCanTpConnections = getCanTpConnections(
-                        xtTpHighLevelRound.SourceCanTpConnection.ShortName, arSystemManager);
+                        xtTpHighLevelRouting.SourceCanTpConnection.ShortName, arSystemManager);
                      if (arSourceCanTpConnections.Count != 1)
                      {
                         VConsole.WriteError(
@@ -579,7 +579,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                      {
                         VConsole.WriteError(
                            "ECU {0} does not receive source pdu {1}.{2}",
-                           xtTpHighLevelRound.EcuInstance.ShortName,
+                           xtTpHighLevelRouting.EcuInstance.ShortName,
                            arSourcePduTriggering.Parent.Parent.Parent.ShortName,
                            arSourceCanTpConnection.TpSdu.ShortName);
                         VConsole.AppndError(
@@ -588,10 +588,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                         continue;
                      }
                   }
-                  else if (xtTpHighLevelRound.SourceLinTpConnection != null)
+                  else if (xtTpHighLevelRouting.SourceLinTpConnection != null)
                   {
                      List<AR40.ILinTpConnection> arSourceLinTpConnections = getLinTpConnections(
-                        xtTpHighLevelRound.SourceLinTpConnection.ShortName, arSystemManager);
+                        xtTpHighLevelRouting.SourceLinTpConnection.ShortName, arSystemManager);
                      if (arSourceLinTpConnections.Count != 1)
                      {
                         VConsole.WriteError(
@@ -629,7 +629,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                      {
                         VConsole.WriteError(
                            "ECU {0} does not receive source pdu {1}.{2}",
-                           xtTpHighLevelRound.EcuInstance.ShortName,
+                           xtTpHighLevelRouting.EcuInstance.ShortName,
                            arSourcePduTriggering.Parent.Parent.Parent.ShortName,
                            arSourceLinTpConnection.LinTpNSdu.ShortName);
                         VConsole.AppndError(
@@ -638,10 +638,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                         continue;
                      }
                   }
-                  else // xtTpHighLevelRound.SourceFlexrayTpConnection != null
+                  else // xtTpHighLevelRouting.SourceFlexrayTpConnection != null
                   {
                      List<AR40.IFlexrayArTpConnection> arSourceFlexrayArTpConnections = getFlexrayArTpConnections(
-                        xtTpHighLevelRound.SourceFlexrayTpConnection.ShortName, arSystemManager);
+                        xtTpHighLevelRouting.SourceFlexrayTpConnection.ShortName, arSystemManager);
                      if (arSourceFlexrayArTpConnections.Count != 1)
                      {
                         VConsole.WriteError(
@@ -688,7 +688,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                      {
                         VConsole.WriteError(
                            "ECU {0} does not receive source pdu {1}.{2}",
-                           xtTpHighLevelRound.EcuInstance.ShortName,
+                           xtTpHighLevelRouting.EcuInstance.ShortName,
                            arSourcePduTriggering.Parent.Parent.Parent.ShortName,
                            arSourceTpSdu.ShortName);
                         VConsole.AppndError(
@@ -700,10 +700,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
                   // target connection
                   AR40.IPduTriggering arTargetPduTriggering = null;
-                  if (xtTpHighLevelRound.TargetCanTpConnection != null)
+                  if (xtTpHighLevelRouting.TargetCanTpConnection != null)
                   {
                      List<AR40.ICanTpConnection> arTargetCanTpConnections = getCanTpConnections(
-                        xtTpHighLevelRound.TargetCanTpConnection.ShortName, arSystemManager);
+                        xtTpHighLevelRouting.TargetCanTpConnection.ShortName, arSystemManager);
                      if (arTargetCanTpConnections.Count != 1)
                      {
                         VConsole.WriteError(
@@ -741,7 +741,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                      {
                         VConsole.WriteError(
                            "ECU {0} does not send target pdu {1}.{2}",
-                           xtTpHighLevelRound.EcuInstance.ShortName,
+                           xtTpHighLevelRouting.EcuInstance.ShortName,
                            arTargetPduTriggering.Parent.Parent.Parent.ShortName,
                            arTargetCanTpConnection.TpSdu.ShortName);
                         VConsole.AppndError(
@@ -750,10 +750,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                         continue;
                      }
                   }
-                  else if (xtTpHighLevelRound.TargetLinTpConnection != null)
+                  else if (xtTpHighLevelRouting.TargetLinTpConnection != null)
                   {
                      List<AR40.ILinTpConnection> arTargetLinTpConnections = getLinTpConnections(
-                        xtTpHighLevelRound.TargetLinTpConnection.ShortName, arSystemManager);
+                        xtTpHighLevelRouting.TargetLinTpConnection.ShortName, arSystemManager);
                      if (arTargetLinTpConnections.Count != 1)
                      {
                         VConsole.WriteError(
@@ -791,7 +791,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                      {
                         VConsole.WriteError(
                            "ECU {0} does not send target pdu {1}.{2}",
-                           xtTpHighLevelRound.EcuInstance.ShortName,
+                           xtTpHighLevelRouting.EcuInstance.ShortName,
                            arTargetPduTriggering.Parent.Parent.Parent.ShortName,
                            arTargetLinTpConnection.LinTpNSdu.ShortName);
                         VConsole.AppndError(
@@ -800,10 +800,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                         continue;
                      }
                   }
-                  else  // xtTpHighLevelRound.TargetFlexrayTpConnection != null
+                  else  // xtTpHighLevelRouting.TargetFlexrayTpConnection != null
                   {
                      List<AR40.IFlexrayArTpConnection> arTargetFlexrayArTpConnections = getFlexrayArTpConnections(
-                        xtTpHighLevelRound.TargetFlexrayTpConnection.ShortName, arSystemManager);
+                        xtTpHighLevelRouting.TargetFlexrayTpConnection.ShortName, arSystemManager);
                      if (arTargetFlexrayArTpConnections.Count != 1)
                      {
                         VConsole.WriteError(
@@ -850,7 +850,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                      {
                         VConsole.WriteError(
                            "ECU {0} does not send target pdu {1}.{2}",
-                           xtTpHighLevelRound.EcuInstance.ShortName,
+                           xtTpHighLevelRouting.EcuInstance.ShortName,
                            arTargetPduTriggering.Parent.Parent.Parent.ShortName,
                            arTargetTpSdu.ShortName);
                         VConsole.AppndError(
@@ -866,7 +866,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                      arTargetPduTriggering,
                      false);
                }
-            }  //foreach (ITpHighLevelRouting xtTpHighLevelRound in xtGatewayRouting.TpHighLevelRoutings)
+            }  //foreach (ITpHighLevelRouting xtTpHighLevelRouting in xtGatewayRouting.TpHighLevelRoutings)
             
             // TP low level routing
             foreach (ITpLowLevelRouting xtTpLowLevelRouting in xtGatewayRouting.TpLowLevelRoutings)
