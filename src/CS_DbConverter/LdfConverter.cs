@@ -686,11 +686,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
             dbLinSlaveNode.GetJ2602ResponseTolerance(ref dbJ2602ResponseTolerance);
 
             if (dbJ2602ResponseTolerance != 0)
-              foreach (Vector.COMdbLib.IFrameOrPDU dbRxFrameOrPdu in dbLinSlaveNode.TxFrameOrPDUs)
+              foreach (Vector.COMdbLib.IFrameOrPDU dbTxFrameOrPdu in dbLinSlaveNode.TxFrameOrPDUs)
               {
-                if (dbRxFrameOrPdu is Vector.COMdbLib.ILINFrame)
+                if (dbTxFrameOrPdu is Vector.COMdbLib.ILINFrame)
                 {
-                  Vector.COMdbLib.ILINFrame dbLinFrame = (Vector.COMdbLib.ILINFrame)dbRxFrameOrPdu;
+                  Vector.COMdbLib.ILINFrame dbLinFrame = (Vector.COMdbLib.ILINFrame)dbTxFrameOrPdu;
                   if (getLinMessageType(dbLinFrame) == MessageType.Sig)
                   {
                     IISignalIPdu sigIPdu = arSystemManager.GetISignalIPdu(getFrameName(dbLinFrame), clSuffix);
@@ -736,11 +736,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                   String respErrSignalName = getSignalName(dbLinSlaveNode.ResponseErrorSignal);
 
                   // Find frame 
-                  foreach (Vector.COMdbLib.IFrameOrPDU dbRxFrameOrPdu in dbLinSlaveNode.TxFrameOrPDUs)
+                  foreach (Vector.COMdbLib.IFrameOrPDU dbTxFrameOrPdu in dbLinSlaveNode.TxFrameOrPDUs)
                   {
-                    if (dbRxFrameOrPdu is Vector.COMdbLib.ILINFrame)
+                    if (dbTxFrameOrPdu is Vector.COMdbLib.ILINFrame)
                     {
-                      Vector.COMdbLib.ILINFrame dbLinFrame = (Vector.COMdbLib.ILINFrame)dbRxFrameOrPdu;
+                      Vector.COMdbLib.ILINFrame dbLinFrame = (Vector.COMdbLib.ILINFrame)dbTxFrameOrPdu;
                       if (getLinMessageType(dbLinFrame) == MessageType.Sig)
                       {
                         IISignalIPdu arISignalIPdu = arSystemManager.GetISignalIPdu(getFrameName(dbLinFrame), clSuffix);
