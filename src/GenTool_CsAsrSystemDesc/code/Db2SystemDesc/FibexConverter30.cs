@@ -308,39 +308,39 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 													  }
 												   }
 												   List<GenTool_CsAsrSystemDesc.Model.IFlexRayTpNode> arFrTpNodesTx = new List<GenTool_CsAsrSystemDesc.Model.IFlexRayTpNode>();
-												   foreach (GenTool_CsAsrSystemDesc.FibexModel.ITpNode fxTpNodeRx in fxTpConnection.TpNodeTxs)
+												   foreach (GenTool_CsAsrSystemDesc.FibexModel.ITpNode fxTpNodeTx in fxTpConnection.TpNodeTxs)
 												   {
-													  GenTool_CsAsrSystemDesc.Model.IFlexRayTpNode arTpNodeRx = arFrPhysicalChannel.GetFlexRayTpNode(fxTpNodeRx.ShortName);
-													  if (arTpNodeRx != null)
+													  GenTool_CsAsrSystemDesc.Model.IFlexRayTpNode arTpNodeTx = arFrPhysicalChannel.GetFlexRayTpNode(fxTpNodeTx.ShortName);
+													  if (arTpNodeTx != null)
 													  {
-														 arFrTpNodesTx.Add(arTpNodeRx);
+														 arFrTpNodesTx.Add(arTpNodeTx);
 														 if (arTpChannel.MaxAr == null)
-															arTpChannel.MaxAr = fxTpNodeRx.MaxAr;
+															arTpChannel.MaxAr = fxTpNodeTx.MaxAr;
 														 if (arTpChannel.MaxAs == null)
-															arTpChannel.MaxAs = fxTpNodeRx.MaxAs;
+															arTpChannel.MaxAs = fxTpNodeTx.MaxAs;
 														 if (arTpChannel.MaxBufferRequest == null)
-															arTpChannel.MaxBufferRequest = fxTpNodeRx.BufferRequest;
+															arTpChannel.MaxBufferRequest = fxTpNodeTx.BufferRequest;
 														 if (arTpChannel.MaxFrIf == null)
-															arTpChannel.MaxFrIf = fxTpNodeRx.MaxFrif;
+															arTpChannel.MaxFrIf = fxTpNodeTx.MaxFrif;
 
-														 if (fxTpNodeRx.StMin != null)
+														 if (fxTpNodeTx.StMin != null)
 														 {
 															if(arTpChannel.MinimumSeparationTime == null || arTpChannel.MinimumSeparationTime == 0)
 															{
-															   arTpChannel.MinimumSeparationTime = getMinimumSeparationTime((long)fxTpNodeRx.StMin);
+															   arTpChannel.MinimumSeparationTime = getMinimumSeparationTime((long)fxTpNodeTx.StMin);
 															}
 														 }
 
 														 if (arTpChannel.TimeBuffer == null)
-															arTpChannel.TimeBuffer = getSeconds(fxTpNodeRx.TimeBuffer);
+															arTpChannel.TimeBuffer = getSeconds(fxTpNodeTx.TimeBuffer);
 														 if (arTpChannel.TimeFrIf == null)
-															arTpChannel.TimeFrIf = getSeconds(fxTpNodeRx.TimeFrif);
+															arTpChannel.TimeFrIf = getSeconds(fxTpNodeTx.TimeFrif);
 														 if (arTpChannel.TimeoutAr == null)
-															arTpChannel.TimeoutAr = getSeconds(fxTpNodeRx.TimeoutAr);
+															arTpChannel.TimeoutAr = getSeconds(fxTpNodeTx.TimeoutAr);
 														 if (arTpChannel.TimeoutAs == null)
-															arTpChannel.TimeoutAs = getSeconds(fxTpNodeRx.TimeoutAs);
+															arTpChannel.TimeoutAs = getSeconds(fxTpNodeTx.TimeoutAs);
 
-														 foreach (GenTool_CsAsrSystemDesc.Model.ICommunicationConnector arConnector in arTpNodeRx.Connectors)
+														 foreach (GenTool_CsAsrSystemDesc.Model.ICommunicationConnector arConnector in arTpNodeTx.Connectors)
 														 {
 															if (!ecus.Contains(arConnector.Parent))
 															{
