@@ -295,7 +295,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
     private readonly long? defaultVersionDay = null;
 
     private readonly bool? defaultOvTpPushApplication = null;
-    private readonly long? defaultOvTppplicationId = null;
+    private readonly long? defaultOvTpApplicationId = null;
     private readonly long? defaultOvtpEcuAddress = null;
     private readonly OvtpOperationMode? defaultOvTpOperationMode = null;
 
@@ -881,7 +881,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
             defaultOvTpPushApplication = getDefaultBool(definition);
             break;
           case ATTR_OVTP_APPLICATION_ID:
-            defaultOvTppplicationId = getDefaultInt(definition);
+            defaultOvTpApplicationId = getDefaultInt(definition);
             break;
           case ATTR_OVTP_ECU_ADDRESS:
             defaultOvtpEcuAddress = getDefaultInt(definition);
