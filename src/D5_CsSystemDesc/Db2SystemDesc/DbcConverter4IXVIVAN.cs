@@ -33,11 +33,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
             foreach (ICANNode dbCanNode in dbCanBus.CANNodes)
             {
                 string ecuName = getEcuName(dbCanNode, xtSystemManager);
-                IEcuInstance arEcuInstrace = arSystemManager.GetEcuInstance(ecuName);
-                if (arEcuInstrace != null)
+                IEcuInstance arEcuInstance = arSystemManager.GetEcuInstance(ecuName);
+                if (arEcuInstance != null)
                 {
                     string networkClNamePrefix = "CN_" + arCanCluster.ShortName;
-                    ICanCommunicationConnector arCanCommunicationConnector = arEcuInstrace.GetCanCommunicationConnector(networkClNamePrefix);
+                    ICanCommunicationConnector arCanCommunicationConnector = arEcuInstance.GetCanCommunicationConnector(networkClNamePrefix);
                     if (arCanCommunicationConnector != null)
                     {
                         long? tpAddress = getTpAddress(dbCanNode);
