@@ -228,7 +228,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
                         if (multicast)
                         {
-                            long? arReDeLongth = null;
+                            long? arNPduLength = null;
 
                             foreach (GenTool_CsAsrSystemDesc.FibexModel.ITpPduUsage fxTpPduUsage in fxTpConnection.TpPduUsages)
                             {
@@ -244,13 +244,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                     continue;
                                 }
 
-                                if (arReDeLongth == null)
+                                if (arNPduLength == null)
                                 {
-                                    arReDeLongth = arPdu.Length;
+                                    arNPduLength = arPdu.Length;
                                 }
                             }
 
-                            arPduRq = arSystemManager.CreateDcmIPdu(FibexConverter30.PACKAGE_PDU, arPduNameRq, "", "", ((arReDeLongth != null) ? arReDeLongth.Value - pciLength : 7), GenTool_CsAsrSystemDesc.Model40.DiagPduType.DiagRequest, GenTool_CsAsrSystemDesc.Model40.TpCommunicationType.Functional);
+                            arPduRq = arSystemManager.CreateDcmIPdu(FibexConverter30.PACKAGE_PDU, arPduNameRq, "", "", ((arNPduLength != null) ? arNPduLength.Value - pciLength : 7), GenTool_CsAsrSystemDesc.Model40.DiagPduType.DiagRequest, GenTool_CsAsrSystemDesc.Model40.TpCommunicationType.Functional);
                             if (arPduRq == null)
                             {
                                 continue;
