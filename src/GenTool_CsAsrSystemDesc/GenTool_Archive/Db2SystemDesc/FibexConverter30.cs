@@ -223,28 +223,28 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                                                     null);
                                                 if (Fun != null)
                                                 {
-                                                  foreach (Model40.ICommunicationConnector rxFlxCccn in arDcmIPdu.RxCommunicationConnectors)
+                                                  foreach (Model40.ICommunicationConnector rxCommunicationConnector in arDcmIPdu.RxCommunicationConnectors)
                                                   {
-                                                    if (arFlexrayPhysicalChannel.GetCommunicationConnectorRefConditional(rxFlxCccn) != null)
+                                                    if (arFlexrayPhysicalChannel.GetCommunicationConnectorRefConditional(rxCommunicationConnector) != null)
                                                     {
-                                                      if (rxFlxCccn.TpAddress != null)
+                                                      if (rxCommunicationConnector.TpAddress != null)
                                                       {
-                                                        if (rxFlxCccn.FunctionalTpAddress != null)
+                                                        if (rxCommunicationConnector.FunctionalTpAddress != null)
                                                         {
-                                                          if (rxFlxCccn.FunctionalTpAddress.Value == arDcmIPdu.TargetTpAddress.Value)
+                                                          if (rxCommunicationConnector.FunctionalTpAddress.Value == arDcmIPdu.TargetTpAddress.Value)
                                                           {
-                                                            Model40.IFlexrayTpNode arTargetTpNode = getFlexrayTpNode(arFlexrayTpConfig, rxFlxCccn.TpAddress.Value);
+                                                            Model40.IFlexrayTpNode arTargetTpNode = getFlexrayTpNode(arFlexrayTpConfig, rxCommunicationConnector.TpAddress.Value);
                                                             if (arTargetTpNode != null)
                                                             {
                                                               Phys.AddReceiver(arTargetTpNode);
                                                               Fun.AddReceiver(arTargetTpNode);
-                                                              if (!arTargetTpNode.ContainsConnector(rxFlxCccn))
+                                                              if (!arTargetTpNode.ContainsConnector(rxCommunicationConnector))
                                                               {
-                                                                arTargetTpNode.AddConnector(rxFlxCccn);
+                                                                arTargetTpNode.AddConnector(rxCommunicationConnector);
                                                               }
-                                                              arSourceTpNode.RegisterEcu(rxFlxCccn.Parent);
-                                                              arTargetTpNode.RegisterEcu(rxFlxCccn.Parent);
-                                                              Fun.RegisterEcu(rxFlxCccn.Parent);
+                                                              arSourceTpNode.RegisterEcu(rxCommunicationConnector.Parent);
+                                                              arTargetTpNode.RegisterEcu(rxCommunicationConnector.Parent);
+                                                              Fun.RegisterEcu(rxCommunicationConnector.Parent);
                                                               foreach (Model40.ICommunicationConnector txCommunicationConnector in arDcmIPdu.TxCommunicationConnectors)
                                                               {
                                                                 if (arFlexrayPhysicalChannel.GetCommunicationConnectorRefConditional(txCommunicationConnector) != null)
