@@ -115,7 +115,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
             }
             if (containsCrc && containsBz
                 && ((dbFrameOrPDU.MultiplexedSignals as ICOMdbLibObjectSet).Count > 0))
-            {   // multiplexed messages, seems to have CRC, but probably CRC is not working. TXT-927
+            {   // multiplexed messages, seems to have CRC, but probably CRC is not working.
                 if (selectorFieldCode != null)
                 {
                     VConsole.WriteWarning("Multiplexed message {0}(0x{1:X2}) will not be CRC checked", getFrameName(dbFrameOrPDU), selectorFieldCode.Value);
@@ -169,7 +169,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
             if (arIPduTiming == null)
             {
                 arIPduTiming = xtSystemManager.CreateIPduTiming();
-                if (arIPduTiming == null) return;   //happens if the pdu timings are in the template but the IPDU is not present. TXT-823
+                if (arIPduTiming == null) return;   //happens if the pdu timings are in the template but the IPDU is not present.
                 arIPduTiming.SignalIPdu = xtSystemManager.GetSignalIPdu(ipName);
             }
 
@@ -207,7 +207,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 if (arSignalTiming == null)
                 {
                     arSignalTiming = arIPduTiming.CreateSignalTiming();
-                    if (arSignalTiming == null) continue;   //happens if the pdu timings are in the template but the IPDU is not present. TXT-823
+                    if (arSignalTiming == null) continue;   //happens if the pdu timings are in the template but the IPDU is not present.
                     arSignalTiming.SystemSignal = xtSystemManager.GetSystemSignal(systemSignalName);
                 }
                 if (isSafetySignal(dbFrameOrPDU, dbSignal))

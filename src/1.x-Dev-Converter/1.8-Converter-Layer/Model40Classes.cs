@@ -388,7 +388,7 @@ namespace GenTool_CsAsrSystemDesc.Model40
         {
             if (tpSdu is IOvTpIPdu && ((IOvTpIPdu)tpSdu).IsInternal) return null;
 
-            // because of bug 54587, we can't rely on a correct transmitter!
+            // we can't rely on a correct transmitter!
             if (transmitter == null) return null;
 
             string key;

@@ -24,7 +24,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
 		protected override IISignalToIPduMapping getISignalToIPduMapping(COMdbLib.ICANFrame dbCanFrame, IISignalIPdu arISignalIPdu, COMdbLib.ISignal dbUpdateSignal)
 		{
-			//SIGC-1041 get update flag for 552S-com
+			//get update flag for 552S-com
 			string dbSignalName = getSignalName(dbCanFrame, dbUpdateSignal);
 
 			int updateIndex = dbSignalName.IndexOf("_UB");
@@ -92,11 +92,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 							&& attrCanFrame.DiagConnection.HasValue
 							&& attrCanFrame.DiagConnection.Value != 0x00)
 						{
-							//SVCBECTEST-41
 							if (TpCommunicationType.Functional == arDcmIPdu.CommunicationType)
 							{
 								if (arDcmIPdu.TransmitPdu != null)
-									arDcmIPdu.RoutingSignature = "f" + (attrCanFrame.DiagConnection.Value & 0xff00).ToString("X4"); //SIGC-356
+									arDcmIPdu.RoutingSignature = "f" + (attrCanFrame.DiagConnection.Value & 0xff00).ToString("X4");
 							}
 							else if (TpCommunicationType.Physical == arDcmIPdu.CommunicationType
 									 && DiagPduType.DiagRequest == arDcmIPdu.PduType)
@@ -113,7 +112,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 							else
 							{
 								if (arDcmIPdu.TransmitPdu == null)
-									arDcmIPdu.RoutingSignature = "u" + attrCanFrame.DiagConnection.Value.ToString("X4"); //SIGC-356
+									arDcmIPdu.RoutingSignature = "u" + attrCanFrame.DiagConnection.Value.ToString("X4");
 
 							}
 						}
