@@ -114,7 +114,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
             }
             if (containsCrc && containsBz
-                && ((dbFrameOrPDU.MultiplexedSignals as ICOMdbLibObjectSet).Count > 0))
+                && (dbFrameOrPDU.MultiplexedSignals.Count > 0))
             {   // multiplexed messages, seems to have CRC, but probably CRC is not working.
                 if (selectorFieldCode != null)
                 {

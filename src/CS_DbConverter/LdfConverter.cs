@@ -3340,7 +3340,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
       {
         IEnumerable<IDcmIPdu> dcmIPdus = getDcmIPdus(
           messageType,
-          (Vector.COMdbLib.ILINFrame)dbLinFrame,
+          dbLinFrame,
           clSuffix,
           xtSystemManager,
           arSystemManager);

@@ -471,7 +471,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 							}
 							else if((c >= 256))
 							{
-								xmlWriters[i].WriteCharEntity((char)(c));
+								xmlWriters[i].WriteCharEntity(c);
 							}
 							else
 							{
@@ -630,7 +630,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 							}
 							else if((c >= 256))
 							{
-								xmlWriters[i].WriteCharEntity((char)(c));
+								xmlWriters[i].WriteCharEntity(c);
 							}
 							else
 							{
@@ -680,7 +680,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 							}
 							else if((c >= 256))
 							{
-								xmlWriters[i].WriteCharEntity((char)(c));
+								xmlWriters[i].WriteCharEntity(c);
 							}
 							else
 							{
@@ -728,7 +728,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 							}
 							else if((c >= 256))
 							{
-								xmlWriters[i].WriteCharEntity((char)(c));
+								xmlWriters[i].WriteCharEntity(c);
 							}
 							else
 							{
@@ -780,7 +780,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 							}
 							else if((c >= 256))
 							{
-								xmlWriters[i].WriteCharEntity((char)(c));
+								xmlWriters[i].WriteCharEntity(c);
 							}
 							else
 							{

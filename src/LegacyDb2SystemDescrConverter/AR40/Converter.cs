@@ -287,7 +287,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 									{
 										if ( ( signal.ValueType == Vector.COMdbLib.RuntimeValueType.Unsigned ) && ( signal.Bitcount <= 64 ) )
 										{
-											long limit = ( (long)long.MinValue ) >> ( 64 - (int)signal.Bitcount );
+											long limit = long.MinValue >> ( 64 - (int)signal.Bitcount );
 											dataConstrRule.InternalConstrsLowerLimit = limit;
 										}
 										else if ( arSystemManager.AR40 )
@@ -344,7 +344,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 									{
 										if ( ( signal.ValueType == Vector.COMdbLib.RuntimeValueType.Unsigned ) && ( signal.Bitcount <= 64 ) )
 										{
-											long limit = ( (long)long.MinValue ) >> ( 64 - (int)signal.Bitcount );
+											long limit = long.MinValue >> ( 64 - (int)signal.Bitcount );
 											csl.LowerLimitText = limit.ToString( );
 										}
 										else if ( arSystemManager.AR40 )
@@ -1919,7 +1919,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 		{
 			if ( dbSignal.IsSigned )
 			{
-				long mask = ( (long)long.MaxValue ) >> ( 64 - (int)dbSignal.Bitcount );
+				long mask = long.MaxValue >> ( 64 - (int)dbSignal.Bitcount );
 				if ( ( value & ( mask + 1 ) ) == 0 )
 				{
 					return ( value & mask );

@@ -14,7 +14,7 @@ namespace GenTool_CsAsrSystemDesc.DbExtension
 
         public override IIdentifiable CurrentIdentifiable
         {
-            get { return (IIdentifiable)this.currentSystemSignalGroup; }
+            get { return this.currentSystemSignalGroup; }
             set { this.currentSystemSignalGroup = (ISystemSignalGroup)value; }
         }
 

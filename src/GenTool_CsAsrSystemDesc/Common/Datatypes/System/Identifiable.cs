@@ -60,7 +60,7 @@ namespace GenTool_CsAsrSystemDesc.DbExtension
 					return;
 				}
 
-				originalIdentifiable = (IIdentifiable)allIdentifiables[value];
+				originalIdentifiable = allIdentifiables[value];
 			}
 		}
 	}
