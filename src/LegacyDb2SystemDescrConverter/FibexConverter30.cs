@@ -621,8 +621,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                 ISignal fxSignal = fxSignalInstance.Signal;
                 if (fxSignal != null && fxSignal.OrderedSignals.Count >= 1)
                 {
-                    ISignalGroup fxSignalGroup = fxSignal.OrderedSignals[0].Parent;
-                    return fxSignalGroup;
+                    return fxSignal.OrderedSignals[0].Parent;
                 }
             }
 

@@ -117,8 +117,7 @@ internal partial class FibexConverter
         try
         {
             System.TimeSpan ts = System.Xml.XmlConvert.ToTimeSpan(duration);
-            double totalSec = ts.Ticks / (1000.0 * 10000);
-            return totalSec;
+            return ts.Ticks / (1000.0 * 10000);
         }
         catch (System.FormatException)
         {
@@ -135,8 +134,7 @@ internal partial class FibexConverter
         try
         {
             System.TimeSpan ts = System.Xml.XmlConvert.ToTimeSpan(duration);
-            long totalMicroSec = ts.Ticks / 10;
-            return totalMicroSec;
+            return ts.Ticks / 10;
         }
         catch (System.FormatException)
         {
@@ -159,8 +157,7 @@ internal partial class FibexConverter
             System.TimeSpan ts0 = System.Xml.XmlConvert.ToTimeSpan(duration0);
             System.TimeSpan ts1 = System.Xml.XmlConvert.ToTimeSpan(duration1);
             long ticksDiff = ts1.Ticks - ts0.Ticks;
-            double totalSecDiff = ticksDiff / (1000.0 * 10000);
-            return totalSecDiff;
+            return ticksDiff / (1000.0 * 10000);
         }
         catch (System.FormatException)
         {

@@ -21,8 +21,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
 		protected override bool sendByNode(DbcAttrCanFrame attrCanFrame)
 		{
-			bool sendByNode = (attrCanFrame.FrameRouting == "" || attrCanFrame.FrameRouting == "NONE") && (!attrCanFrame.FrameGatewayId.HasValue || attrCanFrame.FrameGatewayId.Value == 0);
-			return sendByNode;
+			return (attrCanFrame.FrameRouting == "" || attrCanFrame.FrameRouting == "NONE") && (!attrCanFrame.FrameGatewayId.HasValue || attrCanFrame.FrameGatewayId.Value == 0);
 		}
 
 		/// <summary>

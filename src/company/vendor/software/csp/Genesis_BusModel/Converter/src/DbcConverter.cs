@@ -327,8 +327,7 @@ internal partial class DbcConverter : Converter {
 		return arDiagnosticConnection;
 	}
 	private IDiagnosticConnection getDiagnosticConnection(string clSuffix, IOvTpIPdu arOvTpIPdu, bool canFD, IEcuInstance arEcuInstance, SystemManager arSystemManager) {
-		IDiagnosticConnection arDiagnosticConnection = null;
-		return arDiagnosticConnection;
+		return null;
 	}
 	private IDiagnosticConnection getDiagnosticConnection(string clSuffix, IDcmIPdu arDcmIPdu, bool canFD, IEcuInstance arEcuInstance, SystemManager arSystemManager) {
 		if (!arSystemManager.AR42_00043) return null;
