@@ -48,13 +48,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
             foreach (IEcuInstance arEcu in arSystemManager.EcuInstances)
             {
                 string refId = "CN_" + arCanCluster.ShortName;
-                ICanCommunicationConnector arCanController = arEcu.GetCanCommunicationConnector(refId);
-                if (arCanController == null)
+                ICanCommunicationConnector arCommunicationConnector = arEcu.GetCanCommunicationConnector(refId);
+                if (arCommunicationConnector == null)
                     continue;
 
                 if (arCanCluster.HasTpAddresses)
                 {
-                    if (!arCanController.TpAddress.HasValue)
+                    if (!arCommunicationConnector.TpAddress.HasValue)
                         continue;
                 }
 
@@ -69,11 +69,11 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
                     if (!arCanCluster.HasTpAddresses)
                     {
-                        arCanTpNode = getCanTpNode(arCanTp, arCanController, false);
+                        arCanTpNode = getCanTpNode(arCanTp, arCommunicationConnector, false);
                     }
                     else
                     {
-                        arCanTpNode = getCanTpNode(arCanTp, arCanController, false, arCanController.TpAddress.Value);
+                        arCanTpNode = getCanTpNode(arCanTp, arCommunicationConnector, false, arCommunicationConnector.TpAddress.Value);
                     }
 
                     if (arCanTpNode != null)
