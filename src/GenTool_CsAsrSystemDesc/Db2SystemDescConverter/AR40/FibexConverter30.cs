@@ -36,10 +36,10 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 initialValue = makeValidValue(getInvalidValue(fxSignal.Coding), fxSignal.Coding);
             }
             
-            ISystemSignal fxSignalRef = arSystemManager.GetSystemSignal(fxSignal.UniqueName);
-            if (fxSignalRef == null)
+            ISystemSignal systemSignal = arSystemManager.GetSystemSignal(fxSignal.UniqueName);
+            if (systemSignal == null)
                 return null;
-            return arSystemManager.CreateISignal(PACKAGE_ISIGNAL, fxSignal.ShortName, ipSuffix, "", DataTypePolicy.Legacy, siInitValue, null, bitSize, swBaseType, baseCompuMethod, initialValue, unit, fxSignalRef);
+            return arSystemManager.CreateISignal(PACKAGE_ISIGNAL, fxSignal.ShortName, ipSuffix, "", DataTypePolicy.Legacy, siInitValue, null, bitSize, swBaseType, baseCompuMethod, initialValue, unit, systemSignal);
         }
     }
 }
