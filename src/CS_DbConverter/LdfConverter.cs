@@ -463,7 +463,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
         if (messageType == MessageType.SubstSpr)
         {
-          Vector.COMdbLib.ILINSporadicFrame dbStrSporadicFrame = (Vector.COMdbLib.ILINSporadicFrame)dbLinFrame;
+          Vector.COMdbLib.ILINSporadicFrame dbLinSporadicFrame = (Vector.COMdbLib.ILINSporadicFrame)dbLinFrame;
 
           ILinSporadicFrame arLinSporadicFrame = arSystemManager.CreateLinSporadicFrame(
             PACKAGE_LINFRAME,
@@ -485,7 +485,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
             if (arLinFrameTriggering != null)
             {
-              foreach (Vector.COMdbLib.ILINUnconditionalFrame dbLinUnconditionalFrame in dbStrSporadicFrame.AssociatedFrames)
+              foreach (Vector.COMdbLib.ILINUnconditionalFrame dbLinUnconditionalFrame in dbLinSporadicFrame.AssociatedFrames)
               {
                 ILinUnconditionalFrame arLinUnconditionalFrame = arSystemManager.GetLinUnconditionalFrame(
                   getFrameName(dbLinUnconditionalFrame),
