@@ -190,8 +190,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
       double? siInitValue, string isName, string frSuffix, SystemManager arSystemManager)
     {
       string baseTypeName = getBaseTypeName(dbSignal);
-      ISwBaseType sbBaseType = arSystemManager.GetSwBaseType(baseTypeName);
-      if (sbBaseType == null)
+      ISwBaseType arSwBaseType = arSystemManager.GetSwBaseType(baseTypeName);
+      if (arSwBaseType == null)
       {
         return null;
       }
@@ -228,7 +228,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
       }
       
       IISignal arISignal = arSystemManager.CreateISignal(PACKAGE_ISIGNAL, isName, frSuffix, "",
-        DataTypePolicy.Legacy, siInitValue, null, dbSignal.Bitcount, sbBaseType, arCompuMethod,
+        DataTypePolicy.Legacy, siInitValue, null, dbSignal.Bitcount, arSwBaseType, arCompuMethod,
         invalidValue, arUnit, arSystemSignal);
       
       return arISignal;
