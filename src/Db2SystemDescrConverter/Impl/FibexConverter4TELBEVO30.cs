@@ -1089,15 +1089,15 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
             if (arSystemManager.AR31)
             {
                 string comSignalIPduShortName = fxPdu.ShortName + "_NMUD";
-                Model.ISignalIPdu xtSignalIPdu = arSystemManager.CreateSignalIPdu(PACKAGE_PDU, comSignalIPduShortName, "", "", 8 * arNmPdu.NmUserDataLength.Value, false);
-                if (xtSignalIPdu == null)
+                Model.ISignalIPdu arSignalIPdu = arSystemManager.CreateSignalIPdu(PACKAGE_PDU, comSignalIPduShortName, "", "", 8 * arNmPdu.NmUserDataLength.Value, false);
+                if (arSignalIPdu == null)
                     return;
 
-                Model.INmUserData xtNmUserData = arNmPdu.CreateNmUserData("", xtSignalIPdu, false);
-                if (xtNmUserData == null)
+                Model.INmUserData arNmUserData = arNmPdu.CreateNmUserData("", arSignalIPdu, false);
+                if (arNmUserData == null)
                     return;
 
-                string comApplicationDataShortName = "__" + xtSignalIPdu.ShortName;
+                string comApplicationDataShortName = "__" + arSignalIPdu.ShortName;
                 foreach (ISignalInstance fxSignalInstance in fxPdu.SignalInstances)
                 {
                     if (!fxSignalInstance.Hidden &&
@@ -1119,13 +1119,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         IFibexSignal fxSignal = fxSignalInstance.Signal;
                         if (fxSignal != null)
                         {
-                            Model.ISystemSignal xtSystemSignal = arSystemManager.GetSystemSignal(fxSignal.UniqueName);
-                            if (xtSystemSignal != null)
+                            Model.ISystemSignal arSystemSignal = arSystemManager.GetSystemSignal(fxSignal.UniqueName);
+                            if (arSystemSignal != null)
                             {
-                                Model.IISignal xtISignal = arSystemManager.CreateISignal(PACKAGE_ISIGNAL, fxSignal.ShortName, comApplicationDataShortName, "", xtSystemSignal);
-                                if (xtISignal != null)
+                                Model.IISignal arISignal = arSystemManager.CreateISignal(PACKAGE_ISIGNAL, fxSignal.ShortName, comApplicationDataShortName, "", arSystemSignal);
+                                if (arISignal != null)
                                 {
-                                    xtSignalIPdu.CreateISignalToIPduMapping(fxSignal.ShortName, "", getByteOrder(fxSignalInstance.IsHighLowByteOrder), xtISignal, bitPosition, updateBitPosition);
+                                    arSignalIPdu.CreateISignalToIPduMapping(fxSignal.ShortName, "", getByteOrder(fxSignalInstance.IsHighLowByteOrder), arISignal, bitPosition, updateBitPosition);
                                 }
                             }
                         }
@@ -1149,13 +1149,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                         IFibexSignal fxSignal = fxSignalInstance.Signal;
                         if (fxSignal != null)
                         {
-                            Model.ISystemSignal xtSystemSignal = arSystemManager.GetSystemSignal(fxSignal.UniqueName);
-                            if (xtSystemSignal != null)
+                            Model.ISystemSignal arSystemSignal = arSystemManager.GetSystemSignal(fxSignal.UniqueName);
+                            if (arSystemSignal != null)
                             {
-                                Model.IISignal xtISignal = arSystemManager.CreateISignal(PACKAGE_ISIGNAL, fxSignal.ShortName, comApplicationDataShortName, "", xtSystemSignal);
-                                if (xtISignal != null)
+                                Model.IISignal arISignal = arSystemManager.CreateISignal(PACKAGE_ISIGNAL, fxSignal.ShortName, comApplicationDataShortName, "", arSystemSignal);
+                                if (arISignal != null)
                                 {
-                                    arNmPdu.CreateISignalToIPduMapping(fxSignal.ShortName, "", getByteOrder(fxSignalInstance.IsHighLowByteOrder), xtISignal, bitPosition, fxSignalInstance.SignalUpdateBitPosition);
+                                    arNmPdu.CreateISignalToIPduMapping(fxSignal.ShortName, "", getByteOrder(fxSignalInstance.IsHighLowByteOrder), arISignal, bitPosition, fxSignalInstance.SignalUpdateBitPosition);
                                 }
                             }
                         }
