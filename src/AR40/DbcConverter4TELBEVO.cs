@@ -154,30 +154,30 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
 
         protected override void updateSafetyPduTiming(IFrameOrPDU dbFrameOrPDU, bool pduTimingsDefined, string ipName, ISystemManager xtSystemManager)
         {
-            IIPduTiming arIPduTiming = null;
+            IIPduTiming xtIPduTiming = null;
             if (pduTimingsDefined)
             {
                 foreach (IIPduTiming ipduTiming in xtSystemManager.IPduTimings)
                 {
                     if (ipduTiming.SignalIPdu != null && ipduTiming.SignalIPdu.ShortName == ipName)
                     {
-                        arIPduTiming = ipduTiming;
+                        xtIPduTiming = ipduTiming;
                         break;
                     }
                 }
             }
-            if (arIPduTiming == null)
+            if (xtIPduTiming == null)
             {
-                arIPduTiming = xtSystemManager.CreateIPduTiming();
-                if (arIPduTiming == null) return;   //happens if the pdu timings are in the template but the IPDU is not present.
-                arIPduTiming.SignalIPdu = xtSystemManager.GetSignalIPdu(ipName);
+                xtIPduTiming = xtSystemManager.CreateIPduTiming();
+                if (xtIPduTiming == null) return;   //happens if the pdu timings are in the template but the IPDU is not present.
+                xtIPduTiming.SignalIPdu = xtSystemManager.GetSignalIPdu(ipName);
             }
 
             // initially set to NONE and 0 due to no transmission required
-            arIPduTiming.PduSendType = PduSendType.None;
-            arIPduTiming.MinimumDelay = 0;
+            xtIPduTiming.PduSendType = PduSendType.None;
+            xtIPduTiming.MinimumDelay = 0;
 
-            bool sgTimingsDefined = (arIPduTiming.SignalTimings.Count > 0);
+            bool sgTimingsDefined = (xtIPduTiming.SignalTimings.Count > 0);
             foreach (IMappedSignal dbMappedSignal in dbFrameOrPDU.MappedSignals)
             {
                 if (dbMappedSignal.IsMultiplexor) continue;
@@ -192,31 +192,31 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                 }
 
                 string systemSignalName = getSignalName(dbFrameOrPDU, dbSignal);
-                ISignalTiming arSignalTiming = null;
+                ISignalTiming xtSignalTiming = null;
                 if (sgTimingsDefined)
                 {
-                    foreach (ISignalTiming signalTiming in arIPduTiming.SignalTimings)
+                    foreach (ISignalTiming signalTiming in xtIPduTiming.SignalTimings)
                     {
                         if (signalTiming.SystemSignal != null && signalTiming.SystemSignal.ShortName == systemSignalName)
                         {
-                            arSignalTiming = signalTiming;
+                            xtSignalTiming = signalTiming;
                             break;
                         }
                     }
                 }
-                if (arSignalTiming == null)
+                if (xtSignalTiming == null)
                 {
-                    arSignalTiming = arIPduTiming.CreateSignalTiming();
-                    if (arSignalTiming == null) continue;   //happens if the pdu timings are in the template but the IPDU is not present.
-                    arSignalTiming.SystemSignal = xtSystemManager.GetSystemSignal(systemSignalName);
+                    xtSignalTiming = xtIPduTiming.CreateSignalTiming();
+                    if (xtSignalTiming == null) continue;   //happens if the pdu timings are in the template but the IPDU is not present.
+                    xtSignalTiming.SystemSignal = xtSystemManager.GetSystemSignal(systemSignalName);
                 }
                 if (isSafetySignal(dbFrameOrPDU, dbSignal))
                 {
-                    arSignalTiming.SignalSendType = SignalSendType.OnWrite;
+                    xtSignalTiming.SignalSendType = SignalSendType.OnWrite;
                 }
                 else
                 {   // set to NONE and 0 due to no transmission required
-                    arSignalTiming.SignalSendType = SignalSendType.None;
+                    xtSignalTiming.SignalSendType = SignalSendType.None;
                 }
             }
         }
