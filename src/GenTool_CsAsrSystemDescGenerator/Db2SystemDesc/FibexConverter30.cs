@@ -780,13 +780,13 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
                                 {
                                     continue;
                                 }
-                                IFlexRayCommunicationConnector fxRayConnector = arEcu.CreateFlexRayCommunicationConnector(
+                                IFlexRayCommunicationConnector arFlexRayConnector = arEcu.CreateFlexRayCommunicationConnector(
                                     arConnectorName, "", arChannel, arFlexRayController, fxConnector.WakeUpChannel);
-                                if (fxRayConnector == null)
+                                if (arFlexRayConnector == null)
                                 {
                                     continue;
                                 }
-                                arConnector = fxRayConnector;
+                                arConnector = arFlexRayConnector;
                             }
                             else
                             {
