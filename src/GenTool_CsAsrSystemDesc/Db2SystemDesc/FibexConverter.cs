@@ -1,350 +1,465 @@
 namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
 {
-	using System;
-	using FibexModel = GenTool_CsAsrSystemDesc.FibexModel;
-	using Logging = GenTool_CsAsrSystemDesc.Logging;
-	using Model = GenTool_CsAsrSystemDesc.Model;
+	using GenTool_CsAsrSystemDesc.FibexModel;
+	using GenTool_CsAsrSystemDesc.Model;
+    using System;
+    using System.Collections.Generic;
+	using GenTool_CsAsrSystemDesc.DbExtension;
+	using GenTool_CsAsrSystemDesc.Logging;
+	using SystemManager = GenTool_CsAsrSystemDesc.FibexModel.SystemManager;
+	using IFrame = GenTool_CsAsrSystemDesc.FibexModel.IFrame;
+	using IFrameTriggering = GenTool_CsAsrSystemDesc.FibexModel.IFrameTriggering;
+	using IAbsolutelyScheduledTiming = GenTool_CsAsrSystemDesc.FibexModel.IAbsolutelyScheduledTiming;
+	using ISignalIPdu = GenTool_CsAsrSystemDesc.DbExtension.ISignalIPdu;
 
-	/// <summary>
-	/// Converter from FibexModel.SystemManager to Model.SystemManager
-	/// </summary>
+	/// <summary>Class with common methods for Fibex data</summary>
+	/// <remarks>A subclass may be defined which overrides some of the methods and properties in this class</remarks>
 	internal partial class FibexConverter
 	{
-		#region Public Members
+		public const string PACKAGE_SYSTEM = "VehicleProject";
+		public const string PACKAGE_CLUSTER = "Cluster";
+		public const string PACKAGE_ECU = "ECU";
+		public const string PACKAGE_GATEWAY = "Gateway";
+		public const string PACKAGE_IPDUGROUP = "IPDUGroup";
+		public const string PACKAGE_FRAME = "Frame";
+		public const string PACKAGE_PDU = "PDU";
+		public const string PACKAGE_ISIGNAL = "ISignal";
+		public const string PACKAGE_DATATYPE = "DataType";
+		public const string PACKAGE_SEMANTICS = "DataType/Semantics";
+		public const string PACKAGE_UNIT = "DataType/Unit";
+		public const string PACKAGE_PHYSICALDIMENSION = "DataType/Dimension";
+		public const string PACKAGE_CONSTANT = "Constant";
+		public const string PACKAGE_SYSTEMSIGNAL = "Signal";
 
-		/// <summary>
-		/// Create all fibex signals in the system <paramref name="fxSystemManager"/> as system signal model objects in system <paramref name="arSystemManager"/>.
-		/// </summary>
-		/// <param name="fxSystemManager">Fibex signals are read from this system.</param>
-		/// <param name="arSystemManager">Fibex signals shall be created in this system.</param>
-		public void CreateSystemSignals(
-			FibexModel.SystemManager fxSystemManager, Model.SystemManager arSystemManager)
+		protected readonly Oem? oem = null;
+
+		public FibexConverter()
 		{
-			foreach (FibexModel.ISignal fxSignal in fxSystemManager.Signals)
-			{
-				if (fxSignal.Hidden || arSystemManager.GetSystemSignal(fxSignal.UniqueName) != null)
-				{
-					// not created twice.
-					continue;
-				}
-
-				FibexModel.ICoding fxCoding = fxSignal.Coding;
-				if (fxCoding == null || fxCoding.BitLength == null)
-				{
-					continue;
-				}
-
-				string arTypeName = makeValidDataTypeName(fxCoding.ShortName);
-				string arValueName = "C_" + fxSignal.UniqueName;
-				Model.IPrimitiveType arPrimitiveType = null;
-				Model.IValueSpecification arValueSpecification = null;
-
-				SubType fxSubType = getSubType(fxCoding);
-				if (isPncOpaqueSignal(fxCoding, arSystemManager))
-				{
-					fxSubType = SubType.Opaque;
-				}
-
-				if (fxSubType == SubType.Boolean)
-				{
-					Model.IBooleanType arBooleanType = arSystemManager.GetBooleanType(arTypeName);
-					if (arBooleanType == null)
-					{
-						continue;
-					}
-
-					arPrimitiveType = arBooleanType;
-
-					if (fxSignal.DefaultValue != null)
-					{
-						Model.IBooleanLiteral arBooleanLiteral =
-							arSystemManager.CreateBooleanLiteral(
-								FibexConverter.PACKAGE_CONSTANT,
-								arValueName,
-								"",
-								arBooleanType,
-								(fxSignal.DefaultValue != 0.0) ? true : false);
-
-						if (arBooleanLiteral == null)
-						{
-							continue;
-						}
-
-						arValueSpecification = arBooleanLiteral;
-					}
-				}
-				else if (fxSubType == SubType.Opaque)
-				{
-					Model.IOpaqueType arOpaqueType = arSystemManager.GetOpaqueType(arTypeName);
-					if (arOpaqueType == null)
-					{
-						continue;
-					}
-
-					arPrimitiveType = arOpaqueType;
-
-					if (fxSignal.DefaultValue != null)
-					{
-						long numBytes = (arOpaqueType.NumberOfBits + 7) / 8;
-						Model.IOpaqueLiteral arOpaqueLiteral =
-							arSystemManager.CreateOpaqueLiteral(
-								FibexConverter.PACKAGE_CONSTANT,
-								arValueName,
-								"",
-								arOpaqueType,
-								getOpaqueValue(numBytes, (ulong)fxSignal.DefaultValue));
-
-						if (arOpaqueLiteral == null)
-						{
-							continue;
-						}
-
-						arValueSpecification = arOpaqueLiteral;
-					}
-				}
-				else if (fxSubType == SubType.Integer)
-				{
-					Model.IIntegerType arIntegerType = arSystemManager.GetIntegerType(arTypeName);
-					if (arIntegerType == null)
-					{
-						continue;
-					}
-
-					arPrimitiveType = arIntegerType;
-
-					if (fxSignal.DefaultValue != null)
-					{
-						Model.IIntegerLiteral arIntegerLiteral =
-							arSystemManager.CreateIntegerLiteral(
-								FibexConverter.PACKAGE_CONSTANT,
-								arValueName,
-								"",
-								arIntegerType,
-								(long)fxSignal.DefaultValue);
-
-						if (arIntegerLiteral == null)
-						{
-							continue;
-						}
-
-						arValueSpecification = arIntegerLiteral;
-					}
-				}
-				else if (fxSubType == SubType.RealSingle
-					|| fxSubType == SubType.RealDouble)
-				{
-					Model.IRealType arRealType = arSystemManager.GetRealType(arTypeName);
-					if (arRealType == null)
-					{
-						continue;
-					}
-
-					arPrimitiveType = arRealType;
-
-					if (fxSignal.DefaultValue != null)
-					{
-						Model.IRealLiteral arRealLiteral =
-							arSystemManager.CreateRealLiteral(
-								FibexConverter.PACKAGE_CONSTANT,
-								arValueName,
-								"",
-								arRealType,
-								((double)fxSignal.DefaultValue));
-
-						if (arRealLiteral == null)
-						{
-							continue;
-						}
-
-						arValueSpecification = arRealLiteral;
-					}
-				}
-				else if (fxSubType == SubType.CharAscii
-					|| fxSubType == SubType.CharUnicode2)
-				{
-					Model.ICharType arCharType = arSystemManager.GetCharType(arTypeName);
-					if (arCharType == null)
-					{
-						continue;
-					}
-
-					arPrimitiveType = arCharType;
-
-					if (fxSignal.DefaultValue != null)
-					{
-						Model.ICharLiteral arCharLiteral =
-							arSystemManager.CreateCharLiteral(
-								FibexConverter.PACKAGE_CONSTANT,
-								arValueName,
-								"",
-								arCharType,
-								(char)(long)fxSignal.DefaultValue);
-
-						if (arCharLiteral == null)
-						{
-							continue;
-						}
-
-						arValueSpecification = arCharLiteral;
-					}
-				}
-				else if (fxSubType == SubType.StringAscii
-					|| fxSubType == SubType.StringUnicode2)
-				{
-					long numChars =
-						(fxSubType == SubType.StringAscii)
-						? (long)((fxCoding.BitLength + 7) / 8)
-						: (long)((fxCoding.BitLength + 15) / 16);
-
-					Model.IStringType arStringType = arSystemManager.GetStringType(arTypeName);
-					if (arStringType == null)
-					{
-						continue;
-					}
-
-					arPrimitiveType = arStringType;
-
-					if (fxSignal.DefaultValue != null)
-					{
-						string stringValue = ((long)(double)fxSignal.DefaultValue).ToString();
-						if (stringValue.Length <= numChars)
-						{
-							Model.IStringLiteral arStringLiteral =
-								arSystemManager.CreateStringLiteral(
-									FibexConverter.PACKAGE_CONSTANT,
-									arValueName,
-									"",
-									arStringType,
-									((long)(double)fxSignal.DefaultValue).ToString());
-
-							if (arStringLiteral == null)
-							{
-								continue;
-							}
-
-							arValueSpecification = arStringLiteral;
-						}
-					}
-				}
-				else
-				{
-					continue;
-				}
-
-				Model.ISystemSignal arSystemSignal =
-					arSystemManager.CreateSystemSignal(
-						FibexConverter.PACKAGE_SYSTEMSIGNAL,
-						fxSignal.UniqueName,
-						"",
-						arPrimitiveType,
-						arValueSpecification,
-						(long)fxCoding.BitLength);
-
-				if (arSystemSignal != null)
-				{
-					// copy long name from signal to system signal
-					//
-					copyLongNameAndDesc(fxSignal, arSystemSignal);
-
-					arSystemSignal.IsMultiplexorSignal = fxSignal.IsMultiplexorSignal;
-					arSystemSignal.IsPduGapSignal = fxSignal.IsPduGapSignal;
-
-				}
-			}
-
-			foreach (FibexModel.ISignalGroup fxSignalGroup in fxSystemManager.SignalGroups)
-			{
-				if (fxSignalGroup.Hidden)
-				{
-					continue;
-				}
-
-				string arSignalGroupName = getSignalGroupName(fxSignalGroup);
-
-				if (arSystemManager.GetSystemSignalGroup(arSignalGroupName) != null)
-				{
-					continue;
-				}
-
-				Model.ISystemSignalGroup arSystemSignalGroup =
-					arSystemManager.CreateSystemSignalGroup(
-						FibexConverter.PACKAGE_SYSTEMSIGNAL,
-						arSignalGroupName,
-						"");
-
-				if (arSystemSignalGroup != null)
-				{
-					// copy long name from fibex to arxml
-					//
-					copyLongNameAndDesc(fxSignalGroup, arSystemSignalGroup);
-
-					foreach (FibexModel.IOrderedSignal fxOrderedSignal in fxSignalGroup.OrderedSignals)
-					{
-						if (fxOrderedSignal.Hidden)
-						{
-							continue;
-						}
-
-						FibexModel.ISignal fxSignal = fxOrderedSignal.Signal;
-						if (fxSignal == null)
-						{
-							continue;
-						}
-
-						Model.ISystemSignal arSystemSignal = arSystemManager.GetSystemSignal(fxSignal.UniqueName);
-						if (arSystemSignal == null)
-						{
-							continue;
-						}
-
-						addSystemSignal(arSystemSignalGroup, arSystemSignal);
-					}
-				}
-			}
 		}
 
-		#endregion
-
-		#region Private Members
-
-		/// <summary>
-		/// Add arSystemSignal to arSystemSignalGroup.
-		/// In contrast to the Model.SystemSignalGroup.AddSystemSignal,
-		/// a warning is printed if arSystemSignal has already been added to another signal group.
-		/// </summary>
-		/// <param name="arSystemSignalGroup"></param>
-		/// <param name="arSystemSignal"></param>
-		private void addSystemSignal(Model.ISystemSignalGroup arSystemSignalGroup, Model.ISystemSignal arSystemSignal)
+		public FibexConverter(Oem? oem)
 		{
-			if (arSystemSignal.SystemSignalGroups.Count > 0)
-			{
-				Logging.VConsole.WriteWarning(
-					"Signal group signal {0}.{1} is added to other signal group {2}",
-					arSystemSignal.SystemSignalGroups[0].ShortName,
-					arSystemSignal.ShortName,
-					arSystemSignalGroup.ShortName);
-			}
-
-			arSystemSignalGroup.AddSystemSignal(arSystemSignal);
+			this.oem = oem;
 		}
 
-		/// <summary>
-		/// Verify if the given coding parameter could be a pnc signal
-		/// (special conditions apply as workaround)
-		/// </summary>
-		/// <param name="fxCoding"></param>
-		/// <param name="arSystemManager"></param>
-		/// <returns></returns>
-		private bool isPncOpaqueSignal(FibexModel.ICoding fxCoding, Model.SystemManager arSystemManager)
-		{
-			if (arSystemManager.MsrVersion == null || arSystemManager.MsrVersion < 15)
-			{
-				return false;
-			}
+        public virtual void CheckConsistency(SystemManager fxSystemManager)
+        {
+            foreach (ICluster fxCluster in fxSystemManager.Clusters)
+            {
+                if (fxCluster.IsHighLowBitOrder == null)
+                {
+                    VConsole.WriteError("Cluster {0} has no bit order", fxCluster.ShortName);
+                    VConsole.AppndError("The cluster obtains a decreasing bit order");
+                    fxCluster.IsHighLowBitOrder = true;
+                }
+                if (fxCluster.BitCountingPolicy == null)
+                {
+                    VConsole.WriteError("Cluster {0} has no bit counting policy", fxCluster.ShortName);
+                    VConsole.AppndError("The cluster obtains a sawtooth bit counting policy");
+                    fxCluster.BitCountingPolicy = BitCountingPolicy.Sawtooth;
+                }
+                if (fxCluster.ProtocolType == null)
+                {
+                    VConsole.WriteError("Cluster {0} has no protocol type", fxCluster.ShortName);
+                    VConsole.AppndError("The cluster obtains FlexRay as protocol type");
+                    fxCluster.ProtocolType = FibexModel.ProtocolType.FlexRay;
+                }
+                if (fxCluster.CAN)
+                {
+                    if (fxCluster.IsHighLowBitOrder == false)
+                    {
+                        VConsole.WriteError("CAN cluster {0} has no decreasing bit order", fxCluster.ShortName);
+                    }
+                    if (fxCluster.BitCountingPolicy != BitCountingPolicy.Sawtooth)
+                    {
+                        VConsole.WriteError("CAN cluster {0} has no sawtooth bit counting policy", fxCluster.ShortName);
+                    }
+                }
+                else if (fxCluster.LIN)
+                {
+                    if (fxCluster.IsHighLowBitOrder == true)
+                    {
+                        VConsole.WriteError("LIN cluster {0} has no increasing bit order", fxCluster.ShortName);
+                    }
+                    if (fxCluster.BitCountingPolicy != BitCountingPolicy.Monotone)
+                    {
+                        VConsole.WriteError("LIN cluster {0} has no monotone bit counting policy", fxCluster.ShortName);
+                    }
+                }
+                else if (fxCluster.MOST)
+                {
+                    if (fxCluster.IsHighLowBitOrder == false)
+                    {
+                        VConsole.WriteError("MOST cluster {0} has no decreasing bit order", fxCluster.ShortName);
+                    }
+                    if (fxCluster.BitCountingPolicy != BitCountingPolicy.Sawtooth)
+                    {
+                        VConsole.WriteError("MOST cluster {0} has no sawtooth bit counting policy", fxCluster.ShortName);
+                    }
+                }
+                else if (fxCluster.FlexRay)
+                {
+                    if (fxCluster.IsHighLowBitOrder == false)
+                    {
+                        VConsole.WriteError("FlexRay cluster {0} has no decreasing bit order", fxCluster.ShortName);
+                    }
+                    if (fxCluster.BitCountingPolicy != BitCountingPolicy.Sawtooth)
+                    {
+                        VConsole.WriteError("FlexRay cluster {0} has no sawtooth bit counting policy", fxCluster.ShortName);
+                    }
+                }
+            }
+            foreach (IECU fxECU in fxSystemManager.ECUs)
+            {
+                if (fxECU.ResponseAddress.HasValue)
+                {
+                    foreach (KeyValuePair<long, AddressingType> item in fxECU.DiagnosticAddresses)
+                    {
+                        if (item.Value == AddressingType.Physical)
+                        {
+                            if (item.Key != fxECU.ResponseAddress.Value)
+                            {
+                                VConsole.WriteWarning("ECU {0} physical diagnostic address 0x{1:X2} is different from response address 0x{2:X2}",
+                                    fxECU.ShortName, item.Key, fxECU.ResponseAddress.Value);
+                            }
+                        }
+                    }
+                }
+            }
+            foreach (IFrame fxFrame in fxSystemManager.Frames)
+            {
+                foreach (ISignalInstance fxSignalInstance in fxFrame.SignalInstances)
+                {
+                    ISignal fxSignal = fxSignalInstance.Signal;
+                    if (fxSignal != null)
+                    {
+                        if (fxSignal.OrderedSignals.Count == 0)
+                        {
+                            VConsole.WriteWarning("Signal {0}.{1} is not contained in any signal group", fxFrame.ShortName, fxSignal.ShortName);
+                        }
+                        else if (fxSignal.OrderedSignals.Count > 1)
+                        {
+                            VConsole.WriteWarning("Signal {0}.{1} is contained in more than one signal group", fxFrame.ShortName, fxSignal.ShortName);
+                        }
+                    }
+                }
+                if (fxFrame.Multiplexers.Count == 1)
+                {
+                    IMultiplexer fxMultiplexer = fxFrame.Multiplexers[0];
+                    IMultiplexerData fxMultiplexerData = fxMultiplexer.Data;
+                    if (fxMultiplexerData != null)
+                    {
+                        SortedDictionary<long, ISubFrame> indexedSubFrames = new SortedDictionary<long, ISubFrame>();
 
-			return fxCoding.IsPncSignal;
+                        foreach (ISubFrame fxSubFrame in fxMultiplexerData.SubFrames)
+                        {
+                            if (fxSubFrame.SwitchCode.HasValue)
+                            {
+                                ISubFrame fxOtherSubFrame;
+                                if (!indexedSubFrames.TryGetValue(fxSubFrame.SwitchCode.Value, out fxOtherSubFrame))
+                                {
+                                    indexedSubFrames.Add(fxSubFrame.SwitchCode.Value, fxSubFrame);
+                                }
+                            }
+                        }
+
+                        foreach (ISubFrame fxSubFrame in fxMultiplexerData.SubFrames)
+                        {
+                            if (fxSubFrame.SwitchCode.HasValue)
+                            {
+                                ISubFrame fxOtherSubFrame;
+                                if (indexedSubFrames.TryGetValue(fxSubFrame.SwitchCode.Value, out fxOtherSubFrame))
+                                {
+                                    if (!ReferenceEquals(fxSubFrame, fxOtherSubFrame))
+                                    {
+                                        long switchCode = fxSubFrame.SwitchCode.Value + 1L;
+                                        while (indexedSubFrames.ContainsKey(switchCode))
+                                        {
+                                            switchCode++;
+                                        }
+                                        fxSubFrame.SwitchCode = switchCode;
+                                        indexedSubFrames.Add(fxSubFrame.SwitchCode.Value, fxSubFrame);
+
+                                        VConsole.WriteError("Fibex frame {0} contains two subframes {1}, {2} for switch code {3:D}", fxFrame.ShortName, fxOtherSubFrame.ShortName, fxSubFrame.ShortName, fxOtherSubFrame.SwitchCode.Value);
+                                        VConsole.AppndError("Subframe {0} obtains switch code {1:D}", fxSubFrame.ShortName, fxSubFrame.SwitchCode.Value);
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            foreach (IECU fxECU in fxSystemManager.ECUs)
+            {
+                foreach (IConnector fxConnector in fxECU.Connectors)
+                {
+                    foreach (IECUPort fxECUPort in fxConnector.InputPorts)
+                    {
+                        IFrameTriggering fxFrameTriggering = fxECUPort.FrameTriggering;
+                        if (fxFrameTriggering != null)
+                        {
+                            IFrame fxFrame = (fxFrameTriggering.SubFrame == null) ? fxFrameTriggering.Frame : fxFrameTriggering.SubFrame.Parent;
+                            if (fxFrame != null)
+                            {
+                                List<ISignalInstance> removedSignalInstances = new List<ISignalInstance>();
+                                foreach (ISignalInstance fxSignalInstance in fxECUPort.SignalInstances)
+                                {
+                                    if (fxSignalInstance.ParentFrame == null)
+                                    {
+                                        removedSignalInstances.Add(fxSignalInstance);
+                                    }
+                                    else if (!ReferenceEquals(fxSignalInstance.ParentFrame, fxFrame))
+                                    {
+                                        VConsole.WriteError("ECU input port {0}.{1} refers to Fibex frame {2} and signal instance {3}.{4}", fxECU.ShortName, fxFrameTriggering.FrameInstID, fxFrame.ShortName, fxSignalInstance.ParentFrame.ShortName, fxSignalInstance.Signal.ShortName);
+                                        VConsole.AppndError("The signal instance is removed from the input port");
+                                        removedSignalInstances.Add(fxSignalInstance);
+                                    }
+                                    else if (fxSignalInstance.SubFrame != null && fxFrameTriggering.SubFrame == null)
+                                    {
+                                        VConsole.WriteError("ECU input port {0}.{1} refers to Fibex frame {2} and signal instance {3}.{4}.{5}", fxECU.ShortName, fxFrameTriggering.FrameInstID, fxFrame.ShortName, fxSignalInstance.ParentFrame.ShortName, fxSignalInstance.SubFrame.ShortName, fxSignalInstance.Signal.ShortName);
+                                        VConsole.AppndError("The signal instance is removed from the input port");
+                                        removedSignalInstances.Add(fxSignalInstance);
+                                    }
+                                    else if (fxSignalInstance.SubFrame == null && fxFrameTriggering.SubFrame != null)
+                                    {
+                                        VConsole.WriteError("ECU input port {0}.{1} refers to Fibex subframe {2}.{3} and signal instance {4}.{5}", fxECU.ShortName, fxFrameTriggering.FrameInstID, fxFrame.ShortName, fxFrameTriggering.SubFrame.ShortName, fxSignalInstance.ParentFrame.ShortName, fxSignalInstance.Signal.ShortName);
+                                        VConsole.AppndError("The signal instance is removed from the input port");
+                                        removedSignalInstances.Add(fxSignalInstance);
+                                    }
+                                    else if (!ReferenceEquals(fxSignalInstance.SubFrame, fxFrameTriggering.SubFrame))
+                                    {
+                                        VConsole.WriteError("ECU input port {0}.{1} refers to Fibex subframe {2}.{3} and signal instance {4}.{5}.{6}", fxECU.ShortName, fxFrameTriggering.FrameInstID, fxFrame.ShortName, fxFrameTriggering.SubFrame.ShortName, fxSignalInstance.ParentFrame.ShortName, fxSignalInstance.SubFrame.ShortName, fxSignalInstance.Signal.ShortName);
+                                        VConsole.AppndError("The signal instance is removed from the input port");
+                                        removedSignalInstances.Add(fxSignalInstance);
+                                    }
+                                }
+                                foreach (ISignalInstance fxSignalInstance in removedSignalInstances)
+                                {
+                                    fxECUPort.RemoveSignalInstance(fxSignalInstance);
+                                }
+                            }
+                        }
+                    }
+                    foreach (IECUPort fxECUPort in fxConnector.OutputPorts)
+                    {
+                        IFrameTriggering fxFrameTriggering = fxECUPort.FrameTriggering;
+                        if (fxFrameTriggering != null)
+                        {
+                            IFrame fxFrame = (fxFrameTriggering.SubFrame == null) ? fxFrameTriggering.Frame : fxFrameTriggering.SubFrame.Parent;
+                            if (fxFrame != null)
+                            {
+                                List<ISignalInstance> removedSignalInstances = new List<ISignalInstance>();
+                                foreach (ISignalInstance fxSignalInstance in fxECUPort.SignalInstances)
+                                {
+                                    if (fxSignalInstance.ParentFrame == null)
+                                    {
+                                        removedSignalInstances.Add(fxSignalInstance);
+                                    }
+                                    else if (!ReferenceEquals(fxSignalInstance.ParentFrame, fxFrame))
+                                    {
+                                        VConsole.WriteError("ECU output port {0}.{1} refers to Fibex frame {2} and signal instance {3}.{4}", fxECU.ShortName, fxFrameTriggering.FrameInstID, fxFrame.ShortName, fxSignalInstance.ParentFrame.ShortName, fxSignalInstance.Signal.ShortName);
+                                        VConsole.AppndError("The signal instance is removed from the output port");
+                                        removedSignalInstances.Add(fxSignalInstance);
+                                    }
+                                    else if (fxSignalInstance.SubFrame != null && fxFrameTriggering.SubFrame == null)
+                                    {
+                                        VConsole.WriteError("ECU output port {0}.{1} refers to Fibex frame {2} and signal instance {3}.{4}.{5}", fxECU.ShortName, fxFrameTriggering.FrameInstID, fxFrame.ShortName, fxSignalInstance.ParentFrame.ShortName, fxSignalInstance.SubFrame.ShortName, fxSignalInstance.Signal.ShortName);
+                                        VConsole.AppndError("The signal instance is removed from the output port");
+                                        removedSignalInstances.Add(fxSignalInstance);
+                                    }
+                                    else if (fxSignalInstance.SubFrame == null && fxFrameTriggering.SubFrame != null)
+                                    {
+                                        VConsole.WriteError("ECU output port {0}.{1} refers to Fibex subframe {2}.{3} and signal instance {4}.{5}", fxECU.ShortName, fxFrameTriggering.FrameInstID, fxFrame.ShortName, fxFrameTriggering.SubFrame.ShortName, fxSignalInstance.ParentFrame.ShortName, fxSignalInstance.Signal.ShortName);
+                                        VConsole.AppndError("The signal instance is removed from the output port");
+                                        removedSignalInstances.Add(fxSignalInstance);
+                                    }
+                                    else if (!ReferenceEquals(fxSignalInstance.SubFrame, fxFrameTriggering.SubFrame))
+                                    {
+                                        VConsole.WriteError("ECU output port {0}.{1} refers to Fibex subframe {2}.{3} and signal instance {4}.{5}.{6}", fxECU.ShortName, fxFrameTriggering.FrameInstID, fxFrame.ShortName, fxFrameTriggering.SubFrame.ShortName, fxSignalInstance.ParentFrame.ShortName, fxSignalInstance.SubFrame.ShortName, fxSignalInstance.Signal.ShortName);
+                                        VConsole.AppndError("The signal instance is removed from the output port");
+                                        removedSignalInstances.Add(fxSignalInstance);
+                                    }
+                                }
+                                foreach (ISignalInstance fxSignalInstance in removedSignalInstances)
+                                {
+                                    fxECUPort.RemoveSignalInstance(fxSignalInstance);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            foreach (IChannel fxChannel in fxSystemManager.Channels)
+            {
+                foreach (IFrameTriggering fxFrameTriggering in fxChannel.FrameTriggerings)
+                {
+                    foreach (IAbsolutelyScheduledTiming fxAbsolutelyScheduledTiming in fxFrameTriggering.AbsolutelyScheduledTimings)
+                    {
+                        if (fxAbsolutelyScheduledTiming.SlotID.HasValue)
+                        {
+                            fxAbsolutelyScheduledTiming.SlotID = fxAbsolutelyScheduledTiming.SlotID.Value & 0x07FF;
+                        }
+                    }
+                }
+            }
+            createMultiplexorSystemSignals(fxSystemManager);
+            createMissingEcuPortSignalInstanceRefs(fxSystemManager);
+        }
+
+		public virtual void SetExtensionData(SystemManager fxSystemManager, ISystemManager xtSystemManager)
+        {
+            if (xtSystemManager.SafetyPdus.Count == 0)
+            {
+                return;
+            }
+            SortedDictionary<string, ISignalGroup> fxSignalGroups = new SortedDictionary<string, ISignalGroup>();
+            foreach (ISignalGroup fxSignalGroup in fxSystemManager.SignalGroups)
+            {
+                if (!fxSignalGroups.ContainsKey(fxSignalGroup.ShortName))
+                {
+                    fxSignalGroups.Add(fxSignalGroup.ShortName, fxSignalGroup);
+                }
+            }
+            if (xtSystemManager.SafetyPdus.Count != 0)
+            {
+                foreach (ISafetyPdu xtSafetyPdu in xtSystemManager.SafetyPdus)
+                {
+                    ISignalIPdu xtSignalIPDU = xtSafetyPdu.SignalIPdu;
+                    if (xtSignalIPDU != null)
+                    {
+                        string key = xtSignalIPDU.ShortName;
+                        ISignalGroup fxSignalGroup;
+                        if (fxSignalGroups.TryGetValue(key, out fxSignalGroup))
+                        {
+                            fxSignalGroup.Hidden = false;
+                        }
+                    }
+                }
+            }
 		}
 
-		#endregion
+		protected ISignal createDuplicateSignal(SystemManager fxSystemManager, ISignal fxSourceSignal, string suffix)
+		{
+			ISignal fxTargetSignal = fxSystemManager.GetSignal(fxSourceSignal.ID + suffix);
+
+			if (fxTargetSignal.Replicated)
+			{
+				return null;
+			}
+
+			fxTargetSignal.ShortName = fxSourceSignal.ShortName + "_" + suffix;
+			fxTargetSignal.UniqueName = fxSourceSignal.UniqueName + "_" + suffix;
+			copyLongNameAndDesc(fxSourceSignal, fxTargetSignal);
+			fxTargetSignal.DefaultValue = fxSourceSignal.DefaultValue;
+			fxTargetSignal.Coding = fxSourceSignal.Coding;
+			fxTargetSignal.IsRequest = fxSourceSignal.IsRequest;
+			fxTargetSignal.CrcID = fxSourceSignal.CrcID;
+			fxTargetSignal.Hidden = fxSourceSignal.Hidden;
+			fxTargetSignal.Replicated = true;
+
+			foreach (KeyValuePair<EcuSendingBehaviorSystemState, EcuSendingBehaviorType> item in fxSourceSignal.EcuSendingBehaviors)
+			{
+				if (!fxTargetSignal.EcuSendingBehaviors.ContainsKey(item.Key))
+				{
+					fxTargetSignal.EcuSendingBehaviors.Add(item.Key, item.Value);
+				}
+			}
+
+            if (fxSourceSignal.SignalType != null)
+            {
+                ISignalType fxSignalType = fxTargetSignal.GetSignalType();
+                fxSignalType.Type = fxSourceSignal.SignalType.Type;
+            }
+
+			return fxTargetSignal;
+		}
+
+		protected ISignalGroup createDuplicateSignalGroup(SystemManager fxSystemManager, ISignalGroup fxSourceSignalGroup, string suffix)
+		{
+			ISignalGroup fxTargetSignalGroup = fxSystemManager.GetSignalGroup(fxSourceSignalGroup.ID + suffix);
+
+			if (fxTargetSignalGroup.Replicated)
+			{
+				return null;
+			}
+
+			fxTargetSignalGroup.ShortName = fxSourceSignalGroup.ShortName + "_" + suffix;
+			copyLongNameAndDesc(fxSourceSignalGroup, fxTargetSignalGroup);
+			fxTargetSignalGroup.BitLength = fxSourceSignalGroup.BitLength;
+			fxTargetSignalGroup.BitPosition = fxSourceSignalGroup.BitPosition;
+			fxTargetSignalGroup.IsHighLowByteOrder = fxSourceSignalGroup.IsHighLowByteOrder;
+			fxTargetSignalGroup.FrameType = fxSourceSignalGroup.FrameType;
+			fxTargetSignalGroup.Hidden = fxSourceSignalGroup.Hidden;
+			fxTargetSignalGroup.Replicated = true;
+
+			foreach (IOrderedSignal orderedSourceSignal in fxSourceSignalGroup.OrderedSignals)
+			{
+				if (orderedSourceSignal.Signal == null)
+				{
+					return null;
+				}
+				ISignal fxSourceSignal = orderedSourceSignal.Signal;
+				ISignal fxTargetSignal = fxSystemManager.GetSignal(fxSourceSignal.ID + suffix);
+
+				IOrderedSignal orderedTargetSignal = fxTargetSignalGroup.CreateOrderedSignal();
+				orderedTargetSignal.BitPosition = orderedSourceSignal.BitPosition;
+				orderedTargetSignal.IsHighLowByteOrder = orderedSourceSignal.IsHighLowByteOrder;
+				orderedTargetSignal.Signal = fxTargetSignal;
+			}
+
+			return fxTargetSignalGroup;
+		}
+
+        public virtual void SetSourceTargetECUs(FibexModel.SystemManager fxSystemManager)
+        {
+            foreach (IECU fxECU in fxSystemManager.ECUs)
+            {
+                foreach (IConnector fxConnector in fxECU.Connectors)
+                {
+                    foreach (IECUPort fxECUPort in fxConnector.InputPorts)
+                    {
+                        IFrameTriggering fxFrameTriggering = fxECUPort.FrameTriggering;
+                        if (fxFrameTriggering != null)
+                        {
+                            IFrame fxFrame = (fxFrameTriggering.SubFrame == null) ? fxFrameTriggering.Frame : fxFrameTriggering.SubFrame.Parent;
+                            if (fxFrame != null)
+                            {
+                                if (fxFrame.FrameType != null)
+                                {
+                                    if (fxFrame.FrameType.Value == FibexModel.FrameType.Tpl)
+                                    {
+                                        if (!fxFrame.TargetECUs.Contains(fxECU))
+                                        {
+                                            fxFrame.AddTargetECU(fxECU);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    foreach (IECUPort fxECUPort in fxConnector.OutputPorts)
+                    {
+                        IFrameTriggering fxFrameTriggering = fxECUPort.FrameTriggering;
+                        if (fxFrameTriggering != null)
+                        {
+                            IFrame fxFrame = (fxFrameTriggering.SubFrame == null) ? fxFrameTriggering.Frame : fxFrameTriggering.SubFrame.Parent;
+                            if (fxFrame != null)
+                            {
+                                if (fxFrame.FrameType != null)
+                                {
+                                    if (fxFrame.FrameType.Value == FibexModel.FrameType.Tpl)
+                                    {
+                                        if (!fxFrame.SourceECUs.Contains(fxECU))
+                                        {
+                                            fxFrame.AddSourceECU(fxECU);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
 	}
 }
