@@ -461,23 +461,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 				{
 					if(containsUnicode)
 					{
-						for(int k = 0; k < text.Length; k++)
-						{
-							char c = text[k];
-							if(char.IsHighSurrogate(c) && k + 1 < text.Length && char.IsLowSurrogate(text[k + 1]))
-							{
-								xmlWriters[i].WriteSurrogateCharEntity(text[k + 1], c);
-								k++;
-							}
-							else if((c >= 256))
-							{
-								xmlWriters[i].WriteCharEntity(c);
-							}
-							else
-							{
-								xmlWriters[i].WriteValue(c.ToString());
-							}
-						}
+						writeUnicodeString(xmlWriters[i], text);
 					}
 					else
 					{
@@ -601,6 +585,27 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 			}
 		}
 
+		private void writeUnicodeString(XmlTextWriter xmlWriter, string text)
+		{
+			for(int k = 0; k < text.Length; k++)
+			{
+				char c = text[k];
+				if(char.IsHighSurrogate(c) && k + 1 < text.Length && char.IsLowSurrogate(text[k + 1]))
+				{
+					xmlWriter.WriteSurrogateCharEntity(text[k + 1], c);
+					k++;
+				}
+				else if((c >= 256))
+				{
+					xmlWriter.WriteCharEntity(c);
+				}
+				else
+				{
+					xmlWriter.WriteValue(c.ToString());
+				}
+			}
+		}
+
 		protected void writeElementString(string element, string text)
 		{
 			if(text == null)
@@ -620,23 +625,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 					xmlWriters[i].WriteStartElement(element);
 					if(containsUnicode)
 					{
-						for(int k = 0; k < text.Length; k++)
-						{
-							char c = text[k];
-							if(char.IsHighSurrogate(c) && k + 1 < text.Length && char.IsLowSurrogate(text[k + 1]))
-							{
-								xmlWriters[i].WriteSurrogateCharEntity(text[k + 1], c);
-								k++;
-							}
-							else if((c >= 256))
-							{
-								xmlWriters[i].WriteCharEntity(c);
-							}
-							else
-							{
-								xmlWriters[i].WriteValue((c).ToString());
-							}
-						}
+						writeUnicodeString(xmlWriters[i], text);
 					}
 					else
 					{
@@ -670,23 +659,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 					xmlWriters[i].WriteEndAttribute();
 					if(containsUnicode)
 					{
-						for(int k = 0; k < text.Length; k++)
-						{
-							char c = text[k];
-							if(char.IsHighSurrogate(c) && k + 1 < text.Length && char.IsLowSurrogate(text[k + 1]))
-							{
-								xmlWriters[i].WriteSurrogateCharEntity(text[k + 1], c);
-								k++;
-							}
-							else if((c >= 256))
-							{
-								xmlWriters[i].WriteCharEntity(c);
-							}
-							else
-							{
-								xmlWriters[i].WriteValue((c).ToString());
-							}
-						}
+						writeUnicodeString(xmlWriters[i], text);
 					}
 					else
 					{
@@ -718,23 +691,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 					xmlWriters[i].WriteStartElement(subelement);
 					if(containsUnicode)
 					{
-						for(int k = 0; k < text.Length; k++)
-						{
-							char c = text[k];
-							if(char.IsHighSurrogate(c) && k + 1 < text.Length && char.IsLowSurrogate(text[k + 1]))
-							{
-								xmlWriters[i].WriteSurrogateCharEntity(text[k + 1], c);
-								k++;
-							}
-							else if((c >= 256))
-							{
-								xmlWriters[i].WriteCharEntity(c);
-							}
-							else
-							{
-								xmlWriters[i].WriteValue((c).ToString());
-							}
-						}
+						writeUnicodeString(xmlWriters[i], text);
 					}
 					else
 					{
@@ -770,23 +727,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter
 					xmlWriters[i].WriteEndAttribute();
 					if(containsUnicode)
 					{
-						for(int k = 0; k < text.Length; k++)
-						{
-							char c = text[k];
-							if(char.IsHighSurrogate(c) && k + 1 < text.Length && char.IsLowSurrogate(text[k + 1]))
-							{
-								xmlWriters[i].WriteSurrogateCharEntity(text[k + 1], c);
-								k++;
-							}
-							else if((c >= 256))
-							{
-								xmlWriters[i].WriteCharEntity(c);
-							}
-							else
-							{
-								xmlWriters[i].WriteValue((c).ToString());
-							}
-						}
+						writeUnicodeString(xmlWriters[i], text);
 					}
 					else
 					{
