@@ -659,19 +659,15 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc
             if (arLinSlave != null)
             {
               // minimum checks
-              if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN21 ||
+              if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN20 ||
+                  dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN21 ||
                   dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN22)
               {
                 if (!allSlaves.ContainsKey(arLinSlave.ConfiguredNAD))
                 {
                   allSlaves.Add(arLinSlave.ConfiguredNAD, arLinSlave);
                 } // if (!allSlaves.ContainsKey(arLinSlave.ConfiguredNAD))
-              } // if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN21 || ...
-              else if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN20 &&
-                       !allSlaves.ContainsKey(arLinSlave.ConfiguredNAD))
-              {
-                allSlaves.Add(arLinSlave.ConfiguredNAD, arLinSlave);
-              } // if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN20 && ...
+              } // if (dbLinBus.BaseProtocolVersion == LINBaseProtocolVersion.LBPVLIN20 || ...
 
               // set basic attributes
               uint baseVal = 0;
