@@ -89,6 +89,18 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
         }
 
         [Fact]
+        public void DBSetsGenSigTimeoutTimeOfTheReceiverOnGroupAndSignalPortsOfMultiplexedMessages()
+        {
+            DbcConverter40Tests.convert(DbcConverter40Tests.data("DbcConverter40OemDB.dbc"),
+                d => new DbcAttributes4DB(d, "00043"), a => new AR40.DbcConverter4DB((DbcAttributes4DB)a));
+            Model40.ICanCommunicationConnector tester = connector(system(), "Tester48", "Body48");
+
+            // the group port is named after the frame, the port of a plain signal after its multiplexed part
+            Assert.Equal(0.2, tester.GetISignalPort("SP_SG_GrpMx48_oMxGrp48_Rx").Timeout);
+            Assert.Equal(0.3, tester.GetISignalPort("SP_MxGrp48C_oMxGrp48_Mx01_Rx").Timeout);
+        }
+
+        [Fact]
         public void FordCreatesVersionPdusAndTxConditionGroups()
         {
             string file = DbcConverter40Tests.data("DbcConverter40OemVersion.dbc");

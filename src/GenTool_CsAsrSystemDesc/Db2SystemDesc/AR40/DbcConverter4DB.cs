@@ -806,7 +806,7 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40 {
 																v_multiplexorValue = getUniqueMultiplexorValue(v_dbMappedSignal);
 																v_arISignalIPdu = v_arMultiplexedIPdu.GetMultiplexedPartIPdu(v_multiplexorValue);
 																if (v_arISignalIPdu != null) {
-																	v_signalPortName = "SP_" + (v_signalGroupName != "" ? v_signalGroupName : v_signalName) + "_o" + v_arISignalIPdu.ShortName + "_Rx";
+																	v_signalPortName = "SP_" + (v_signalGroupName != "" ? v_signalGroupName + "_o" + v_dbCanFrame.Name : v_signalName + "_o" + v_arISignalIPdu.ShortName) + "_Rx";
 																	v_arISignalPort = v_arCanCommunicationConnector.GetISignalPort(v_signalPortName);
 																	if (v_arISignalPort != null && (!v_arISignalPort.Timeout.HasValue || v_arISignalPort.Timeout.Value == 0)) {
 																		v_arISignalPort.Timeout = v_timeoutSec;
