@@ -227,6 +227,29 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
             }
         }
 
+        // a channel that two clusters refer to makes both of them NM clusters, coupled with each other
+        [Fact]
+        public void FibexTelbevo_Convert40_ChannelsOfTwoClusters_MakeBothNmClusters()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "FibexShared" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(file, File.ReadAllText(data("FibexOemTelbevo.xml")).Replace("    </fx:CLUSTERS>",
+                "      <fx:CLUSTER ID=\"CL_BODY2\" xsi:type=\"can:CLUSTER-TYPE\"><ho:SHORT-NAME>Body2</ho:SHORT-NAME><fx:PROTOCOL xsi:type=\"can:PROTOCOL-TYPE\">CAN</fx:PROTOCOL>"
+                + "<fx:CHANNEL-REFS><fx:CHANNEL-REF ID-REF=\"CH_BODY\"/></fx:CHANNEL-REFS></fx:CLUSTER>\n"
+                + "      <fx:CLUSTER ID=\"CL_FR2\" xsi:type=\"flexray:CLUSTER-TYPE\"><ho:SHORT-NAME>Chassis2</ho:SHORT-NAME><fx:PROTOCOL xsi:type=\"flexray:PROTOCOL-TYPE\">FlexRay</fx:PROTOCOL>"
+                + "<fx:CHANNEL-REFS><fx:CHANNEL-REF ID-REF=\"CH_A\"/><fx:CHANNEL-REF ID-REF=\"CH_B\"/></fx:CHANNEL-REFS></fx:CLUSTER>\n    </fx:CLUSTERS>"));
+            try
+            {
+                Model40.INmConfig nm = convert40(import(file)).NmConfigs.Single();
+
+                Assert.Equal(new[] { "Body", "Body2" }, nm.CanNmClusters.Select(c => c.ShortName).OrderBy(n => n));
+                Assert.Equal(2, nm.CanNmClusterCouplings.Single().CoupledClusters.Count);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         // FIBEX 2.0.1 has no PDUs: the signal group of the frame's signals becomes its PDU
         [Fact]
         public void Fibex201_FibexConverter_MakesThePduOfTheSignalGroup()
