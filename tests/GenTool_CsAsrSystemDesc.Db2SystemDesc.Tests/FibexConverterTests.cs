@@ -243,6 +243,8 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.Tests
 
                 Assert.Equal(new[] { "Body", "Body2" }, nm.CanNmClusters.Select(c => c.ShortName).OrderBy(n => n));
                 Assert.Equal(2, nm.CanNmClusterCouplings.Single().CoupledClusters.Count);
+                Assert.Equal(new[] { "Chassis", "Chassis2" }, nm.FlexrayNmClusters.Select(c => c.ShortName).OrderBy(n => n));
+                Assert.Equal(2, nm.FlexrayNmClusterCouplings.Single().CoupledClusters.Count);
             }
             finally
             {

@@ -159,10 +159,9 @@ namespace GenTool_CsAsrSystemDesc.Db2SystemDesc.AR40
                         if (fxChannel.IsNmChannel == null)
                         {
                            fxChannel.IsNmChannel = isNmChannel(flexrayPhysicalChannel);
-
-                           if (fxChannel.IsNmChannel == true)
-                              isNmCluster = true;
                         }
+                        if (fxChannel.IsNmChannel == true)
+                           isNmCluster = true;
                      }
                   }
                }
