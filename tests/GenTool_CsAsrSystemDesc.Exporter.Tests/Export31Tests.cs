@@ -1,12 +1,14 @@
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using GenTool_CsAsrSystemDesc.Model;
 using Xunit;
 
 namespace GenTool_CsAsrSystemDesc.Exporter.Tests
 {
     // A 3.1 system as Convert31 builds it from a DBC file: one CAN cluster, a frame with its PDU and
-    // signal, received by EcuA; EcuB is on the bus and receives nothing. Exported as Convert31 does.
+    // signal, received by EcuA; EcuB is on the bus and receives nothing. The signal's compu method has a
+    // rational formula with a description and limits, as a FIBEX coding gives it. Exported as Convert31 does.
     public class Export31Tests
     {
         private static readonly SystemManager sm = Build();
@@ -23,6 +25,7 @@ namespace GenTool_CsAsrSystemDesc.Exporter.Tests
             IIPduTriggering pt = channel.CreateIPduTriggering("PT_Msg1", "", pdu);
             ft.AddIPduTriggering(pt);
             ICompuInternalToPhys compu = sm.CreateCompuInternalToPhys("DataType/Semantics", "Cm_Sig1", "", null);
+            compu.CreateCompuRationalFormula("Linear", 0, 200, new double[] { 0, 0.5 }, new double[] { 1 });
             IIntegerType type = sm.CreateIntegerType("DataType", "T_Sig1", "", compu, null, 0, 255);
             ISystemSignal systemSignal = sm.CreateSystemSignal("Signal", "Sig1", "Speed \U0001D463", type, null, 8);
             IISignal iSignal = sm.CreateISignal("ISignal", "Sig1", "__Msg1__Can1", "", systemSignal);
@@ -107,6 +110,21 @@ namespace GenTool_CsAsrSystemDesc.Exporter.Tests
 
             Assert.Equal("Speed \U0001D463", arxml.Paths["/Signal/Sig1"].Elements().Single(e => e.Name.LocalName == "DESC").Value);
             Assert.Equal("0.123456789", arxml.Doc.Descendants().Single(e => e.Name.LocalName == "TIMEOUT").Value);
+        }
+
+        [Fact]
+        public void RationalScaleHoldsItsDescriptionAndLimitsBeforeItsCoefficients()
+        {
+            string file = Path.Combine(Arxml.TempDir(), "System.arxml");
+            Export(new[] { file }, false);
+            Arxml arxml = new Arxml(file);
+
+            XElement scale = arxml.Paths["/DataType/Semantics/Cm_Sig1"].Descendants().Single(e => e.Name.LocalName == "COMPU-SCALE");
+            Assert.Equal(new[] { "DESC", "LOWER-LIMIT", "UPPER-LIMIT", "COMPU-RATIONAL-COEFFS" }, scale.Elements().Select(e => e.Name.LocalName));
+            Assert.Equal("0", scale.Elements().Single(e => e.Name.LocalName == "LOWER-LIMIT").Value);
+            Assert.Equal("200", scale.Elements().Single(e => e.Name.LocalName == "UPPER-LIMIT").Value);
+            XElement coeffs = scale.Elements().Last();
+            Assert.Equal(new[] { "COMPU-NUMERATOR", "COMPU-DENOMINATOR" }, coeffs.Elements().Select(e => e.Name.LocalName));
         }
 
         [Fact]

@@ -657,11 +657,11 @@ namespace GenTool_CsAsrSystemDesc.Exporter {
 
                             foreach (ICompuRationalCoeffs compuRationalCoeffs in compuInternalToPhys.CompuRationalFormulas) {
                                 this.writeStartElementCR(COMPU_SCALE);
-                                this.writeStartElementCR(COMPU_RATIONAL_COEFFS);
 
                                 this.writeDesc(compuRationalCoeffs.Desc);
                                 this.writeElementValue(LOWER_LIMIT, compuRationalCoeffs.LowerLimit);
                                 this.writeElementValue(UPPER_LIMIT, compuRationalCoeffs.UpperLimit);
+                                this.writeStartElementCR(COMPU_RATIONAL_COEFFS);
                                 this.writeCompuNumerator(compuRationalCoeffs.Numerator);
                                 this.writeCompuDenominator(compuRationalCoeffs.Denominator);
 
