@@ -50,7 +50,7 @@ namespace GenTool_CsAsrSystemDesc.Model40
                                 long intValue = (long)Math.Round(map.ISignal.InitValue.Value);
                                 long intMask = 0x01L;
                                 long position = ((map.PackingByteOrder.HasValue) && (map.PackingByteOrder.Value == ByteOrder.MostSignificantByteFirst)) ? ((map.StartPosition.Value ^ 0x07L) + map.ISignal.Length - 0x01L) ^ 0x07L : map.StartPosition.Value;
-                                for (int j=0; j<pdu.Length*8; j++)
+                                for (int j=0; j<map.ISignal.Length; j++)
                                 {
                                     if ((intValue & intMask) != 0)
                                     {
