@@ -130,35 +130,22 @@ namespace GenTool_CsAsrSystemDesc.Model40.Tests
         {
             SystemManager sm = Create("40");
             IEcuInstance ecu = sm.CreateEcuInstance("ECUs", "Gw", "");
-            IISignalIPdu pdu = sm.CreateISignalIPdu("Pdus", "P", "", "", 4, 0);
+            IISignalIPdu pdu = sm.CreateISignalIPdu("Pdus", "P", "", "", 6, 0);
             IPduTriggering triggering = Channel(sm, ecu, "A").CreatePduTriggering("P_A", "", pdu);
             // Motorola: the start position is the most significant bit, 0x0102 fills bytes 0 and 1
             IISignal motorola = sm.CreateISignal("ISignals", "M", "", "", DataTypePolicy.Legacy, 0x0102, null, 16, null, null, null, null, sm.CreateSystemSignal("Signals", "M", "", false, null, null, null));
             pdu.CreateISignalToIPduMapping("M", "", motorola, ByteOrder.MostSignificantByteFirst, 7, null);
             IISignal intel = sm.CreateISignal("ISignals", "I", "", "", DataTypePolicy.Legacy, 0x0304, null, 16, null, null, null, null, sm.CreateSystemSignal("Signals", "I", "", false, null, null, null));
             pdu.CreateISignalToIPduMapping("I", "", intel, ByteOrder.MostSignificantByteLast, 16, null);
+            // -2 in 4 bits is 1110, in byte 4 (Intel) and byte 5 (Motorola); the bits above the signals' length stay 0
+            IISignal negativeIntel = sm.CreateISignal("ISignals", "NI", "", "", DataTypePolicy.Legacy, -2, null, 4, null, null, null, null, sm.CreateSystemSignal("Signals", "NI", "", false, null, null, null));
+            pdu.CreateISignalToIPduMapping("NI", "", negativeIntel, ByteOrder.MostSignificantByteLast, 32, null);
+            IISignal negativeMotorola = sm.CreateISignal("ISignals", "NM", "", "", DataTypePolicy.Legacy, -2, null, 4, null, null, null, null, sm.CreateSystemSignal("Signals", "NM", "", false, null, null, null));
+            pdu.CreateISignalToIPduMapping("NM", "", negativeMotorola, ByteOrder.MostSignificantByteFirst, 47, null);
 
             IIPduMapping mapping = sm.CreateGateway("Gateway", "Gw", "", ecu).CreateIPduMapping(triggering, triggering, true);
 
-            Assert.Equal(new[] { 0x01, 0x02, 0x04, 0x03 }, mapping.TargetDefaultValue);
-        }
-
-        [Fact]
-        public void IPduMappingDefaultValueHoldsANegativeInitValueInTheSignalsBitsOnly()
-        {
-            SystemManager sm = Create("40");
-            IEcuInstance ecu = sm.CreateEcuInstance("ECUs", "Gw", "");
-            IISignalIPdu pdu = sm.CreateISignalIPdu("Pdus", "P", "", "", 2, 0);
-            IPduTriggering triggering = Channel(sm, ecu, "A").CreatePduTriggering("P_A", "", pdu);
-            // -2 in 4 bits is 1110; the bits above the signal's length stay 0
-            IISignal intel = sm.CreateISignal("ISignals", "I", "", "", DataTypePolicy.Legacy, -2, null, 4, null, null, null, null, sm.CreateSystemSignal("Signals", "I", "", false, null, null, null));
-            pdu.CreateISignalToIPduMapping("I", "", intel, ByteOrder.MostSignificantByteLast, 0, null);
-            IISignal motorola = sm.CreateISignal("ISignals", "M", "", "", DataTypePolicy.Legacy, -2, null, 4, null, null, null, null, sm.CreateSystemSignal("Signals", "M", "", false, null, null, null));
-            pdu.CreateISignalToIPduMapping("M", "", motorola, ByteOrder.MostSignificantByteFirst, 15, null);
-
-            IIPduMapping mapping = sm.CreateGateway("Gateway", "Gw", "", ecu).CreateIPduMapping(triggering, triggering, true);
-
-            Assert.Equal(new[] { 0x0E, 0xE0 }, mapping.TargetDefaultValue);
+            Assert.Equal(new[] { 0x01, 0x02, 0x04, 0x03, 0x0E, 0xE0 }, mapping.TargetDefaultValue);
         }
 
         private static ICanPhysicalChannel Channel(SystemManager sm, IEcuInstance ecu, string name)
